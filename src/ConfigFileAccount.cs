@@ -1,0 +1,188 @@
+using System.Linq;
+using System.Security;
+using System.Text;
+using System.Xml;
+using System;
+
+public class ConfigFileAccount : AccountBase
+{
+	private string accessKeyValue;
+
+	public string SecretKeyValue;
+
+	private string apiEndpoint;
+
+	private static readonly string RootElementName;
+
+	private static readonly string AccessKeyElementName;
+
+	private static readonly string SecretKeyElementName;
+
+	private DateTime lastModified = DateTime.MinValue;
+
+	public override s3browser_win32.AccountType AccountType
+	{
+		get
+		{
+			return s3browser_win32.AccountType.ConfigFile;
+		}
+	}
+
+	public string AccessKey
+	{
+		get
+		{
+			if (!string.IsNullOrEmpty(this.accessKeyValue))
+			{
+				return this.accessKeyValue;
+			}
+			return Environment.GetEnvironmentVariable(StringTable.a(34692));
+		}
+		set
+		{
+			this.accessKeyValue = value;
+			this.lastModified = System.DateTime.Now;
+		}
+	}
+
+	public string SecretKey
+	{
+		get
+		{
+			if (!string.IsNullOrEmpty(this.SecretKeyValue))
+			{
+				return this.SecretKeyValue;
+			}
+			string fromEnvironment = Environment.GetEnvironmentVariable(StringTable.a(34708));
+			if (!string.IsNullOrEmpty(fromEnvironment))
+			{
+				return fromEnvironment;
+			}
+			return StringTable.a(33896);
+		}
+		set
+		{
+			this.SecretKeyValue = value;
+			this.lastModified = DateTime.Now;
+		}
+	}
+
+	protected override bool KeysAboutToExpire
+	{
+		get
+		{
+			// The stored AccessKey is used as a file path, so any change to that file's time since
+			// the last load triggers a reload.
+			return FileInfoReader.p(this.AccessKey) != this.lastModified;
+		}
+	}
+
+	public override string GetApiEndpoint(string _region_code)
+	{
+		return this.apiEndpoint ?? base.GetApiEndpoint(_region_code);
+	}
+
+	protected override void UpdateAccessKeys()
+	{
+		ConfigProfile profile = new ConfigProfile(this.AccessKey);
+		// The file time is recorded before the section lookup, so a file with no usable profile is
+		// not read again until it changes.
+		this.lastModified = FileInfoReader.p(this.AccessKey);
+		string section;
+		if (!this.TryGetProfileSection(profile, out section))
+		{
+			Log.k(StringTable.a(33888) + this.AccessKey);
+			return;
+		}
+		this.j = profile.a(section, StringTable.a(33834));
+		if (string.IsNullOrEmpty(this.j))
+		{
+			Log.k(StringTable.a(33844) + this.AccessKey);
+		}
+		this.l = profile.a(section, StringTable.a(34043));
+		if (string.IsNullOrEmpty(this.l))
+		{
+			Log.k(StringTable.a(33985) + this.AccessKey);
+		}
+		// A second key name is tried when the first one is missing or empty.
+		this.aj = profile.a(section, StringTable.a(33920));
+		if (string.IsNullOrEmpty(this.aj))
+		{
+			this.aj = profile.a(section, StringTable.a(33938));
+		}
+		// When the profile has no endpoint, this stays null and GetApiEndpoint falls back to the
+		// base endpoint.
+		this.apiEndpoint = profile.a(section, StringTable.a(34175));
+	}
+
+	/// <summary>
+	/// SecretKey holds the profile name. The prefixed form is tried first, then the bare name, then
+	/// the first section in the file.
+	/// </summary>
+	private bool TryGetProfileSection(ConfigProfile profile, out string section)
+	{
+		section = null;
+		string[] sections = profile.i_;
+		// A file with no sections gives no profile at all.
+		if (!sections.Any<string>())
+		{
+			return false;
+		}
+		section = StringTable.a(34163) + this.SecretKey;
+		if (!sections.Contains(section))
+		{
+			section = this.SecretKey;
+		}
+		if (!sections.Contains(section))
+		{
+			Log.k(StringTable.a(34122) + this.SecretKey + StringTable.a(34084) + this.AccessKey);
+			section = sections[0];
+			Log.j(StringTable.a(34097) + section + StringTable.a(34066));
+		}
+		return !string.IsNullOrEmpty(section);
+	}
+
+	protected override string SerializeAccountData()
+	{
+		StringBuilder stringBuilder = new StringBuilder();
+		stringBuilder.AppendFormat(StringTable.a(34298), RootElementName);
+		stringBuilder.AppendFormat(StringTable.a(34284), AccessKeyElementName, SecurityElement.Escape(this.AccessKey));
+		stringBuilder.AppendFormat(StringTable.a(34284), SecretKeyElementName, SecurityElement.Escape(this.SecretKey));
+		stringBuilder.AppendFormat(StringTable.a(34301), RootElementName);
+		// The XML is Base64 encoded as UTF-8. DeserializeAccountData reverses these steps in the
+		// opposite order.
+		return Convert.ToBase64String(new UTF8Encoding().GetBytes(stringBuilder.ToString()));
+	}
+
+	protected override void DeserializeAccountData(string _raw_data)
+	{
+		// Empty or null data leaves the current values in place.
+		if (string.IsNullOrEmpty(_raw_data))
+		{
+			return;
+		}
+		XmlElement element = XmlDocuments.c(new UTF8Encoding().GetString(Convert.FromBase64String(_raw_data))).cp_;
+		if (element[AccessKeyElementName] != null)
+		{
+			// Going through the setters updates lastModified, so the next check will force a
+			// reload from the file.
+			this.AccessKey = element[AccessKeyElementName].InnerText;
+		}
+		if (element[SecretKeyElementName] != null)
+		{
+			this.SecretKey = element[SecretKeyElementName].InnerText;
+		}
+	}
+
+	public override string TypeSpecificDetailsToHumanReadableString(bool _include_secret_keys)
+	{
+		return StringTable.a(34288) + this.AccessKey + StringTable.a(34247) + this.SecretKey;
+	}
+
+	static ConfigFileAccount()
+	{
+		RootElementName = StringTable.a(34267);
+		AccessKeyElementName = StringTable.a(34261);
+		SecretKeyElementName = StringTable.a(34263);
+	}
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+/// <summary>
+/// Turns the checked nodes of a file tree into a flat job list; the list is extended in place, so
+/// callers pass in the list to fill.
+/// </summary>
+public static class ItemBuilder
+	{
+		public static void AddEntries(FileNode me, FileNode parent, string prefix, ActionKind a_taskType, ref List<Job> a_result)
+		{
+			foreach (FileNode f in me.Objects)
+			{
+				// Partially checked nodes count too, so a folder with only some checked children
+				// still produces its own entry.
+				if (f.IsChecked || f.IsPartiallyChecked)
+				{
+					if (a_taskType == default(ActionKind))
+					{
+						string relativeFileName = f.Name;
+						if (!string.IsNullOrEmpty(prefix))
+						{
+							// Assumes every name starts with the prefix; a shorter name makes
+							// Remove throw.
+							relativeFileName = relativeFileName.Remove(0, prefix.Length);
+							relativeFileName = relativeFileName.TrimStart(Encoder.LocalSeparator[0]);
+							relativeFileName = relativeFileName.Replace(Encoder.LocalSeparator, Encoder.RemoteSeparator);
+						}
+						PathInfo bucketNameAndPath = new PathInfo(parent.Name);
+						string destinationPath = bucketNameAndPath.KeyWithoutBuket + relativeFileName;
+						if (f.IsDirectory)
+						{
+							a_result.Add(new KeyProvider(bucketNameAndPath.Bucket, destinationPath));
+						}
+						else
+						{
+							a_result.Add(new FileTask(bucketNameAndPath.Bucket, destinationPath, f.Name) { CreateFolder = true });
+						}
+					}
+					else if (a_taskType == ActionKind.Standard2)
+					{
+						string directoryPath = f.Name;
+						if (!string.IsNullOrEmpty(prefix))
+						{
+							// The extra one also drops the separator after the prefix, so e.g.
+							// prefix "a/b" and name "a/b/c.txt" leave "c.txt".
+							directoryPath = directoryPath.Remove(0, prefix.Length + 1);
+							directoryPath = directoryPath.Replace(Encoder.RemoteSeparator, Encoder.LocalSeparator);
+						}
+
+						string pathOnDisk = FileInfoReader.Combine(parent.Name, directoryPath);
+						if (f.IsDirectory)
+						{
+							// Only an empty folder gets its own entry; a folder with contents is
+							// covered by the recursion into its children.
+							if (!f.HasObjects)
+							{
+								a_result.Add(new PlainEntry(pathOnDisk));
+							}
+						}
+						else
+						{
+							PathInfo dd = new PathInfo(f.Name);
+							EntityBase dp = new EntityBase(dd.Key)
+							{
+								StorageClass = (f as DirectoryNode).StorageClass
+							};
+							a_result.Add(new ReferenceEntry(dd.Bucket, dp, pathOnDisk) { MakePublic = f.IsMakePublic });
+						}
+					}
+				}
+
+				// Recursion runs whether or not this node is checked, so checked items under
+				// unchecked folders are still reached.
+				if (f.HasObjects)
+				{
+					AddEntries(f, parent, prefix, a_taskType, ref a_result);
+				}
+			}
+		}
+
+		public static void AddDirectoryEntries(FileNode el, ActionKind a_taskType, ref List<Job> a_result)
+		{
+			foreach (FileNode e in el.Objects)
+			{
+				if (e.IsFileObject)
+				{
+					switch (a_taskType)
+					{
+						case default(ActionKind):
+							{
+								PathInfo ca = new PathInfo(el.Name);
+								string destinationPath = ca.KeyWithoutBuket + e.RootName;
+								if (e.IsDirectory)
+								{
+									// A folder key ends with its delimiter so it is kept apart
+									// from a file of the same name.
+									destinationPath = Encoder.Concat(destinationPath, e.Delimiter);
+								}
+								a_result.Add(new DownloadCommand(ca.Bucket, new EntityBase(destinationPath)));
+								break;
+							}
+						case ActionKind.Standard2:
+							{
+								a_result.Add(new NamedEntry(e.Name));
+								if (e.IsDirectory)
+								{
+									// Skips the recursion below, so the children of a folder are
+									// not listed on their own.
+									continue;
+								}
+								break;
+							}
+						default:
+							break;
+					}
+				}
+
+				if (e.HasObjects)
+				{
+					AddDirectoryEntries(e, a_taskType, ref a_result);
+				}
+			}
+		}
+	}

@@ -1,0 +1,41 @@
+public abstract class LazyLoadingAccount : AccountBase
+{
+    public string ProfileName;
+    private StorageAccount m_Account;
+    private readonly object m_lock = new object();
+
+    /// <summary>
+    /// The lock makes concurrent callers share one resolved account. A null result is not cached,
+    /// so resolution is retried on the next access.
+    /// </summary>
+    protected StorageAccount Account
+    {
+        get
+        {
+            lock (this.m_lock)
+            {
+                if (this.m_Account == null)
+                {
+                    this.m_Account = Signar.MakeAccount(this.ProfileName);
+                    // Region is copied only at creation. Later changes to Region are not passed
+                    // on.
+                    if (this.m_Account != null)
+                        this.m_Account.Region = this.Region;
+                }
+
+                return m_Account;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Falls back to the base endpoint when the profile cannot be resolved.
+    /// </summary>
+    public override string GetApiEndpoint(string _region_code)
+    {
+        if (Account != null)
+            return Account.GetApiEndpoint(_region_code);
+        else
+            return base.GetApiEndpoint(_region_code);
+    }
+}

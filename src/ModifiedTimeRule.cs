@@ -1,0 +1,50 @@
+using System;
+
+using DateTime = System.DateTime;
+
+
+public class ModifiedTimeRule : FileRule
+{
+	
+	public override ColorKind[] SupportedComparisonTypes{ get{
+		return new ColorKind[]{ ColorKind.Equal, ColorKind.NotEqual, ColorKind.Newer, ColorKind.Older };
+	}}
+	/// <summary>
+	/// ToBinary keeps the DateTime Kind together with the ticks, so FromBinary restores an equal
+	/// value.
+	/// </summary>
+	public override string Pattern{ get{
+		return this.file_date_time.ToBinary().ToString();
+	} }
+	public override string HumanReadablePattern{ get{ return file_date_time.ToString(); } }
+	
+	private readonly DateTime file_date_time = DateTime.MinValue;
+	
+	public ModifiedTimeRule( ColorKind _compareType, DateTime _file_date_time ) :
+		base(true, RuleKind.ModifiedTime, _compareType) {
+		this.file_date_time = _file_date_time;
+	}
+	
+	public ModifiedTimeRule( bool ie, ColorKind _compareType, string _file_date_time ) :
+		base(ie, RuleKind.ModifiedTime, _compareType) {
+		this.file_date_time = DateTime.FromBinary(long.Parse( _file_date_time ));
+	}
+
+	/// <summary>
+	/// Equal compares exact ticks, so a file time differing by any fraction of a second does not
+	/// match. Newer and Older are strict; equal times match neither.
+	/// </summary>
+	public override bool IsMatch( string _file_path ){
+		DateTime dt = FileInfoReader.GetModifiedTime( _file_path );
+		switch( comparisonType ){
+			case ColorKind.Equal: return dt == this.file_date_time;
+			case ColorKind.NotEqual: return dt != this.file_date_time;
+			case ColorKind.Newer: return dt > this.file_date_time;
+			case ColorKind.Older: return dt < this.file_date_time;
+			// An unsupported comparison type is logged and counts as a match.
+			default:
+				Log.Debug( StringTable.Get(52115) + (int)comparisonType);
+				return true;
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using System.Xml;
+
+public class ScopedNotification : FileNode {
+    public ScopedNotification(string cm) : base(cm, Encoder.cyt) {
+    }
+}
+/// <summary>
+/// Connection profile stored as XML and read back by FromXml; the element names are looked up
+/// through StringTable.
+/// </summary>
+public class ServerProfile {
+    public ActionKind Kind {
+        get {
+            // Address and Location are tested against the same prefix, so the result depends on
+            // which one carries it.
+            bool addressMatches = Address.StartsWith(StringTable.a(46779));
+            bool locationMatches = Location.StartsWith(StringTable.a(46779));
+            // Only the address has the prefix, so the kind is Standard2.
+            if (addressMatches && !locationMatches) {
+                return ActionKind.Standard2;
+            }
+            // Only the location has the prefix, so the kind is Legacy; if both or neither have it,
+            // the kind is Custom.
+            if (!addressMatches && locationMatches) {
+                return ActionKind.Legacy;
+            }
+            return ActionKind.Custom;
+        }
+    }
+    public string ToXml() {
+        System.Text.StringBuilder builder = new System.Text.StringBuilder();
+        builder.Append(StringTable.a(46775));
+        builder.AppendFormat(StringTable.a(46771), (object)Platform);
+        // Text values are escaped so markup characters cannot break the XML; Platform is written
+        // without escaping.
+        builder.AppendFormat(StringTable.a(46724), (object)System.Security.SecurityElement.Escape(Channel));
+        builder.AppendFormat(StringTable.a(46745), (object)System.Security.SecurityElement.Escape(Address));
+        builder.AppendFormat(StringTable.a(46738), (object)System.Security.SecurityElement.Escape(Location));
+        builder.AppendFormat(StringTable.a(46951), (object)System.Security.SecurityElement.Escape(this.Details.a()));
+        builder.Append(StringTable.a(46968));
+        return builder.ToString();
+    }
+    public static ServerProfile FromXml(System.Xml.XmlNode node) {
+        // All five child elements are required; a missing one makes the indexer return null and
+        // InnerText throws.
+        return new ServerProfile(){Address = node[StringTable.a(46967)].InnerText, Location = node[StringTable.a(46961)].InnerText, Details = Config.b(node[StringTable.a(46963)].InnerText), Platform = node[StringTable.a(46925)].InnerText, Channel = node[StringTable.a(46927)].InnerText};
+    }
+    public string Describe() {
+        return StringTable.a(46921) + Platform + StringTable.a(46916) + Channel + StringTable.a(46943) + Address + StringTable.a(46928) + Location + StringTable.a(46880) + ProfileFormatter.b.a(this.Kind) + StringTable.a(46902) + this.Details.c();
+    }
+    public string Platform = ContentCodec.b.a().ToLower();
+    public string Channel = StringTable.a(46899);
+    public string Address = string.Empty;
+    public string Location = string.Empty;
+    public Config Details = new Config();
+    public ServerProfile() {
+    }
+}
