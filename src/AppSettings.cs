@@ -1,0 +1,4 @@
+public class AppSettings
+{
+    public IntSetting ag = new IntSetting(1);
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Security;
+using System.Text;
+using System.Xml;
+using s3browser_win32;
+
+/// <summary>
+/// Keys of a role assumed through STS with the keys of the stored account that ProfileName names.
+/// </summary>
+public class AssumeRoleAccount : LazyLoadingAccount
+{
+    public string RoleArn = string.Empty;
+
+    public override AccountType AccountType
+    {
+        get { return AccountType.AssumeRole; }
+    }
+
+    public override AddressingStyle AddressingModel
+    {
+        get { return Account != null ? Account.AddressingModel : base.AddressingModel; }
+    }
+
+    protected override void UpdateAccessKeys()
+    {
+        var request = new StsRequest(Account, new Dictionary<string, string>
+        {
+            { "Action", "AssumeRole" },
+            { "RoleArn", RoleArn },
+            { "RoleSessionName", "s3cli" }
+        });
+        if (!WorkerPool.ProcessJob(request))
+        {
+            Log.NonInteractiveError("Failed to assume role " + RoleArn + ": " + request.ErrorMessage);
+            return;
+        }
+        m_AccessId = request.Result.AccessKeyId;
+        m_SecretKey = request.Result.SecretAccessKey;
+        m_SessionToken = request.Result.Token;
+        m_Expires = request.Result.Expires;
+    }
+
+    /// <summary>
+    /// The source profile and the role, as XML in Base64 like the other kinds' data.
+    /// </summary>
+    protected override string SerializeAccountData()
+    {
+        string xml = "<AssumeRole><ProfileName>" + SecurityElement.Escape(ProfileName) + "</ProfileName><RoleArn>" + SecurityElement.Escape(RoleArn) + "</RoleArn></AssumeRole>";
+        return Convert.ToBase64String(Encoding.UTF8.GetBytes(xml));
+    }
+
+    protected override void DeserializeAccountData(string _raw_data)
+    {
+        if (string.IsNullOrEmpty(_raw_data))
+        {
+            return;
+        }
+        XmlElement root = XmlDocuments.LoadXmlDocument(Encoding.UTF8.GetString(Convert.FromBase64String(_raw_data))).DocumentElement;
+        ProfileName = root["ProfileName"] != null ? root["ProfileName"].InnerText : ProfileName;
+        RoleArn = root["RoleArn"] != null ? root["RoleArn"].InnerText : RoleArn;
+    }
+
+    public override string TypeSpecificDetailsToHumanReadableString(bool _include_secret_keys)
+    {
+        return "Profile: " + ProfileName + ", Role ARN: " + RoleArn;
+    }
+}

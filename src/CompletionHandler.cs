@@ -1,0 +1,1 @@
+public delegate void CompletionHandler(object sender, MessageEvent e);

@@ -1,0 +1,4 @@
+public static class ContentCodec
+{
+    public static readonly PlatformName b = new PlatformName();
+}

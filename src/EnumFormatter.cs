@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+public static class EnumFormatter
+{
+    public static readonly CatalogBase<LimitKind> e = new CatalogBase<LimitKind>(new Dictionary<LimitKind, string>
+    {
+        { LimitKind.Standard, "Standard" },
+        { LimitKind.Archive, "Archive" }
+    }, LimitKind.Standard);
+}

@@ -1,0 +1,46 @@
+using System;
+
+/// <summary>
+/// Shared steps of the commands: the account named on the command line and progress output.
+/// </summary>
+public class Helpers
+{
+    /// <summary>
+    /// Makes the stored account of that name the current one; false when there is none or its
+    /// keys cannot be decrypted.
+    /// </summary>
+    public static bool ValidateAccount(string name)
+    {
+        StorageAccount account = Signar.MakeAccount(name);
+        if (account == null)
+        {
+            return false;
+        }
+        global::b.t = account;
+        return true;
+    }
+
+    public static bool IsValidCommand(string name)
+    {
+        return ValidateAccount(name);
+    }
+
+    public static void OnProgress(object sender, EventArgs e)
+    {
+        Log.Info(((Job)sender).Status);
+    }
+
+    public static void BeginProgress()
+    {
+    }
+
+    public static void ReportProgress(string status)
+    {
+        Console.Write("\r" + status);
+    }
+
+    public static void EndProgress()
+    {
+        Console.WriteLine();
+    }
+}

@@ -1,0 +1,9 @@
+public class IntSetting
+{
+    public int i;
+
+    public IntSetting(int value)
+    {
+        i = value;
+    }
+}

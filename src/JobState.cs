@@ -1,0 +1,15 @@
+/// <summary>
+/// Life cycle of a job as WorkerPool sets it: b queued, c running, d held, e removed, f failed,
+/// g finished.
+/// </summary>
+public enum JobState
+{
+    a = 0,
+    b = 1,
+    c = 2,
+    d = 3,
+    e = 4,
+    f = 5,
+    Failed = f,
+    g = 6
+}

@@ -1,0 +1,11 @@
+using System;
+
+public class MessageEvent : EventArgs
+{
+    public FileNode Node;
+
+    public MessageEvent(FileNode node)
+    {
+        Node = node;
+    }
+}

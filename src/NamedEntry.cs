@@ -1,0 +1,31 @@
+using System.IO;
+
+/// <summary>
+/// Deletes a local file, or a local folder with all it holds.
+/// </summary>
+public class NamedEntry : Job
+{
+    public NamedEntry(string path)
+    {
+        Name = path;
+    }
+
+    protected override string InitStatus()
+    {
+        return "Delete " + Name;
+    }
+
+    public override void Do()
+    {
+        ax();
+        if (Directory.Exists(Name))
+        {
+            Directory.Delete(Name, true);
+        }
+        else
+        {
+            File.Delete(Name);
+        }
+        ay("Deleted " + Name);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// The name of the platform the program runs on, as a sync profile records it.
+/// </summary>
+public class PlatformName
+{
+    public string a()
+    {
+        return Environment.OSVersion.Platform.ToString();
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The device login started by SSO OIDC StartDeviceAuthorization: the page where the user signs
+/// in, the code to poll with, and the poll interval in seconds.
+/// </summary>
+public class SsoDeviceAuthorization
+{
+    public string VerificationUri;
+    public string DeviceCode;
+    public int Interval;
+}

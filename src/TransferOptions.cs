@@ -1,0 +1,5 @@
+public enum TransferOptions
+{
+    None = 0,
+    Overwrite = 1
+}

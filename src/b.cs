@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds the current account: the one named on the command line, whose keys sign the requests.
+/// </summary>
+public static class b
+{
+    public static StorageAccount t;
+}
