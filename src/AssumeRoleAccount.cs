@@ -17,11 +17,6 @@ public class AssumeRoleAccount : LazyLoadingAccount
         get { return AccountType.AssumeRole; }
     }
 
-    public override AddressingStyle AddressingModel
-    {
-        get { return Account != null ? Account.AddressingModel : base.AddressingModel; }
-    }
-
     protected override void UpdateAccessKeys()
     {
         var request = new StsRequest(Account, new Dictionary<string, string>

@@ -30,6 +30,10 @@ public class Helpers
         Log.Info(((Job)sender).Status);
     }
 
+    /// <summary>
+    /// Progress is one console line that ReportProgress rewrites and EndProgress closes; nothing
+    /// needs to be prepared before it.
+    /// </summary>
     public static void BeginProgress()
     {
     }

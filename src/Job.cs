@@ -231,8 +231,12 @@ public class Job
     protected HttpWebRequest CreateRequest(string method, string bucket, string objectKey, IDictionary<string, string> query)
     {
         StorageAccount account = Account;
-        bool pathStyle = string.IsNullOrEmpty(bucket) || account.AddressingModel == AddressingStyle.Path || bucket.Contains(".");
+        // The keys are fetched first, as a kind whose keys come from a file takes its endpoint
+        // from that file too.
+        _ = account.AccessKey;
         string host = account.GetApiEndpoint(RegionOf(bucket));
+        // An endpoint given with a port (a service other than AWS) is reached path-style.
+        bool pathStyle = string.IsNullOrEmpty(bucket) || account.AddressingModel == AddressingStyle.Path || bucket.Contains(".") || host.Contains(":");
         string resource = "/" + (string.IsNullOrEmpty(bucket) ? string.Empty : bucket + "/") + AwsSignature.UriEncode(objectKey ?? string.Empty, false);
         string path = pathStyle ? resource : "/" + AwsSignature.UriEncode(objectKey ?? string.Empty, false);
         return CreateRequest(method, (pathStyle ? host : bucket + "." + host), path, resource, query ?? new Dictionary<string, string>(), "s3", RegionOf(bucket));

@@ -7,14 +7,12 @@ using System.Net;
 public class ReferenceEntry : Job
 {
     public bool MakePublic;
-    private readonly EntityBase item;
 
     public ReferenceEntry(string bucket, EntityBase item, string localPath)
     {
         Bucket = bucket;
         Key = item.Key;
         Name = localPath;
-        this.item = item;
     }
 
     protected override string InitStatus()

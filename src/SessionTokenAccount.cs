@@ -16,11 +16,6 @@ public class SessionTokenAccount : LazyLoadingAccount
         get { return AccountType.GetSessionToken; }
     }
 
-    public override AddressingStyle AddressingModel
-    {
-        get { return Account != null ? Account.AddressingModel : base.AddressingModel; }
-    }
-
     protected override void UpdateAccessKeys()
     {
         var request = new StsRequest(Account, new Dictionary<string, string> { { "Action", "GetSessionToken" } });
