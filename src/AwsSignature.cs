@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -17,14 +18,14 @@ public static class AwsSignature
     /// </summary>
     public static string V4(string accessKey, string secretKey, string region, string service, string method, string path, IDictionary<string, string> query, IDictionary<string, string> headers, string payloadHash, DateTime time)
     {
-        string date = time.ToString("yyyyMMdd");
+        string date = time.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
         var signed = headers.OrderBy(h => h.Key.ToLowerInvariant(), StringComparer.Ordinal).ToList();
         string signedHeaders = string.Join(";", signed.Select(h => h.Key.ToLowerInvariant()));
         string canonicalRequest = method + "\n" + path + "\n" + CanonicalQuery(query) + "\n"
             + string.Concat(signed.Select(h => h.Key.ToLowerInvariant() + ":" + h.Value.Trim() + "\n")) + "\n"
             + signedHeaders + "\n" + payloadHash;
         string scope = date + "/" + region + "/" + service + "/aws4_request";
-        string stringToSign = "AWS4-HMAC-SHA256\n" + time.ToString("yyyyMMdd'T'HHmmss'Z'") + "\n" + scope + "\n" + Hex(Sha256(Encoding.UTF8.GetBytes(canonicalRequest)));
+        string stringToSign = "AWS4-HMAC-SHA256\n" + time.ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture) + "\n" + scope + "\n" + Hex(Sha256(Encoding.UTF8.GetBytes(canonicalRequest)));
         byte[] key = Encoding.UTF8.GetBytes("AWS4" + secretKey);
         foreach (string part in new[] { date, region, service, "aws4_request" })
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -271,7 +272,7 @@ public class Job
             request.ContentLength = 0;
         }
         var signed = new Dictionary<string, string>(headers);
-        signed["x-amz-date"] = now.ToString("yyyyMMdd'T'HHmmss'Z'");
+        signed["x-amz-date"] = now.ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture);
         signed["x-amz-content-sha256"] = payloadHash;
         string token = account.Token;
         if (!string.IsNullOrEmpty(token))

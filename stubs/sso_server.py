@@ -45,7 +45,9 @@ class Handler(BaseHTTPRequestHandler):
         if path == "/device_authorization":
             device_code, user_code = secrets.token_hex(16), secrets.token_hex(4).upper()
             devices[device_code] = 0
-            uri = "http://%s:%d/device" % self.server.server_address
+            # Given without a scheme, so the program does not start a browser for it, which
+            # a machine without a desktop does not have.
+            uri = "%s:%d/device" % self.server.server_address
             return self.reply(200, {"deviceCode": device_code, "userCode": user_code,
                                     "verificationUri": uri,
                                     "verificationUriComplete": uri + "?user_code=" + user_code,
