@@ -19,6 +19,11 @@ public class AssumeRoleAccount : LazyLoadingAccount
 
     protected override void UpdateAccessKeys()
     {
+        if (Account == null)
+        {
+            Log.NonInteractiveError("The source account " + ProfileName + " is not found or its keys cannot be decrypted.");
+            return;
+        }
         var request = new StsRequest(Account, new Dictionary<string, string>
         {
             { "Action", "AssumeRole" },

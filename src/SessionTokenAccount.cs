@@ -18,6 +18,11 @@ public class SessionTokenAccount : LazyLoadingAccount
 
     protected override void UpdateAccessKeys()
     {
+        if (Account == null)
+        {
+            Log.NonInteractiveError("The source account " + ProfileName + " is not found or its keys cannot be decrypted.");
+            return;
+        }
         var request = new StsRequest(Account, new Dictionary<string, string> { { "Action", "GetSessionToken" } });
         if (!WorkerPool.ProcessJob(request))
         {
