@@ -19,26 +19,12 @@ public class AssumeRoleAccount : LazyLoadingAccount
 
     protected override void UpdateAccessKeys()
     {
-        if (Account == null)
-        {
-            Log.NonInteractiveError("The source account " + ProfileName + " is not found or its keys cannot be decrypted.");
-            return;
-        }
-        var request = new StsRequest(Account, new Dictionary<string, string>
+        RequestKeys(new Dictionary<string, string>
         {
             { "Action", "AssumeRole" },
             { "RoleArn", RoleArn },
             { "RoleSessionName", "s3cli" }
         });
-        if (!WorkerPool.ProcessJob(request))
-        {
-            Log.NonInteractiveError("Failed to assume role " + RoleArn + ": " + request.ErrorMessage);
-            return;
-        }
-        m_AccessId = request.Result.AccessKeyId;
-        m_SecretKey = request.Result.SecretAccessKey;
-        m_SessionToken = request.Result.Token;
-        m_Expires = request.Result.Expires;
     }
 
     /// <summary>

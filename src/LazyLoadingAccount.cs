@@ -38,4 +38,28 @@ public abstract class LazyLoadingAccount : AccountBase
         else
             return base.GetApiEndpoint(_region_code);
     }
+
+    /// <summary>
+    /// Calls STS with the keys of the account that ProfileName names and keeps the temporary keys
+    /// it returns; a missing source account or a failed call is logged and leaves the keys as
+    /// they are.
+    /// </summary>
+    protected void RequestKeys(System.Collections.Generic.Dictionary<string, string> parameters)
+    {
+        if (Account == null)
+        {
+            Log.NonInteractiveError("The source account " + ProfileName + " is not found or its keys cannot be decrypted.");
+            return;
+        }
+        var request = new StsRequest(Account, parameters);
+        if (!WorkerPool.ProcessJob(request))
+        {
+            Log.NonInteractiveError("STS " + parameters["Action"] + " failed: " + request.ErrorMessage);
+            return;
+        }
+        m_AccessId = request.Result.AccessKeyId;
+        m_SecretKey = request.Result.SecretAccessKey;
+        m_SessionToken = request.Result.Token;
+        m_Expires = request.Result.Expires;
+    }
 }

@@ -18,21 +18,7 @@ public class SessionTokenAccount : LazyLoadingAccount
 
     protected override void UpdateAccessKeys()
     {
-        if (Account == null)
-        {
-            Log.NonInteractiveError("The source account " + ProfileName + " is not found or its keys cannot be decrypted.");
-            return;
-        }
-        var request = new StsRequest(Account, new Dictionary<string, string> { { "Action", "GetSessionToken" } });
-        if (!WorkerPool.ProcessJob(request))
-        {
-            Log.NonInteractiveError("Failed to get a session token: " + request.ErrorMessage);
-            return;
-        }
-        m_AccessId = request.Result.AccessKeyId;
-        m_SecretKey = request.Result.SecretAccessKey;
-        m_SessionToken = request.Result.Token;
-        m_Expires = request.Result.Expires;
+        RequestKeys(new Dictionary<string, string> { { "Action", "GetSessionToken" } });
     }
 
     protected override string SerializeAccountData()
