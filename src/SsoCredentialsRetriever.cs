@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Net;
-using System.Web.Script.Serialization;
 
 /// <summary>
 /// Asks SSO OIDC for the access token of a device login (CreateToken). While the user has not yet
@@ -25,20 +23,13 @@ public class SsoCredentialsRetriever : Job
 
     public override void Do()
     {
-        JavaScriptSerializer serializer = new JavaScriptSerializer();
-        using (WebClient client = new WebClient())
+        Dictionary<string, object> values = SsoLoginRequest.Post(this.region, "/token", new
         {
-            client.Headers[HttpRequestHeader.ContentType] = "application/json";
-            string json = client.UploadString(SsoLoginRequest.Endpoint(this.region) + "/token",
-                serializer.Serialize(new
-                {
-                    clientId = this.clientId,
-                    clientSecret = this.clientSecret,
-                    grantType = "urn:ietf:params:oauth:grant-type:device_code",
-                    deviceCode = this.deviceCode
-                }));
-            Dictionary<string, object> values = serializer.Deserialize<Dictionary<string, object>>(json);
-            this.Result = new SsoToken { AccessToken = (string)values["accessToken"] };
-        }
+            clientId = this.clientId,
+            clientSecret = this.clientSecret,
+            grantType = "urn:ietf:params:oauth:grant-type:device_code",
+            deviceCode = this.deviceCode
+        });
+        this.Result = new SsoToken { AccessToken = (string)values["accessToken"] };
     }
 }

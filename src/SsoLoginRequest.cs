@@ -26,20 +26,27 @@ public class SsoLoginRequest : Job
         return (string.IsNullOrEmpty(endpoint) ? "https://oidc." + region + ".amazonaws.com" : endpoint).TrimEnd('/');
     }
 
-    public override void Do()
+    /// <summary>
+    /// Posts a JSON body to an SSO OIDC path and returns the JSON reply's values.
+    /// </summary>
+    internal static Dictionary<string, object> Post(string region, string path, object body)
     {
         JavaScriptSerializer serializer = new JavaScriptSerializer();
         using (WebClient client = new WebClient())
         {
             client.Headers[HttpRequestHeader.ContentType] = "application/json";
-            string json = client.UploadString(Endpoint(this.region) + "/client/register",
-                serializer.Serialize(new { clientName = "s3cli", clientType = "public" }));
-            Dictionary<string, object> values = serializer.Deserialize<Dictionary<string, object>>(json);
-            this.Result = new SsoLoginResult
-            {
-                ClientId = (string)values["clientId"],
-                ClientSecret = (string)values["clientSecret"]
-            };
+            string json = client.UploadString(Endpoint(region) + path, serializer.Serialize(body));
+            return serializer.Deserialize<Dictionary<string, object>>(json);
         }
+    }
+
+    public override void Do()
+    {
+        Dictionary<string, object> values = Post(this.region, "/client/register", new { clientName = "s3cli", clientType = "public" });
+        this.Result = new SsoLoginResult
+        {
+            ClientId = (string)values["clientId"],
+            ClientSecret = (string)values["clientSecret"]
+        };
     }
 }
