@@ -26,7 +26,7 @@ public class CodeSource : SyncTaskBase
 
     public override void Do()
     {
-        if (!base.w_)
+        if (base.w_)
         {
             return;
         }

@@ -23,7 +23,7 @@ public class ConfigReader : SyncTaskBase
 
     public override void Do()
     {
-        if (!w_)
+        if (w_)
         {
             return;
         }

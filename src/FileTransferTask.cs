@@ -21,7 +21,7 @@ public class FileTransferTask : SyncTaskBase
 
     public override void Do()
     {
-        if (!w_)
+        if (w_)
         {
             return;
         }

@@ -19,7 +19,7 @@ public class LinkSource : SyncTaskBase
 
     public override void Do()
     {
-        if (!w_)
+        if (w_)
         {
             return;
         }
