@@ -56,16 +56,22 @@ public class SsoAccount : AccountBase
         Log.Info(StringTable.Get(39064));
 
         SsoCredentialsRetriever retriever = new SsoCredentialsRetriever(this.SsoRegion, loginRequest.Result.ClientId, loginRequest.Result.ClientSecret, accountRequest.Result.DeviceCode);
-        // Polls until the browser login completes. Only WebException is retried, with no limit;
-        // any other exception leaves the method.
+        // Polls until the browser login completes or the device code expires. Only WebException
+        // is retried; any other exception leaves the method.
+        DateTime expires = DateTime.Now.AddSeconds(accountRequest.Result.ExpiresIn);
         while (true)
         {
             try
             {
                 retriever.Do();
             }
-            catch (System.Net.WebException)
+            catch (System.Net.WebException e)
             {
+                if (DateTime.Now >= expires)
+                {
+                    Log.NonInteractiveError("Failed to get SSO token: " + e.Message);
+                    return;
+                }
                 // Waits at least 5 seconds. An Interval of 2 gives 5000 ms; an Interval of 10
                 // gives 10000 ms.
                 System.Threading.Thread.Sleep(Math.Max(5000, (int)accountRequest.Result.Interval * 1000));

@@ -33,7 +33,8 @@ public class SsoAccountRequest : Job
                 ? (string)complete
                 : (string)values["verificationUri"],
             DeviceCode = (string)values["deviceCode"],
-            Interval = Convert.ToInt32(values["interval"])
+            Interval = Convert.ToInt32(values["interval"]),
+            ExpiresIn = Convert.ToInt32(values["expiresIn"])
         };
     }
 }

@@ -206,10 +206,7 @@ public class AccountTests : IDisposable
     {
         string stub = AppDomain.CurrentDomain.BaseDirectory;
         while (!File.Exists(Path.Combine(stub, "stubs", "sso_server.py"))) stub = Path.GetDirectoryName(stub.TrimEnd('/'));
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = FreePort();
         var start = new ProcessStartInfo("python3", "\"" + Path.Combine(stub, "stubs", "sso_server.py") + "\" " + port) { UseShellExecute = false, RedirectStandardError = true };
         using (Process server = Process.Start(start))
         {
@@ -235,6 +232,65 @@ public class AccountTests : IDisposable
                 server.WaitForExit();
             }
         }
+    }
+
+    [Fact]
+    public void SsoAccountStopsPollingWhenTheDeviceCodeExpiresWithoutASignIn()
+    {
+        string url = "http://127.0.0.1:" + FreePort() + "/";
+        var server = new HttpListener();
+        server.Prefixes.Add(url);
+        server.Start();
+        new Thread(() =>
+        {
+            // Registers and starts the device login, then answers every token poll as still pending.
+            while (true)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = server.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                string path = context.Request.Url.AbsolutePath;
+                context.Response.StatusCode = path == "/token" ? 400 : 200;
+                byte[] body = Encoding.UTF8.GetBytes(path == "/client/register" ? "{\"clientId\":\"c\",\"clientSecret\":\"s\"}"
+                    : path == "/device_authorization" ? "{\"deviceCode\":\"d\",\"verificationUri\":\"v\",\"interval\":1,\"expiresIn\":1}"
+                    : "{\"error\":\"authorization_pending\"}");
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }) { IsBackground = true }.Start();
+        try
+        {
+            WithEnvironment(new[] { "AWS_ENDPOINT_URL_SSO_OIDC" }, new[] { url.TrimEnd('/') }, () =>
+            {
+                StorageAccount account = StorageAccount.FromXml(AccountXml(AccountType.SSO, "sso", new XElement(StringTable.Get(39411),
+                    Field(39371, "https://example.awsapps.com/start"), Field(39369, "eu-west-1"), Field(39373, "123456789012"), Field(39375, "Reader"))).ToString());
+                string key = "unread";
+                var reader = new Thread(() => key = account.AccessKey) { IsBackground = true };
+                reader.Start();
+
+                Assert.True(reader.Join(TimeSpan.FromSeconds(30)));
+                Assert.True(string.IsNullOrEmpty(key));
+            });
+        }
+        finally
+        {
+            server.Close();
+        }
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
     }
 
     private static bool Listening(int port)
