@@ -97,8 +97,8 @@ public abstract class StorageAccount
         this.secretKey = Crypto.b(this.encryptedSecretKey, Region, keyVersion);
 
         // Both handlers must be attached before prompting; without them the loop below could
-        // neither ask again nor report a failure.
-        if (CredentialsRequested == null || DecryptionFailed == null)
+        // neither ask again nor report a failure. Keys that already open need no prompt.
+        if (this.CredentialsMissing && (CredentialsRequested == null || DecryptionFailed == null))
         {
             Log.k(StringTable.a(35403));
             return false;
