@@ -305,7 +305,7 @@ public class WorkerPool
 
     public void ClearIfIdle()
     {
-        if (IsBusy)
+        if (IsIdle)
             Clear();
     }
 
@@ -383,9 +383,10 @@ public class WorkerPool
                 }
             }
 
-            // Replaces the queue with one that keeps the original order but drops jobs in either
-            // of the two removed states.
-            jobs = remaining;
+            // Refills the queue in the original order without the jobs in either of the two
+            // removed states. The queue object stays, since it is also the lock.
+            jobs.Clear();
+            CollectionExtensions.a(remaining, jobs.Enqueue);
         }
     }
 
