@@ -78,10 +78,12 @@ public class WorkTracker
     }
     public void CancelAll()
     {
-        if (handles == null) return;
-        lock (handles)
+        // The array is read once, since another thread may clear the field meanwhile.
+        CancelHandle[] list = handles;
+        if (list == null) return;
+        lock (list)
         {
-            foreach (CancelHandle handle in handles)
+            foreach (CancelHandle handle in list)
             {
                 handle.Cancel();
             }
@@ -94,14 +96,14 @@ public class WorkTracker
     {
         StringBuilder builder = new StringBuilder();
         builder.Append(StringTable.a(57159));
-        // Sorting by start offset lists parts in file order, and two parts with the same start
-        // would make Add throw.
+        // Sorting by start offset lists parts in file order; of two parts with the same start,
+        // the one added last is listed.
         SortedDictionary<long, string> entries = new SortedDictionary<long, string>();
         lock (pages)
         {
             foreach (Page page in pages)
             {
-                entries.Add(page.dbt, page.c);
+                entries[page.dbt] = page.c;
             }
         }
         foreach (long key in entries.Keys)
@@ -113,18 +115,20 @@ public class WorkTracker
     }
     public void SetCallback(Callback callback)
     {
-        if (handles == null) return;
-        lock (handles)
-            foreach (CancelHandle handle in handles)
+        CancelHandle[] list = handles;
+        if (list == null) return;
+        lock (list)
+            foreach (CancelHandle handle in list)
             {
                 handle.dek = callback;
             }
     }
     public void SetAutoStart(bool value)
     {
-        if (handles == null) return;
-        lock (handles)
-            foreach (CancelHandle handle in handles)
+        CancelHandle[] list = handles;
+        if (list == null) return;
+        lock (list)
+            foreach (CancelHandle handle in list)
             {
                 handle.dej = value;
             }
