@@ -25,12 +25,12 @@ public class LocalizedNameCache {
                 }
             }
 
-            // This lookup runs outside the lock, so two threads can both miss the cache, and the
-            // second Add then throws. That exception is caught below and returns DefaultName.
+            // This lookup runs outside the lock, so two threads can both miss the cache; the
+            // second then stores the same name again.
             var localized = mj.c(key);
 
             lock (Cache) {
-                Cache.Add(key, localized);
+                Cache[key] = localized;
             }
 
             result = localized;
