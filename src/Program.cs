@@ -131,6 +131,7 @@ internal sealed class Program : Helpers
         // Blocks the calling thread until Completed fires. If the job never completes, the tool
         // hangs here.
         signal.WaitOne();
+        signal.Dispose();
         return exitCode;
     }
 
@@ -155,6 +156,7 @@ internal sealed class Program : Helpers
         });
 
         signal.WaitOne();
+        signal.Dispose();
         return exitCode;
     }
 
@@ -181,6 +183,7 @@ internal sealed class Program : Helpers
         pool.Enqueue(job);
 
         signal.WaitOne();
+        signal.Dispose();
         return exitCode;
     }
 
@@ -342,6 +345,7 @@ internal sealed class Program : Helpers
         });
 
         signal.WaitOne();
+        signal.Dispose();
 
         if (messages.Count > 0)
         {
