@@ -218,8 +218,7 @@ public class AccountTests : IDisposable
                 string url = "http://127.0.0.1:" + port;
                 WithEnvironment(new[] { "AWS_ENDPOINT_URL_SSO_OIDC", "AWS_ENDPOINT_URL_SSO" }, new[] { url, url }, () =>
                 {
-                    StorageAccount account = StorageAccount.FromXml(AccountXml(AccountType.SSO, "sso", new XElement(StringTable.Get(39411),
-                        Field(39371, "https://example.awsapps.com/start"), Field(39369, "eu-west-1"), Field(39373, "123456789012"), Field(39375, "Reader"))).ToString());
+                    StorageAccount account = StorageAccount.FromXml(SsoAccountXml().ToString());
 
                     Assert.Equal("ASIA-123456789012-Reader", account.AccessKey);
                     Assert.Equal("secret-123456789012-Reader", account.SecretKey);
@@ -268,8 +267,7 @@ public class AccountTests : IDisposable
         {
             WithEnvironment(new[] { "AWS_ENDPOINT_URL_SSO_OIDC" }, new[] { url.TrimEnd('/') }, () =>
             {
-                StorageAccount account = StorageAccount.FromXml(AccountXml(AccountType.SSO, "sso", new XElement(StringTable.Get(39411),
-                    Field(39371, "https://example.awsapps.com/start"), Field(39369, "eu-west-1"), Field(39373, "123456789012"), Field(39375, "Reader"))).ToString());
+                StorageAccount account = StorageAccount.FromXml(SsoAccountXml().ToString());
                 string key = "unread";
                 var reader = new Thread(() => key = account.AccessKey) { IsBackground = true };
                 reader.Start();
@@ -282,6 +280,13 @@ public class AccountTests : IDisposable
         {
             server.Close();
         }
+    }
+
+    /// <summary>A stored SSO account for the role Reader in account 123456789012.</summary>
+    private static XElement SsoAccountXml()
+    {
+        return AccountXml(AccountType.SSO, "sso", new XElement(StringTable.Get(39411),
+            Field(39371, "https://example.awsapps.com/start"), Field(39369, "eu-west-1"), Field(39373, "123456789012"), Field(39375, "Reader")));
     }
 
     private static int FreePort()
