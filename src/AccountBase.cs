@@ -14,24 +14,6 @@ public abstract class AccountBase : StorageAccount
     protected string m_SessionToken;
     protected DateTime m_Expires = DateTime.MinValue;
 
-    protected string j
-    {
-        get { return m_AccessId; }
-        set { m_AccessId = value; }
-    }
-
-    protected string l
-    {
-        get { return m_SecretKey; }
-        set { m_SecretKey = value; }
-    }
-
-    protected string aj
-    {
-        get { return m_SessionToken; }
-        set { m_SessionToken = value; }
-    }
-
     protected virtual bool KeysAboutToExpire
     {
         get { return DateTime.Now.AddMinutes(5) > m_Expires; }

@@ -9,9 +9,9 @@ public class ArchiveTask : CancelHandle
 		}
 		if (this.ah_ != null)
 		{
-			return StringTable.a(10361) + this.ae_ + StringTable.a(10328) + this.af_;
+			return StringTable.Get(10361) + this.ae_ + StringTable.Get(10328) + this.af_;
 		}
-		return StringTable.a(10330) + this.ae_ + StringTable.a(10328) + this.af_;
+		return StringTable.Get(10330) + this.ae_ + StringTable.Get(10328) + this.af_;
 	}
 
 	/// <summary>
@@ -26,12 +26,12 @@ public class ArchiveTask : CancelHandle
 		this.bf = eventSize;
 		if (md5 != null)
 		{
-			this.n(StringTable.a(10299), HexEncoder.ToHexString(md5));
+			this.n(StringTable.Get(10299), HexEncoder.ToHexString(md5));
 		}
 		// An empty metadata array adds no header, same as null.
 		if (metadata != null && metadata.Length != 0)
 		{
-			this.n(StringTable.a(10245), new gg(metadata).b());
+			this.n(StringTable.Get(10245), new gg(metadata).b());
 		}
 	}
 
@@ -43,11 +43,11 @@ public class ArchiveTask : CancelHandle
 		}
 		this.ax();
 		this.deh = true;
-		this.g(StringTable.a(10478));
+		this.g(StringTable.Get(10478));
 		// A header already set is kept rather than overwritten.
-		if (!this.r(StringTable.a(10267)))
+		if (!this.r(StringTable.Get(10267)))
 		{
-			this.n(StringTable.a(10267), global::aj.a(this.af_));
+			this.n(StringTable.Get(10267), global::aj.a(this.af_));
 		}
 		this.h(this.em);
 		// The item's name comes from the XML response body, so it is only available after the
@@ -55,6 +55,6 @@ public class ArchiveTask : CancelHandle
 		this.ed.Name = WorkTracker.ReadXmlText(this.an());
 		// Cleared only on success; an exception leaves it set.
 		this.deh = false;
-		this.ay(StringTable.a(10470) + this.ae_ + StringTable.a(10453) + this.af_ + StringTable.a(10455) + this.ed.Name);
+		this.ay(StringTable.Get(10470) + this.ae_ + StringTable.Get(10453) + this.af_ + StringTable.Get(10455) + this.ed.Name);
 	}
 }

@@ -24,9 +24,4 @@ public class CatalogBase<T>
         }
         return fallback.ToString();
     }
-
-    public string a(T value)
-    {
-        return GetLabel(value);
-    }
 }

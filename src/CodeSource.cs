@@ -12,7 +12,7 @@ public class CodeSource : SyncTaskBase
 
     protected override string InitStatus()
     {
-        return StringTable.a(12600);
+        return StringTable.Get(12600);
     }
 
     /// <summary>
@@ -20,7 +20,7 @@ public class CodeSource : SyncTaskBase
     /// </summary>
     private readonly List<FeedEntry> entries = new List<FeedEntry>();
 
-    public CodeSource() : base(StringTable.a(12548))
+    public CodeSource() : base(StringTable.Get(12548))
     {
     }
 
@@ -39,29 +39,29 @@ public class CodeSource : SyncTaskBase
             // is false, dex is true or the token is empty.
             if (!string.IsNullOrEmpty(text))
             {
-                h(StringTable.a(12574), text);
+                h(StringTable.Get(12574), text);
             }
-            XmlNode node = XmlDocuments.c(ai()).DocumentElement[StringTable.a(12567)];
+            XmlNode node = XmlDocuments.LoadXmlDocument(ai()).DocumentElement[StringTable.Get(12567)];
             if (node != null)
             {
-                if (node[StringTable.a(12775)] != null)
+                if (node[StringTable.Get(12775)] != null)
                 {
-                    foreach (XmlNode child in node[StringTable.a(12775)].ChildNodes)
+                    foreach (XmlNode child in node[StringTable.Get(12775)].ChildNodes)
                     {
                         entries.Add(FeedEntry.FromXml(child));
                     }
                 }
-                if (node[StringTable.a(12797)] != null)
+                if (node[StringTable.Get(12797)] != null)
                 {
-                    flag = bool.Parse(node[StringTable.a(12797)].InnerText);
+                    flag = bool.Parse(node[StringTable.Get(12797)].InnerText);
                 }
                 if (flag)
                 {
-                    text = node[StringTable.a(12574)].InnerText;
+                    text = node[StringTable.Get(12574)].InnerText;
                 }
             }
         }
         while (flag && !dex && !string.IsNullOrEmpty(text));
-        ay(string.Format(StringTable.a(12785), entries.Count));
+        ay(string.Format(StringTable.Get(12785), entries.Count));
     }
 }

@@ -10,9 +10,4 @@ public static class CollectionExtensions
             action(item);
         }
     }
-
-    public static void a<T>(IEnumerable<T> items, Action<T> action)
-    {
-        ForEach(items, action);
-    }
 }

@@ -20,7 +20,7 @@ public class CommandBase : Job
         {
             query["versionId"] = versionId;
         }
-        using (Send(CreateRequest("DELETE", bucketName, key, query)))
+        using (Send(CreateRequest("DELETE", Bucket, Key, query)))
         {
         }
     }

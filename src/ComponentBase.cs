@@ -42,7 +42,7 @@ public class ComponentBase : Job
         {
             query[subresource] = string.Empty;
         }
-        return CreateRequest(method, bucketName, key, query);
+        return CreateRequest(method, Bucket, Key, query);
     }
 
     protected HttpWebResponse GetResponse(HttpWebRequest request)
@@ -55,7 +55,7 @@ public class ComponentBase : Job
     protected void handleWebException(WebException exception)
     {
         ao(exception);
-        exceptionType = dfb;
+        exceptionType = ErrorType;
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public class ComponentBase : Job
         HttpWebResponse response;
         try
         {
-            response = Send(CreateRequest("HEAD", bucketName, null, null));
+            response = Send(CreateRequest("HEAD", Bucket, null, null));
         }
         catch (WebException ex)
         {
@@ -81,7 +81,7 @@ public class ComponentBase : Job
             string region = response.Headers["x-amz-bucket-region"];
             if (!string.IsNullOrEmpty(region))
             {
-                SetRegion(bucketName, region);
+                SetRegion(Bucket, region);
             }
         }
     }

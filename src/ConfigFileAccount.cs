@@ -36,7 +36,7 @@ public class ConfigFileAccount : AccountBase
 			{
 				return this.accessKeyValue;
 			}
-			return Environment.GetEnvironmentVariable(StringTable.a(34692));
+			return Environment.GetEnvironmentVariable(StringTable.Get(34692));
 		}
 		set
 		{
@@ -53,12 +53,12 @@ public class ConfigFileAccount : AccountBase
 			{
 				return this.SecretKeyValue;
 			}
-			string fromEnvironment = Environment.GetEnvironmentVariable(StringTable.a(34708));
+			string fromEnvironment = Environment.GetEnvironmentVariable(StringTable.Get(34708));
 			if (!string.IsNullOrEmpty(fromEnvironment))
 			{
 				return fromEnvironment;
 			}
-			return StringTable.a(33896);
+			return StringTable.Get(33896);
 		}
 		set
 		{
@@ -91,28 +91,28 @@ public class ConfigFileAccount : AccountBase
 		string section;
 		if (!this.TryGetProfileSection(profile, out section))
 		{
-			Log.k(StringTable.a(33888) + this.AccessKey);
+			Log.Warning(StringTable.Get(33888) + this.AccessKey);
 			return;
 		}
-		this.j = profile.a(section, StringTable.a(33834));
-		if (string.IsNullOrEmpty(this.j))
+		this.m_AccessId = profile.a(section, StringTable.Get(33834));
+		if (string.IsNullOrEmpty(this.m_AccessId))
 		{
-			Log.k(StringTable.a(33844) + this.AccessKey);
+			Log.Warning(StringTable.Get(33844) + this.AccessKey);
 		}
-		this.l = profile.a(section, StringTable.a(34043));
-		if (string.IsNullOrEmpty(this.l))
+		this.m_SecretKey = profile.a(section, StringTable.Get(34043));
+		if (string.IsNullOrEmpty(this.m_SecretKey))
 		{
-			Log.k(StringTable.a(33985) + this.AccessKey);
+			Log.Warning(StringTable.Get(33985) + this.AccessKey);
 		}
 		// A second key name is tried when the first one is missing or empty.
-		this.aj = profile.a(section, StringTable.a(33920));
-		if (string.IsNullOrEmpty(this.aj))
+		this.m_SessionToken = profile.a(section, StringTable.Get(33920));
+		if (string.IsNullOrEmpty(this.m_SessionToken))
 		{
-			this.aj = profile.a(section, StringTable.a(33938));
+			this.m_SessionToken = profile.a(section, StringTable.Get(33938));
 		}
 		// When the profile has no endpoint, this stays null and GetApiEndpoint falls back to the
 		// base endpoint.
-		this.apiEndpoint = profile.a(section, StringTable.a(34175));
+		this.apiEndpoint = profile.a(section, StringTable.Get(34175));
 	}
 
 	/// <summary>
@@ -128,16 +128,16 @@ public class ConfigFileAccount : AccountBase
 		{
 			return false;
 		}
-		section = StringTable.a(34163) + this.SecretKey;
+		section = StringTable.Get(34163) + this.SecretKey;
 		if (!sections.Contains(section))
 		{
 			section = this.SecretKey;
 		}
 		if (!sections.Contains(section))
 		{
-			Log.k(StringTable.a(34122) + this.SecretKey + StringTable.a(34084) + this.AccessKey);
+			Log.Warning(StringTable.Get(34122) + this.SecretKey + StringTable.Get(34084) + this.AccessKey);
 			section = sections[0];
-			Log.j(StringTable.a(34097) + section + StringTable.a(34066));
+			Log.Info(StringTable.Get(34097) + section + StringTable.Get(34066));
 		}
 		return !string.IsNullOrEmpty(section);
 	}
@@ -145,10 +145,10 @@ public class ConfigFileAccount : AccountBase
 	protected override string SerializeAccountData()
 	{
 		StringBuilder stringBuilder = new StringBuilder();
-		stringBuilder.AppendFormat(StringTable.a(34298), RootElementName);
-		stringBuilder.AppendFormat(StringTable.a(34284), AccessKeyElementName, SecurityElement.Escape(this.AccessKey));
-		stringBuilder.AppendFormat(StringTable.a(34284), SecretKeyElementName, SecurityElement.Escape(this.SecretKey));
-		stringBuilder.AppendFormat(StringTable.a(34301), RootElementName);
+		stringBuilder.AppendFormat(StringTable.Get(34298), RootElementName);
+		stringBuilder.AppendFormat(StringTable.Get(34284), AccessKeyElementName, SecurityElement.Escape(this.AccessKey));
+		stringBuilder.AppendFormat(StringTable.Get(34284), SecretKeyElementName, SecurityElement.Escape(this.SecretKey));
+		stringBuilder.AppendFormat(StringTable.Get(34301), RootElementName);
 		// The XML is Base64 encoded as UTF-8. DeserializeAccountData reverses these steps in the
 		// opposite order.
 		return Convert.ToBase64String(new UTF8Encoding().GetBytes(stringBuilder.ToString()));
@@ -161,7 +161,7 @@ public class ConfigFileAccount : AccountBase
 		{
 			return;
 		}
-		XmlElement element = XmlDocuments.c(new UTF8Encoding().GetString(Convert.FromBase64String(_raw_data))).cp_;
+		XmlElement element = XmlDocuments.LoadXmlDocument(new UTF8Encoding().GetString(Convert.FromBase64String(_raw_data))).DocumentElement;
 		if (element[AccessKeyElementName] != null)
 		{
 			// Going through the setters updates lastModified, so the next check will force a
@@ -176,13 +176,13 @@ public class ConfigFileAccount : AccountBase
 
 	public override string TypeSpecificDetailsToHumanReadableString(bool _include_secret_keys)
 	{
-		return StringTable.a(34288) + this.AccessKey + StringTable.a(34247) + this.SecretKey;
+		return StringTable.Get(34288) + this.AccessKey + StringTable.Get(34247) + this.SecretKey;
 	}
 
 	static ConfigFileAccount()
 	{
-		RootElementName = StringTable.a(34267);
-		AccessKeyElementName = StringTable.a(34261);
-		SecretKeyElementName = StringTable.a(34263);
+		RootElementName = StringTable.Get(34267);
+		AccessKeyElementName = StringTable.Get(34261);
+		SecretKeyElementName = StringTable.Get(34263);
 	}
 }

@@ -11,14 +11,14 @@ public class ConfigReader : SyncTaskBase
 
     protected override string InitStatus()
     {
-        return StringTable.a(15752) + target.b + StringTable.a(15768) + target.djk;
+        return StringTable.Get(15752) + target.b + StringTable.Get(15768) + target.djk;
     }
 
-    public ConfigReader(TargetSpec target): base(StringTable.a(12909))
+    public ConfigReader(TargetSpec target): base(StringTable.Get(12909))
     {
         this.target = target;
-        h(StringTable.a(12899), this.target.djk);
-        h(StringTable.a(12922), this.target.b);
+        h(StringTable.Get(12899), this.target.djk);
+        h(StringTable.Get(12922), this.target.b);
     }
 
     public override void Do()
@@ -28,10 +28,10 @@ public class ConfigReader : SyncTaskBase
             return;
         }
         ax();
-        XmlElement documentElement = XmlDocuments.c(ai()).DocumentElement;
+        XmlElement documentElement = XmlDocuments.LoadXmlDocument(ai()).DocumentElement;
         // After Do the target is replaced by the one parsed from the reply, so Config returns the
         // constructor's target only until then.
-        target = TargetSpec.a(documentElement[StringTable.a(12879)]);
-        ay(StringTable.a(12891) + target.b + StringTable.a(12857) + target.djk);
+        target = TargetSpec.a(documentElement[StringTable.Get(12879)]);
+        ay(StringTable.Get(12891) + target.b + StringTable.Get(12857) + target.djk);
     }
 }

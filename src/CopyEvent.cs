@@ -27,7 +27,7 @@ public class CopyEvent : Job
     {
         ax();
         Compare(source, target);
-        ay("Compared " + source.Name + " with " + target.Name);
+        SetStatus("Compared " + source.Name + " with " + target.Name);
     }
 
     private void Compare(FileNode from, FileNode to)

@@ -6,16 +6,16 @@ DelayedDeleteObjectJob : DeleteObjectJob {
        ()
         {
             return  StringTable
-            .a
+            .Get
             (  11899
             )
              + ae_
-             + StringTable.a
+             + StringTable.Get
              (
              11870) + af_ +
-              StringTable.a
+              StringTable.Get
              (11864) + ed.dbc + StringTable
-             .a
+             .Get
              (11861);
        }
     private readonly

@@ -7,16 +7,16 @@ DeleteObjectJob : CancelHandle {
         {
             // The status text is built from the key, bucket and path fields set in the
             // constructor.
-            return StringTable.a
+            return StringTable.Get
             (10695)
                 + ae_    +
-                StringTable.a(
+                StringTable.Get(
                 10660) +
                  af_     +
-                 StringTable.a
+                 StringTable.Get
                  (10662)
                   + ed.dbc +
-                  StringTable.a
+                  StringTable.Get
                   (10659);
        }
 
@@ -44,7 +44,7 @@ DeleteObjectJob : CancelHandle {
         }
         ax ( 
             )     ;
-        i( StringTable.a( 10641
+        i( StringTable.Get( 10641
         )
             ,ed.dbc, SignatureVersion.b
                 == dfa.
@@ -54,8 +54,8 @@ DeleteObjectJob : CancelHandle {
         // delete call has finished.
         aj();
         ay(StringTable.
-             a(10685) + ae_ +
-                 StringTable.a(
+             Get(10685) + ae_ +
+                 StringTable.Get(
                 10647)+af_);
     }
 }

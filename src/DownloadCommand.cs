@@ -5,21 +5,21 @@ public class DownloadCommand : CommandBase
     // Code for Status - for logging
     protected override string InitStatus()
     {
-        return "Get Object Retention. Path: " + bucketName + "/" + key + "?retention&versionId=" + versionId;
+        return "Get Object Retention. Path: " + Bucket + "/" + Key + "?retention&versionId=" + versionId;
     }
 
     public DownloadCommand(string bucketName, EntityBase prefix)
     {
-        this.bucketName = bucketName;
+        this.Bucket = bucketName;
         // A null entity leaves key and versionId null, so status text shows them empty.
         if (prefix == null)
         {
-            this.key = null;
+            this.Key = null;
             this.versionId = null;
         }
         else
         {
-            this.key = prefix.Key;
+            this.Key = prefix.Key;
             this.versionId = prefix.VersionId;
         }
     }
@@ -35,11 +35,11 @@ public class DownloadCommand : CommandBase
 
         ResetRequest();
         ExecuteRequest();
-        SetStatus("Get Object Retention finished. Path: " + bucketName + "/" + key);
+        SetStatus("Get Object Retention finished. Path: " + Bucket + "/" + Key);
     }
 
     public override string ToString()
     {
-        return "GetObjectLegalHold: Path: " + key + ". VersionId: " + versionId + ".";
+        return "GetObjectLegalHold: Path: " + Key + ". VersionId: " + versionId + ".";
     }
 }

@@ -24,13 +24,13 @@ public class DownloadTask : ComponentBase
     // Code for Status - for logging.
     protected override string InitStatus()
     {
-        return "List uploads in " + bucketName + " bucket. Prefix: " + key;
+        return "List uploads in " + Bucket + " bucket. Prefix: " + Key;
     }
 
     public DownloadTask(string bucketName, EntityBase prefix)
     {
-        this.bucketName = bucketName;
-        this.key = prefix != null ? prefix.Key : null;
+        this.Bucket = bucketName;
+        this.Key = prefix != null ? prefix.Key : null;
         this.versionId = prefix != null ? prefix.VersionId : null;
     }
 
@@ -73,7 +73,7 @@ public class DownloadTask : ComponentBase
         // page.
         marker = Response.nextMarker;
 
-        SetStatus("List uploads in " + bucketName + " bucket finished. Prefix: " + key);
+        SetStatus("List uploads in " + Bucket + " bucket finished. Prefix: " + Key);
     }
 
     private FetchedResponse GetObjectList()

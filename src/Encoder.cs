@@ -8,7 +8,6 @@ public static class Encoder
     public static readonly string RemoteSeparator = "/";
     public static readonly string Delimiter = RemoteSeparator;
     public static readonly string LocalSeparator = Path.DirectorySeparatorChar.ToString();
-    public static readonly string cyt = LocalSeparator;
 
     public static bool IsFolderPath(string key)
     {

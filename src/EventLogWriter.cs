@@ -6,7 +6,7 @@ using System.Diagnostics;
 /// </summary>
 public static class EventLogWriter
 {
-    public static readonly string EventSourceName = StringTable.a(43689);
+    public static readonly string EventSourceName = StringTable.Get(43689);
 
     public static void LogException(Exception exception)
     {

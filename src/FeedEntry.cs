@@ -35,39 +35,39 @@ public class FeedEntry
     public static FeedEntry FromXml(XmlNode node)
     {
         FeedEntry entry = new FeedEntry();
-        XmlElement xmlElement = node[StringTable.a(12455)];
+        XmlElement xmlElement = node[StringTable.Get(12455)];
         if (xmlElement != null)
         {
-            entry.identifier = node[StringTable.a(12455)].InnerText;
+            entry.identifier = node[StringTable.Get(12455)].InnerText;
         }
-        XmlElement xmlElement2 = node[StringTable.a(12450)];
+        XmlElement xmlElement2 = node[StringTable.Get(12450)];
         if (xmlElement2 != null)
         {
-            entry.author = node[StringTable.a(12450)].InnerText;
+            entry.author = node[StringTable.Get(12450)].InnerText;
         }
-        if (node[StringTable.a(12478)] != null)
+        if (node[StringTable.Get(12478)] != null)
         {
-            entry.title = node[StringTable.a(12478)].InnerText;
+            entry.title = node[StringTable.Get(12478)].InnerText;
         }
-        if (node[StringTable.a(12465)] != null)
+        if (node[StringTable.Get(12465)] != null)
         {
             // Percent-escapes are decoded, so %20 becomes a space; the public constructor stores
             // url as given.
-            entry.url = Uri.UnescapeDataString(node[StringTable.a(12465)].InnerText);
+            entry.url = Uri.UnescapeDataString(node[StringTable.Get(12465)].InnerText);
         }
-        if (node[StringTable.a(12440)] != null)
+        if (node[StringTable.Get(12440)] != null)
         {
-            entry.published = DateTime.Parse(node[StringTable.a(12440)].InnerText, System.Globalization.CultureInfo.InvariantCulture);
+            entry.published = DateTime.Parse(node[StringTable.Get(12440)].InnerText, System.Globalization.CultureInfo.InvariantCulture);
         }
-        if (node[StringTable.a(12653)] != null)
+        if (node[StringTable.Get(12653)] != null)
         {
-            entry.category = node[StringTable.a(12653)].InnerText;
+            entry.category = node[StringTable.Get(12653)].InnerText;
         }
         return entry;
     }
 
     public override string ToString()
     {
-        return string.Format(StringTable.a(12650), identifier, author, title, url, published, category);
+        return string.Format(StringTable.Get(12650), identifier, author, title, url, published, category);
     }
 }

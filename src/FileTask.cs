@@ -11,15 +11,15 @@ public class FileTask : jn
 		{
 			return base.InitStatus();
 		}
-		return (!this.eg) ? (StringTable.a(5561) + this.em + StringTable.a(5513) + this.ae_ + StringTable.a(5508) + this.af_) : (StringTable.a(5510) + this.em);
+		return (!this.eg) ? (StringTable.Get(5561) + this.em + StringTable.Get(5513) + this.Bucket + StringTable.Get(5508) + this.Key) : (StringTable.Get(5510) + this.em);
 	}
 
 	public FileTask(string bucket, string myKey, string filePath)
 	{
-		this.ae_ = bucket;
-		this.af_ = myKey;
+		this.Bucket = bucket;
+		this.Key = myKey;
 		this.em = filePath;
-		this.ah_ = filePath;
+		this.Name = filePath;
 		try
 		{
 			// A size read failure here is ignored; Do reads the size again before uploading.
@@ -36,7 +36,7 @@ public class FileTask : jn
 		bool flag = this.ShouldFileBeProcessed;
 		if (!flag)
 		{
-			this.av(StringTable.a(5529) + this.ae_ + StringTable.a(5527) + this.af_ + StringTable.a(5521));
+			this.SetStatus(StringTable.Get(5529) + this.Bucket + StringTable.Get(5527) + this.Key + StringTable.Get(5521));
 			return;
 		}
 		// Size is re-read at run time because the file may have changed since construction.
@@ -64,11 +64,11 @@ public class FileTask : jn
 			if (!this.ek)
 			{
 				this.e();
-				this.bf = FileInfoReader.o(this.ah_);
+				this.bf = FileInfoReader.o(this.Name);
 			}
 		}
 		// Header and body are set before base.Do sends the request.
-		this.n(StringTable.a(10877), global::aj.a(this.af_));
+		this.n(StringTable.Get(10877), global::aj.a(this.Key));
 		this.h(this.em);
 		base.Do();
 		if (this.dex)
@@ -76,11 +76,11 @@ public class FileTask : jn
 			return;
 		}
 		this.g();
-		this.ay(StringTable.a(10864) + this.em + StringTable.a(10841) + this.ae_ + StringTable.a(5527) + this.af_);
+		this.SetStatus(StringTable.Get(10864) + this.em + StringTable.Get(10841) + this.Bucket + StringTable.Get(5527) + this.Key);
 	}
 
 	public override string ToString()
 	{
-		return StringTable.a(10836) + this.ah_ + StringTable.a(10791) + this.ae_ + StringTable.a(10785) + this.af_;
+		return StringTable.Get(10836) + this.Name + StringTable.Get(10791) + this.Bucket + StringTable.Get(10785) + this.Key;
 	}
 }

@@ -9,14 +9,14 @@ public class FileTransferTask : SyncTaskBase
 
     protected override string InitStatus()
     {
-        return StringTable.a(12850) + target.b + StringTable.a(12829) + target.djk;
+        return StringTable.Get(12850) + target.b + StringTable.Get(12829) + target.djk;
     }
 
-    public FileTransferTask(TargetSpec target): base(StringTable.a(12822))
+    public FileTransferTask(TargetSpec target): base(StringTable.Get(12822))
     {
         this.target = target;
-        h(StringTable.a(13050), this.target.djk);
-        h(StringTable.a(13025), this.target.b);
+        h(StringTable.Get(13050), this.target.djk);
+        h(StringTable.Get(13025), this.target.b);
     }
 
     public override void Do()
@@ -28,6 +28,6 @@ public class FileTransferTask : SyncTaskBase
         ax();
         // The value ai returns is never read, and the target stays as passed to the constructor.
         ai();
-        ay(StringTable.a(13005) + target.b + StringTable.a(13008) + target.djk);
+        ay(StringTable.Get(13005) + target.b + StringTable.Get(13008) + target.djk);
     }
 }

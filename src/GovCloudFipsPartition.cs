@@ -35,20 +35,20 @@ public class GovCloudFipsPartition : GovCloudPartition
 
 	public override string GetApiEndpoint(string _region_code)
 	{
-		return StringTable.a(34503) + _region_code + StringTable.a(34526);
+		return StringTable.Get(34503) + _region_code + StringTable.Get(34526);
 	}
 
 	private readonly Region[] regions = new Region[]
 	{
 		new Region
 		{
-			Region2 = StringTable.a(34479),
-			Code = StringTable.a(34493)
+			Region2 = StringTable.Get(34479),
+			Code = StringTable.Get(34493)
 		},
 		new Region
 		{
-			Region2 = StringTable.a(34433),
-			Code = StringTable.a(34455)
+			Region2 = StringTable.Get(34433),
+			Code = StringTable.Get(34455)
 		}
 	};
 }

@@ -14,7 +14,7 @@ public class GovCloudPartition : StorageAccount
 	{
 		get
 		{
-			return StringTable.a(34431);
+			return StringTable.Get(34431);
 		}
 	}
 
@@ -45,7 +45,7 @@ public class GovCloudPartition : StorageAccount
 	public override string GetApiEndpoint(string _region_code)
 	{
 		// The endpoint is a prefix, the region code and then a suffix, with no check of the code.
-		return StringTable.a(34374) + _region_code + StringTable.a(34370);
+		return StringTable.Get(34374) + _region_code + StringTable.Get(34370);
 	}
 
 	/// <summary>
@@ -60,7 +60,7 @@ public class GovCloudPartition : StorageAccount
 	public override string TypeSpecificDetailsToHumanReadableString(bool _include_secret_keys)
 	{
 		// Masking uses fixed lengths of 20 and 40 stars, so the real key length is never revealed.
-		return StringTable.a(34387) + ((!_include_secret_keys) ? new string('*', 20) : base.AccessKey) + StringTable.a(34337) + ((!_include_secret_keys) ? new string('*', 40) : base.SecretKey);
+		return StringTable.Get(34387) + ((!_include_secret_keys) ? new string('*', 20) : base.AccessKey) + StringTable.Get(34337) + ((!_include_secret_keys) ? new string('*', 40) : base.SecretKey);
 	}
 
 	/// <summary>
@@ -71,13 +71,13 @@ public class GovCloudPartition : StorageAccount
 	{
 		new Region
 		{
-			Region2 = StringTable.a(34317),
-			Code = StringTable.a(34307)
+			Region2 = StringTable.Get(34317),
+			Code = StringTable.Get(34307)
 		},
 		new Region
 		{
-			Region2 = StringTable.a(34536),
-			Code = StringTable.a(34558)
+			Region2 = StringTable.Get(34536),
+			Code = StringTable.Get(34558)
 		}
 	};
 }

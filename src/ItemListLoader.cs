@@ -4,7 +4,7 @@ public class ItemListLoader : Job
 {
 	protected override string InitStatus()
 	{
-		return StringTable.a(10410) + this.ae_;
+		return StringTable.Get(10410) + this.Bucket;
 	}
 
 	public eh[] Items
@@ -19,8 +19,8 @@ public class ItemListLoader : Job
 
 	public ItemListLoader(string bucket)
 	{
-		this.ae_ = bucket;
-		this.g(StringTable.a(10379));
+		this.Bucket = bucket;
+		this.g(StringTable.Get(10379));
 	}
 
 	public override void Do()
@@ -39,24 +39,24 @@ public class ItemListLoader : Job
 			// is not sent.
 			if (!string.IsNullOrEmpty(result.d))
 			{
-				this.h(StringTable.a(10371), result.d);
+				this.h(StringTable.Get(10371), result.d);
 			}
 			else
 			{
-				this.j(StringTable.a(10371));
+				this.j(StringTable.Get(10371));
 			}
 			if (!string.IsNullOrEmpty(result.e))
 			{
-				this.h(StringTable.a(10388), result.e);
+				this.h(StringTable.Get(10388), result.e);
 			}
 			else
 			{
-				this.j(StringTable.a(10388));
+				this.j(StringTable.Get(10388));
 			}
 			result = eg.a(this.ai());
 			this.er.AddRange(result.i);
 		}
 		while (result.g && !this.dex);
-		this.ay(string.Format(StringTable.a(10599), this.er.Count, this.ae_));
+		this.SetStatus(string.Format(StringTable.Get(10599), this.er.Count, this.Bucket));
 	}
 }

@@ -13,7 +13,7 @@ using System.Xml;
 /// </summary>
 public class Job
 {
-    public JobState del;
+    public JobState State;
     public WorkerPool dem;
     public int det = 2;
     public int deu;
@@ -21,9 +21,9 @@ public class Job
     public bool ad_ = true;
     public bool deh;
     public bool dei;
-    public string dfb;
-    public string dfc;
-    public EventHandler ded;
+    public string ErrorType;
+    public string ErrorMessage;
+    public EventHandler Completed;
     public EventHandler Started;
     public string Status;
     public string Name;
@@ -36,67 +36,14 @@ public class Job
     private string bodyFile;
     private byte[] body;
 
-    public EventHandler Completed
-    {
-        get { return ded; }
-        set { ded = value; }
-    }
-
-    public string ErrorType
-    {
-        get { return dfb; }
-        set { dfb = value; }
-    }
-
-    public string ErrorMessage
-    {
-        get { return dfc; }
-        set { dfc = value; }
-    }
-
     public bool HasFailed
     {
-        get { return del == JobState.f; }
+        get { return State == JobState.Failed; }
     }
 
     public string ai_
     {
         get { return ToString(); }
-    }
-
-    public string ak_
-    {
-        get { return Status; }
-    }
-
-    protected string ae_
-    {
-        get { return Bucket; }
-        set { Bucket = value; }
-    }
-
-    protected string af_
-    {
-        get { return Key; }
-        set { Key = value; }
-    }
-
-    protected string ah_
-    {
-        get { return Name; }
-        set { Name = value; }
-    }
-
-    protected string bucketName
-    {
-        get { return Bucket; }
-        set { Bucket = value; }
-    }
-
-    protected string key
-    {
-        get { return Key; }
-        set { Key = value; }
     }
 
     protected StorageAccount Account
@@ -115,9 +62,9 @@ public class Job
 
     public void Finally()
     {
-        if (ded != null)
+        if (Completed != null)
         {
-            ded(this, EventArgs.Empty);
+            Completed(this, EventArgs.Empty);
         }
     }
 
@@ -139,17 +86,12 @@ public class Job
         Status = status;
     }
 
-    public void ay(string status)
-    {
-        SetStatus(status);
-    }
-
     /// <summary>
     /// A permanent error's final code; the job keeps it as its error type.
     /// </summary>
     public void ba(string errorType)
     {
-        dfb = errorType;
+        ErrorType = errorType;
     }
 
     /// <summary>
@@ -163,8 +105,8 @@ public class Job
         {
             return;
         }
-        dfb = response.StatusCode.ToString();
-        dfc = response.StatusDescription;
+        ErrorType = response.StatusCode.ToString();
+        ErrorMessage = response.StatusDescription;
         try
         {
             var document = new XmlDocument();
@@ -174,11 +116,11 @@ public class Job
             }
             if (document.DocumentElement["Code"] != null)
             {
-                dfb = document.DocumentElement["Code"].InnerText;
+                ErrorType = document.DocumentElement["Code"].InnerText;
             }
             if (document.DocumentElement["Message"] != null)
             {
-                dfc = document.DocumentElement["Message"].InnerText;
+                ErrorMessage = document.DocumentElement["Message"].InnerText;
             }
         }
         catch (XmlException)

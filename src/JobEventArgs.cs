@@ -3,10 +3,4 @@ using System;
 public class JobEventArgs : EventArgs
 {
     public Job Job;
-
-    public Job a
-    {
-        get { return Job; }
-        set { Job = value; }
-    }
 }

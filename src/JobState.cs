@@ -9,7 +9,6 @@ public enum JobState
     c = 2,
     d = 3,
     e = 4,
-    f = 5,
-    Failed = f,
+    Failed = 5,
     g = 6
 }

@@ -20,6 +20,6 @@ public class KeyProvider : Job
         using (Send(CreateRequest("PUT", Bucket, Key, null)))
         {
         }
-        ay("Created folder " + Bucket + "/" + Key);
+        SetStatus("Created folder " + Bucket + "/" + Key);
     }
 }

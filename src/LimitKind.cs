@@ -1,7 +1,5 @@
 public enum LimitKind
 {
     Standard = 0,
-    e = Standard,
-    Archive = 1,
-    f = Archive
+    Archive = 1
 }

@@ -6,15 +6,15 @@ public class LinkSource : SyncTaskBase
 
     protected override string InitStatus()
     {
-        return StringTable.a(12350) + source + StringTable.a(12318);
+        return StringTable.Get(12350) + source + StringTable.Get(12318);
     }
 
     public ModifiedInfo lastFetched = new ModifiedInfo();
 
-    public LinkSource(string source): base(StringTable.a(12315))
+    public LinkSource(string source): base(StringTable.Get(12315))
     {
         this.source = source;
-        h(StringTable.a(12523), this.source);
+        h(StringTable.Get(12523), this.source);
     }
 
     public override void Do()
@@ -33,11 +33,11 @@ public class LinkSource : SyncTaskBase
         catch (WebException ex)
         {
             ao(ex);
-            if (StringTable.a(12514) != dfb)
+            if (StringTable.Get(12514) != dfb)
             {
                 throw;
             }
         }
-        ay(StringTable.a(12529) + source);
+        ay(StringTable.Get(12529) + source);
     }
 }

@@ -22,7 +22,7 @@ ListObjectsJob : CancelHandle {
        ()
         {
             return
-            StringTable.a(10579)
+            StringTable.Get(10579)
             + ed.dbc;
         }
 
@@ -47,7 +47,7 @@ ListObjectsJob : CancelHandle {
             return;
         }
         ax();
-        i(StringTable.a(10545), ed.dbc, SignatureVersion.b == dfa.Signature);
+        i(StringTable.Get(10545), ed.dbc, SignatureVersion.b == dfa.Signature);
         // Each run starts an empty list, so pages from an earlier run are dropped rather than
         // added to.
         pages = new List<Page>();
@@ -62,7 +62,7 @@ ListObjectsJob : CancelHandle {
                 ))
             {
                 h(
-                    StringTable.a(10504)
+                    StringTable.Get(10504)
                     ,
                      response.j
                      );
@@ -70,7 +70,7 @@ ListObjectsJob : CancelHandle {
             else
             {
                 j(
-                    StringTable.a(10504)
+                    StringTable.Get(10504)
                     );
             }
             response = PageResponse.a
@@ -85,7 +85,7 @@ ListObjectsJob : CancelHandle {
         ay
                 ( string.Format
                     (StringTable
-                    .a
+                    .Get
                     ( 10517
                     )
                     ,

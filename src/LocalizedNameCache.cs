@@ -35,7 +35,7 @@ public class LocalizedNameCache {
 
             result = localized;
         } catch (Exception e) {
-            Log.l(StringTable.a(43206) + e.ToString());
+            Log.l(StringTable.Get(43206) + e.ToString());
             result = DefaultName;
         }
         return result;
@@ -45,13 +45,13 @@ public class LocalizedNameCache {
         try {
             // Leading and trailing dots are trimmed and the result is upper-cased; for example,
             // ".txt" becomes "TXT" plus the fixed tail.
-            return FileInfoReader.m(name).Trim('.').ToUpper() + StringTable.a(43197);
+            return FileInfoReader.m(name).Trim('.').ToUpper() + StringTable.Get(43197);
         } catch (Exception e) {
-            Log.l(StringTable.a(43195) + e.ToString());
+            Log.l(StringTable.Get(43195) + e.ToString());
             return DefaultName;
         }
     }
 
-    private static readonly string DefaultName = StringTable.a(43158);
+    private static readonly string DefaultName = StringTable.Get(43158);
     private static readonly Dictionary<string, string> Cache = new Dictionary<string, string>();
 }

@@ -24,19 +24,4 @@ public static class Log
     {
         Error(message);
     }
-
-    public static void j(string message)
-    {
-        Info(message);
-    }
-
-    public static void k(string message)
-    {
-        Warning(message);
-    }
-
-    public static void n(string message)
-    {
-        Info(message);
-    }
 }

@@ -13,12 +13,12 @@ public class ModifiedInfo
 
     public static ModifiedInfo ParseModified(string xml)
     {
-        XmlElement root = XmlDocuments.c(xml).DocumentElement[StringTable.a(12360)];
+        XmlElement root = XmlDocuments.LoadXmlDocument(xml).DocumentElement[StringTable.Get(12360)];
         if (root == null)
         {
             return new ModifiedInfo();
         }
-        XmlNode node = root[StringTable.a(12374)];
+        XmlNode node = root[StringTable.Get(12374)];
         if (node == null)
         {
             return new ModifiedInfo();
@@ -26,7 +26,7 @@ public class ModifiedInfo
         // Unlike the two checks above, a missing inner element or unparsable text throws here.
         return new ModifiedInfo
         {
-            modifiedDate = DateTime.Parse(node[StringTable.a(12325)].InnerText, System.Globalization.CultureInfo.InvariantCulture)
+            modifiedDate = DateTime.Parse(node[StringTable.Get(12325)].InnerText, System.Globalization.CultureInfo.InvariantCulture)
         };
     }
 

@@ -26,6 +26,6 @@ public class NamedEntry : Job
         {
             File.Delete(Name);
         }
-        ay("Deleted " + Name);
+        SetStatus("Deleted " + Name);
     }
 }

@@ -4,17 +4,17 @@ public class NamedStep : SyncTaskBase
 
     protected override string InitStatus()
     {
-        return StringTable.a(12965) + name + StringTable.a(12932);
+        return StringTable.Get(12965) + name + StringTable.Get(12932);
     }
 
     /// <summary>
     /// Only name is kept, for status text; value is handed to h and not stored.
     /// </summary>
-    public NamedStep(string name, string value): base(StringTable.a(12929))
+    public NamedStep(string name, string value): base(StringTable.Get(12929))
     {
         this.name = name;
-        h(StringTable.a(13157), name);
-        h(StringTable.a(12946), value);
+        h(StringTable.Get(13157), name);
+        h(StringTable.Get(12946), value);
     }
 
     public override void Do()
@@ -25,6 +25,6 @@ public class NamedStep : SyncTaskBase
         }
         ax();
         ai();
-        ay(StringTable.a(13180) + name);
+        ay(StringTable.Get(13180) + name);
     }
 }

@@ -21,7 +21,7 @@ public class NodeEvent : Job
     {
         ax();
         Load(node);
-        ay("Read " + node.Name);
+        SetStatus("Read " + node.Name);
     }
 
     private static void Load(FileNode folder)

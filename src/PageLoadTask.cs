@@ -2,7 +2,7 @@ public class PageLoadTask : Job
 {
 
     public ParsedDocument Document { get { return document; } private set { document = value; } }
-    protected override string InitStatus() { return StringTable.a(63263); }
+    protected override string InitStatus() { return StringTable.Get(63263); }
 
     public override void Do()
     {
@@ -11,7 +11,7 @@ public class PageLoadTask : Job
             ax();
             Document = ParsedDocument.a(ai());
             // Must follow the assignment above so the count reflects the newly parsed document.
-            ay(string.Format(StringTable.a(63460), this.Document.c.Length));
+            SetStatus(string.Format(StringTable.Get(63460), this.Document.c.Length));
         }
 
     }

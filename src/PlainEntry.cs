@@ -19,6 +19,6 @@ public class PlainEntry : Job
     {
         ax();
         Directory.CreateDirectory(Name);
-        ay("Created folder " + Name);
+        SetStatus("Created folder " + Name);
     }
 }

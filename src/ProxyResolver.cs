@@ -16,7 +16,7 @@ public static class ProxyResolver {
                 defaultProxy.Credentials = CredentialCache.DefaultNetworkCredentials;
                 return defaultProxy;
             }
-            Log.k(StringTable.a(43711));
+            Log.Warning(StringTable.Get(43711));
             return null;
         case StatusCode.Failure:
             WebProxy customProxy = new WebProxy(AppConfig.br.i.h, AppConfig.br.j.i);
@@ -27,7 +27,7 @@ public static class ProxyResolver {
             }
             return customProxy;
         default:
-            Log.k(StringTable.a(43863));
+            Log.Warning(StringTable.Get(43863));
             break;
         }
         return null;

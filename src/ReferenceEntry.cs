@@ -30,6 +30,6 @@ public class ReferenceEntry : Job
         {
             stream.CopyTo(file);
         }
-        ay("Downloaded " + Bucket + "/" + Key + " to " + Name);
+        SetStatus("Downloaded " + Bucket + "/" + Key + " to " + Name);
     }
 }

@@ -8,24 +8,24 @@ public class Region : Coefficients
 {
     public Region()
     {
-        this.Category = SignatureVersion.b;
+        this.Category = SignatureVersion.V4;
         this.Factors = new System.Collections.Generic.Dictionary<LimitKind, System.Collections.Generic.Dictionary<Factor, float>>
         {
             {
-                LimitKind.e,
+                LimitKind.Standard,
                 new System.Collections.Generic.Dictionary<Factor, float>
                 {
-                    { Factor.a, 0.039f },
-                    { Factor.b, 0.013f },
-                    { Factor.c, 0.00325f }
+                    { Factor.Base, 0.039f },
+                    { Factor.Request, 0.013f },
+                    { Factor.Retrieval, 0.00325f }
                 }
             },
             {
-                LimitKind.f,
+                LimitKind.Archive,
                 new System.Collections.Generic.Dictionary<Factor, float>
                 {
-                    { Factor.b, 0.026f },
-                    { Factor.c, 0.00034f }
+                    { Factor.Request, 0.026f },
+                    { Factor.Retrieval, 0.00034f }
                 }
             }
         };

@@ -6,17 +6,17 @@ public abstract class ReporterBase : ComponentBase {
         Scope = scope;
     }
     protected void ReportException(System.Exception exception, string name) {
-        dfb = exception.GetType().ToString();
-        dfc = exception.Message;
-        this.RaiseNotification(ak_, name);
+        ErrorType = exception.GetType().ToString();
+        ErrorMessage = exception.Message;
+        this.RaiseNotification(Status, name);
     }
     /// <summary>
-    /// A name containing Encoder.cyt becomes a ScopedNotification; any other name becomes a
+    /// A name containing Encoder.LocalSeparator becomes a ScopedNotification; any other name becomes a
     /// DirectoryNode.
     /// </summary>
     protected void RaiseNotification(string text, string name) {
         FileNode node;
-        if (name.Contains(Encoder.cyt)) {
+        if (name.Contains(Encoder.LocalSeparator)) {
             node = new ScopedNotification(name);
         } else {
             node = new DirectoryNode(name);

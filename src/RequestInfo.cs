@@ -67,6 +67,6 @@ public class RequestInfo : Job
         }
         while (token != null && !dex);
         Items = items;
-        ay("Listed " + items.Count + " items in " + Bucket + "/" + prefix);
+        SetStatus("Listed " + items.Count + " items in " + Bucket + "/" + prefix);
     }
 }

@@ -16,9 +16,9 @@ public class RequestSigner {
         seconds = ToUnixSeconds(time);
         // The value is whole seconds because ToUnixSeconds truncates, so the text has no fraction.
         timestamp = seconds.ToString();
-        payload = StringTable.a(44020) + timestamp + StringTable.a(43981) + path + StringTable.a(43982) + query;
+        payload = StringTable.Get(44020) + timestamp + StringTable.Get(43981) + path + StringTable.Get(43982) + query;
         signature = Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(payload)));
-        return String.Format(StringTable.a(43976), b.t.AccessKey, timestamp, Uri.EscapeDataString(signature));
+        return String.Format(StringTable.Get(43976), b.t.AccessKey, timestamp, Uri.EscapeDataString(signature));
     }
 
     public static string BuildRequestUrl(string region, string bucket, string objectKey, int nonce, string host) {
@@ -26,35 +26,35 @@ public class RequestSigner {
         string signature;
         var account = b.t;
         var now = DateTime.Now;
-        var contentHash = StringTable.a(43966);
+        var contentHash = StringTable.Get(43966);
         // When the host does not already begin with the bucket, the bucket goes into the path
         // instead of the host name.
-        var withoutBucketPrefix = !host.StartsWith(bucket + StringTable.a(43913));
-        var hostName = withoutBucketPrefix ? account.GetApiEndpoint(region) : bucket + StringTable.a(43913) + account.GetApiEndpoint(region);
+        var withoutBucketPrefix = !host.StartsWith(bucket + StringTable.Get(43913));
+        var hostName = withoutBucketPrefix ? account.GetApiEndpoint(region) : bucket + StringTable.Get(43913) + account.GetApiEndpoint(region);
         var hostParameters = new SortedDictionary<string, string> {
-                { StringTable.a(43915), hostName }
+                { StringTable.Get(43915), hostName }
             };
         // Sorted dictionaries keep the header order fixed, which both the signature and the final
         // query depend on.
         var headers = new SortedDictionary<string, string> {
-                { StringTable.a(43910), StringTable.a(43926) },
-                { StringTable.a(43105), String.Format(StringTable.a(43120), account.AccessKey, ai.i(now), region) },
-                { StringTable.a(43052), ai.g(now) },
-                { StringTable.a(43041), nonce.ToString() },
-                { StringTable.a(43063), StringTable.a(43915) }
+                { StringTable.Get(43910), StringTable.Get(43926) },
+                { StringTable.Get(43105), String.Format(StringTable.Get(43120), account.AccessKey, ai.i(now), region) },
+                { StringTable.Get(43052), ai.g(now) },
+                { StringTable.Get(43041), nonce.ToString() },
+                { StringTable.Get(43063), StringTable.Get(43915) }
             };
 
         // The token header is added only when a session token is present.
         if (!String.IsNullOrEmpty(account.Token)) {
-            headers.Add(StringTable.a(43011), Uri.EscapeDataString(account.Token));
+            headers.Add(StringTable.Get(43011), Uri.EscapeDataString(account.Token));
         }
 
         var path = withoutBucketPrefix ? bucket + Encoder.cys + objectKey : objectKey;
         uri = new Uri(Uri.UriSchemeHttps + Uri.SchemeDelimiter + hostName + Encoder.cys + path);
-        signature = HexEncoder.ToHexString(cz.k(account, region, StringTable.a(43246), StringTable.a(43243), uri, headers, now, hostParameters, contentHash));
+        signature = HexEncoder.ToHexString(cz.k(account, region, StringTable.Get(43246), StringTable.Get(43243), uri, headers, now, hostParameters, contentHash));
         // The signature is added after it is computed, so it is not part of what it signs.
-        headers.Add(StringTable.a(43239), signature);
-        return StringTable.a(43255) + cz.a(headers);
+        headers.Add(StringTable.Get(43239), signature);
+        return StringTable.Get(43255) + cz.a(headers);
     }
 
     private static double ToUnixSeconds(DateTime time) {

@@ -40,6 +40,6 @@ public class ScanEvent : Job
                 file.StorageClass = item.StorageClass;
             }
         }
-        ay("Scanned " + node.Name);
+        SetStatus("Scanned " + node.Name);
     }
 }

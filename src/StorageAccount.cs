@@ -43,9 +43,9 @@ public abstract class StorageAccount
 
     private string sigV2Endpoint;
 
-    private SignatureVersion signature = SignatureVersion.b;
+    private SignatureVersion signature = SignatureVersion.V4;
 
-    private AddressingStyle addressingModel = AddressingStyle.b;
+    private AddressingStyle addressingModel = AddressingStyle.VirtualHosted;
 
     public static event CredentialsRequestHandler CredentialsRequested;
 
@@ -100,7 +100,7 @@ public abstract class StorageAccount
         // neither ask again nor report a failure. Keys that already open need no prompt.
         if (this.CredentialsMissing && (CredentialsRequested == null || DecryptionFailed == null))
         {
-            Log.k(StringTable.a(35403));
+            Log.Warning(StringTable.Get(35403));
             return false;
         }
 
@@ -170,7 +170,7 @@ public abstract class StorageAccount
         get { return this.Region != DefaultRegionName; }
     }
 
-    private static readonly string DefaultRegionName = StringTable.a(36399);
+    private static readonly string DefaultRegionName = StringTable.Get(36399);
 
     protected virtual string Tag
     {
@@ -248,7 +248,7 @@ public abstract class StorageAccount
                     return new SsoAccount();
                 }
         }
-        Log.k(StringTable.a(35346) + type);
+        Log.Warning(StringTable.Get(35346) + type);
         return new DefaultAccount();
     }
 
@@ -277,20 +277,20 @@ public abstract class StorageAccount
 
     public virtual string IamEndpoint
     {
-        get { return StringTable.a(35523); }
-        set { throw new NotImplementedException(StringTable.a(35501)); }
+        get { return StringTable.Get(35523); }
+        set { throw new NotImplementedException(StringTable.Get(35501)); }
     }
 
     public virtual string StsEndpoint
     {
-        get { return StringTable.a(35511); }
-        set { throw new NotImplementedException(StringTable.a(35457)); }
+        get { return StringTable.Get(35511); }
+        set { throw new NotImplementedException(StringTable.Get(35457)); }
     }
 
     public virtual string IamEndpointScheme
     {
         get { return Uri.UriSchemeHttps; }
-        set { throw new NotImplementedException(StringTable.a(35691)); }
+        set { throw new NotImplementedException(StringTable.Get(35691)); }
     }
 
     public abstract bool CloudFrontSupported
@@ -343,7 +343,7 @@ public abstract class StorageAccount
 
         if (null == found)
         {
-            Log.k(StringTable.a(35659) + code);
+            Log.Warning(StringTable.Get(35659) + code);
             return DefaultRegion.Region2;
         }
 
@@ -356,7 +356,7 @@ public abstract class StorageAccount
 
         if (null == found)
         {
-            Log.k(StringTable.a(35647) + name);
+            Log.Warning(StringTable.Get(35647) + name);
             return DefaultRegion.Code;
         }
 
@@ -376,7 +376,7 @@ public abstract class StorageAccount
 
         if (null == found)
         {
-            Log.k(StringTable.a(35603) + name);
+            Log.Warning(StringTable.Get(35603) + name);
             return Signature;
         }
 
@@ -393,19 +393,19 @@ public abstract class StorageAccount
 
         if (null == x)
         {
-            Log.k(StringTable.a(35797) + name);
+            Log.Warning(StringTable.Get(35797) + name);
             return float.MaxValue;
         }
 
         if (!x.Factors.ContainsKey(kind))
         {
-            Log.k(StringTable.a(35712) + EnumFormatter.e.a(kind));
+            Log.Warning(StringTable.Get(35712) + EnumFormatter.e.GetLabel(kind));
             return float.MaxValue;
         }
 
         if (!x.Factors[kind].ContainsKey(factor))
         {
-            Log.k(StringTable.a(34889) + EnumNames.b.a(factor));
+            Log.Warning(StringTable.Get(34889) + EnumNames.b.GetLabel(factor));
             return float.MaxValue;
         }
 
@@ -416,96 +416,96 @@ public abstract class StorageAccount
     {
         StringBuilder stringBuilder = new StringBuilder();
 
-        stringBuilder.AppendFormat(StringTable.a(34867), new object[] { EnableSSL.ToString() });
+        stringBuilder.AppendFormat(StringTable.Get(34867), new object[] { EnableSSL.ToString() });
         // Only encrypted keys and a key version are written; plaintext keys never reach the saved
         // settings.
-        stringBuilder.AppendFormat(StringTable.a(34816), new object[] { encryptedSecretKey });
-        stringBuilder.AppendFormat(StringTable.a(35045), new object[] { (int)AccountType });
-        stringBuilder.AppendFormat(StringTable.a(35060), new object[] { SecurityElement.Escape(ProfileName) });
-        stringBuilder.AppendFormat(StringTable.a(35015), new object[] { encryptedAccessKey });
-        stringBuilder.AppendFormat(StringTable.a(34984), new object[] { SecurityElement.Escape(DisplayName) });
-        stringBuilder.Append(StringTable.a(35007));
+        stringBuilder.AppendFormat(StringTable.Get(34816), new object[] { encryptedSecretKey });
+        stringBuilder.AppendFormat(StringTable.Get(35045), new object[] { (int)AccountType });
+        stringBuilder.AppendFormat(StringTable.Get(35060), new object[] { SecurityElement.Escape(ProfileName) });
+        stringBuilder.AppendFormat(StringTable.Get(35015), new object[] { encryptedAccessKey });
+        stringBuilder.AppendFormat(StringTable.Get(34984), new object[] { SecurityElement.Escape(DisplayName) });
+        stringBuilder.Append(StringTable.Get(35007));
         // AccountBase instances never write the token, even when one is set.
         if (!(this is AccountBase) && !string.IsNullOrEmpty(Token))
         {
-            stringBuilder.AppendFormat(StringTable.a(34993), new object[] { Token });
+            stringBuilder.AppendFormat(StringTable.Get(34993), new object[] { Token });
         }
-        stringBuilder.AppendFormat(StringTable.a(34946), new object[] { SecurityElement.Escape(Note) });
-        stringBuilder.AppendFormat(StringTable.a(35169), new object[] { keyVersion.ToString() });
+        stringBuilder.AppendFormat(StringTable.Get(34946), new object[] { SecurityElement.Escape(Note) });
+        stringBuilder.AppendFormat(StringTable.Get(35169), new object[] { keyVersion.ToString() });
         if (!string.IsNullOrEmpty(Alias))
         {
-            stringBuilder.AppendFormat(StringTable.a(35146), new object[] { SecurityElement.Escape(Alias) });
+            stringBuilder.AppendFormat(StringTable.Get(35146), new object[] { SecurityElement.Escape(Alias) });
         }
         if (CustomSettings.Count() > 0)
         {
-            stringBuilder.Append(StringTable.a(35119));
+            stringBuilder.Append(StringTable.Get(35119));
             // Each entry serialises itself, and an empty list writes no wrapping element at all.
             stringBuilder.Append(string.Join(null, CustomSettings.Select(n => n.a())));
-            stringBuilder.Append(StringTable.a(35129));
+            stringBuilder.Append(StringTable.Get(35129));
         }
         if (AccountType.Compatible == AccountType)
         {
-            stringBuilder.AppendFormat(StringTable.a(35082), new object[] { SecurityElement.Escape(SigV2Endpoint) });
+            stringBuilder.AppendFormat(StringTable.Get(35082), new object[] { SecurityElement.Escape(SigV2Endpoint) });
         }
         if (!string.IsNullOrEmpty(Tag))
         {
-            stringBuilder.AppendFormat(StringTable.a(35309), new object[] {
+            stringBuilder.AppendFormat(StringTable.Get(35309), new object[] {
                 SecurityElement.Escape(Tag)
             });
         }
-        stringBuilder.Append(StringTable.a(35298));
+        stringBuilder.Append(StringTable.Get(35298));
 
         return stringBuilder.ToString();
     }
 
     public static StorageAccount FromXml(string xml)
     {
-        var root = XmlDocuments.c(xml).cp_;
+        var root = XmlDocuments.LoadXmlDocument(xml).DocumentElement;
 
         // A missing type element gives default(AccountType); an unknown number is logged by Create
         // and yields a DefaultAccount.
-        StorageAccount account = Create(root[StringTable.a(35319)] != null ? (AccountType)int.Parse(root[StringTable.a(35319)].InnerText) : default(AccountType));
+        StorageAccount account = Create(root[StringTable.Get(35319)] != null ? (AccountType)int.Parse(root[StringTable.Get(35319)].InnerText) : default(AccountType));
 
         // Only ciphertext is read here; the plaintext keys stay null until TryDecryptAccessKeys
         // runs.
-        account.encryptedAccessKey = root[StringTable.a(35314)].InnerText;
-        account.encryptedSecretKey = root[StringTable.a(35268)].InnerText;
-        account.Token = null == root[StringTable.a(35294)] ? null : root[StringTable.a(35294)].InnerText;
+        account.encryptedAccessKey = root[StringTable.Get(35314)].InnerText;
+        account.encryptedSecretKey = root[StringTable.Get(35268)].InnerText;
+        account.Token = null == root[StringTable.Get(35294)] ? null : root[StringTable.Get(35294)].InnerText;
 
-        account.DisplayName = root[StringTable.a(35284)].InnerText;
-        account.ProfileName = root[StringTable.a(35281)].InnerText;
+        account.DisplayName = root[StringTable.Get(35284)].InnerText;
+        account.ProfileName = root[StringTable.Get(35281)].InnerText;
 
-        if (root[StringTable.a(35244)] != null)
+        if (root[StringTable.Get(35244)] != null)
         {
-            account.EnableSSL = bool.Parse(root[StringTable.a(35244)].InnerText);
+            account.EnableSSL = bool.Parse(root[StringTable.Get(35244)].InnerText);
         }
 
-        account.Note = null == root[StringTable.a(35240)] ? null : root[StringTable.a(35240)].InnerText;
+        account.Note = null == root[StringTable.Get(35240)] ? null : root[StringTable.Get(35240)].InnerText;
         // A profile without a version element is read as version 1, which TryDecryptAccessKeys
         // later moves up to version 4.
-        if (string.IsNullOrEmpty(null == root[StringTable.a(35261)] ? null : root[StringTable.a(35261)].InnerText))
+        if (string.IsNullOrEmpty(null == root[StringTable.Get(35261)] ? null : root[StringTable.Get(35261)].InnerText))
         {
             account.keyVersion = 1;
         }
         else
         {
-            account.keyVersion = int.Parse(root[StringTable.a(35261)].InnerText);
+            account.keyVersion = int.Parse(root[StringTable.Get(35261)].InnerText);
         }
-        account.Alias = null == root[StringTable.a(35255)] ? null : root[StringTable.a(35255)].InnerText;
+        account.Alias = null == root[StringTable.Get(35255)] ? null : root[StringTable.Get(35255)].InnerText;
 
-        if (root[StringTable.a(35209)] != null)
+        if (root[StringTable.Get(35209)] != null)
         {
-            account.CustomSettings = root[StringTable.a(35209)].ChildNodes.Cast<XmlNode>().Select(n => PathInfo.b(n)).ToArray();
+            account.CustomSettings = root[StringTable.Get(35209)].ChildNodes.Cast<XmlNode>().Select(n => PathInfo.b(n)).ToArray();
         }
 
         var compatible = account as CompatibleAccount;
 
         if (compatible != null)
         {
-            compatible.SigV2Endpoint = null == root[StringTable.a(35225)] ? null : root[StringTable.a(35225)].InnerText;
+            compatible.SigV2Endpoint = null == root[StringTable.Get(35225)] ? null : root[StringTable.Get(35225)].InnerText;
         }
 
-        account.Tag = null == root[StringTable.a(35216)] ? null : root[StringTable.a(35216)].InnerText;
+        account.Tag = null == root[StringTable.Get(35216)] ? null : root[StringTable.Get(35216)].InnerText;
 
         return account;
     }
@@ -514,30 +514,30 @@ public abstract class StorageAccount
     {
         string text = string.Concat(new string[]
         {
-            StringTable.a(36460),
-            AccountTypeLabels.Instance.a(AccountType),
-            StringTable.a(36460),
+            StringTable.Get(36460),
+            AccountTypeLabels.Instance.GetLabel(AccountType),
+            StringTable.Get(36460),
             new string('-', 40),
-            StringTable.a(36457),
+            StringTable.Get(36457),
             ProfileName,
-            StringTable.a(36448),
+            StringTable.Get(36448),
             DisplayName,
-            StringTable.a(36460)
+            StringTable.Get(36460)
         });
         // Without secrets, the alias is masked with one '*' per character, so only its length
         // shows.
         if (this.Alias != null)
         {
-            text += StringTable.a(36473) + (includeSecrets ? this.Alias : new string('*', this.Alias.Length)) + StringTable.a(36460);
+            text += StringTable.Get(36473) + (includeSecrets ? this.Alias : new string('*', this.Alias.Length)) + StringTable.Get(36460);
         }
 
         return string.Concat(new string[]
         {
             text,
             TypeSpecificDetailsToHumanReadableString(includeSecrets),
-            StringTable.a(36460),
-            this.CustomSettings.Any() ? (StringTable.a(36429) + string.Join<PathInfo>(StringTable.a(36447), from n in CustomSettings select n) + StringTable.a(36460)) : null,
-            string.Format(StringTable.a(36440), new object[]
+            StringTable.Get(36460),
+            this.CustomSettings.Any() ? (StringTable.Get(36429) + string.Join<PathInfo>(StringTable.Get(36447), from n in CustomSettings select n) + StringTable.Get(36460)) : null,
+            string.Format(StringTable.Get(36440), new object[]
             {
                 EnableSSL.ToString()
             })

@@ -13,9 +13,4 @@ public static class StringTable
         int n = (id % Count * 7853 + id / Count * 7919) % Count;
         return new string(new[] { (char)('a' + n / 1296), Digits[n / 36 % 36], Digits[n % 36] });
     }
-
-    public static string a(int id)
-    {
-        return Get(id);
-    }
 }

@@ -46,6 +46,6 @@ public class StsRequest : Job
             Token = credentials["SessionToken"].InnerText,
             Expires = DateTime.Parse(credentials["Expiration"].InnerText, CultureInfo.InvariantCulture)
         };
-        ay("STS " + parameters["Action"] + " finished");
+        SetStatus("STS " + parameters["Action"] + " finished");
     }
 }

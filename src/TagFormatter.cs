@@ -5,6 +5,6 @@ public static class TagFormatter
 {
     public static string Wrap(string text)
     {
-        return StringTable.a(56997) + text + StringTable.a(56981);
+        return StringTable.Get(56997) + text + StringTable.Get(56981);
     }
 }

@@ -4,17 +4,17 @@ public class TokenStep : SyncTaskBase
 
     protected override string InitStatus()
     {
-        return StringTable.a(13139) + token + StringTable.a(13070);
+        return StringTable.Get(13139) + token + StringTable.Get(13070);
     }
 
     /// <summary>
     /// Only token is kept, for status text; value is handed to h and not stored.
     /// </summary>
-    public TokenStep(string token, string value): base(StringTable.a(13067))
+    public TokenStep(string token, string value): base(StringTable.Get(13067))
     {
         this.token = token;
-        h(StringTable.a(13295), token);
-        h(StringTable.a(13076), value);
+        h(StringTable.Get(13295), token);
+        h(StringTable.Get(13076), value);
     }
 
     public override void Do()
@@ -25,6 +25,6 @@ public class TokenStep : SyncTaskBase
         }
         ax();
         ai();
-        ay(StringTable.a(13286) + token);
+        ay(StringTable.Get(13286) + token);
     }
 }

@@ -47,6 +47,6 @@ public class TransferEvent : ReporterBase
                 ReportException(new Exception(job.ErrorMessage), job.Name ?? job.Bucket + Encoder.RemoteSeparator + job.Key);
             }
         }
-        ay("Sync " + source.Name + " to " + target.Name + " finished");
+        SetStatus("Sync " + source.Name + " to " + target.Name + " finished");
     }
 }

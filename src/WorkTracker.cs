@@ -95,7 +95,7 @@ public class WorkTracker
     public string Describe()
     {
         StringBuilder builder = new StringBuilder();
-        builder.Append(StringTable.a(57159));
+        builder.Append(StringTable.Get(57159));
         // Sorting by start offset lists parts in file order; of two parts with the same start,
         // the one added last is listed.
         SortedDictionary<long, string> entries = new SortedDictionary<long, string>();
@@ -108,9 +108,9 @@ public class WorkTracker
         }
         foreach (long key in entries.Keys)
         {
-            builder.AppendFormat(StringTable.a(57129), key, entries[key]);
+            builder.AppendFormat(StringTable.Get(57129), key, entries[key]);
         }
-        builder.Append(StringTable.a(57107));
+        builder.Append(StringTable.Get(57107));
         return builder.ToString();
     }
     public void SetCallback(Callback callback)
@@ -135,6 +135,6 @@ public class WorkTracker
     }
     public static string ReadXmlText(string xml)
     {
-        return XmlDocuments.c(xml).cp_[StringTable.a(57332)].InnerText;
+        return XmlDocuments.LoadXmlDocument(xml).DocumentElement[StringTable.Get(57332)].InnerText;
     }
 }

@@ -133,7 +133,7 @@ public class WorkerPool
             if (JobStarting != null)
                 JobStarting(this, new JobEventArgs
                 {
-                    a = job
+                    Job = job
                 });
 
             ProcessJob(job);
@@ -162,11 +162,11 @@ public class WorkerPool
         {
             try
             {
-                job.del = JobState.c;
+                job.State = JobState.c;
 
                 job.Do();
 
-                job.del = (job.ad_ ? JobState.g : job.del);
+                job.State = (job.ad_ ? JobState.g : job.State);
 
                 job.Finally();
 
@@ -174,8 +174,8 @@ public class WorkerPool
             }
             catch (Exception ex)
             {
-                job.dfb = ex.GetType().ToString();
-                job.dfc = ex.Message;
+                job.ErrorType = ex.GetType().ToString();
+                job.ErrorMessage = ex.Message;
 
                 var webException = ex as WebException;
 
@@ -185,12 +185,12 @@ public class WorkerPool
                 }
                 else if (!(ex is ThreadAbortException) && !(ex.InnerException is ThreadAbortException))
                 {
-                    Log.k(String.Format(StringTable.a(58766), ex, job.ai_));
+                    Log.Warning(String.Format(StringTable.Get(58766), ex, job.ai_));
                 }
 
                 // For these error kinds the job is not retried and goes straight to the final
                 // state below.
-                if (IsTransientError(job.dfb))
+                if (IsTransientError(job.ErrorType))
                     break;
 
                 // Waits for the configured number of seconds before the next attempt.
@@ -200,7 +200,7 @@ public class WorkerPool
             job.deu++;
         }
 
-        job.del = (job.ad_ ? JobState.f : job.del);
+        job.State = (job.ad_ ? JobState.Failed : job.State);
 
         job.Finally();
 
@@ -211,15 +211,15 @@ public class WorkerPool
     {
         job.ao(exception);
 
-        if (StringTable.a(58782).Equals(job.dfb))
+        if (StringTable.Get(58782).Equals(job.ErrorType))
         {
-            job.dfc = job.dfc.Replace(StringTable.a(58769), StringTable.a(64077));
+            job.ErrorMessage = job.ErrorMessage.Replace(StringTable.Get(58769), StringTable.Get(64077));
         }
 
         // For this error kind with both flags set, the second flag is cleared and the method
         // returns before logging and before any change of state, so the next attempt runs as a
         // normal retry.
-        if (StringTable.a(64086).Equals(job.dfb)
+        if (StringTable.Get(64086).Equals(job.ErrorType)
             && job.deh
             && job.dei)
         {
@@ -229,55 +229,55 @@ public class WorkerPool
 
         // Only the last allowed attempt of a permanent error is logged at this level and passed to
         // the job; earlier attempts use the other log level.
-        if (IsPermanentError(job.dfb) && job.deu == job.det)
+        if (IsPermanentError(job.ErrorType) && job.deu == job.det)
         {
-            Log.k(String.Format(StringTable.a(64037), job.ak_, job.ai_));
-            job.ba(job.dfb);
+            Log.Warning(String.Format(StringTable.Get(64037), job.Status, job.ai_));
+            job.ba(job.ErrorType);
         }
         else
         {
-            Log.j(String.Format(StringTable.a(64037), job.ak_, job.ai_));
+            Log.Info(String.Format(StringTable.Get(64037), job.Status, job.ai_));
         }
 
-        if (IsPermanentError(job.dfb) && !job.dex)
-            job.del = JobState.f;
+        if (IsPermanentError(job.ErrorType) && !job.dex)
+            job.State = JobState.Failed;
     }
 
     public static bool IsTransientError(string typeName)
     {
-        return StringTable.a(64245).Equals(typeName) ||
-            StringTable.a(64148).Equals(typeName) ||
-            StringTable.a(64352).Equals(typeName) ||
-            StringTable.a(64002).Equals(typeName) ||
-            StringTable.a(64214).Equals(typeName) ||
-            StringTable.a(64188).Equals(typeName) ||
-            StringTable.a(64350).Equals(typeName) ||
-            StringTable.a(64015).Equals(typeName) ||
-            StringTable.a(64333).Equals(typeName) ||
-            StringTable.a(64170).Equals(typeName) ||
-            StringTable.a(64053).Equals(typeName) ||
-            StringTable.a(64183).Equals(typeName) ||
-            StringTable.a(64192).Equals(typeName) ||
-            StringTable.a(64232).Equals(typeName) ||
-            StringTable.a(64138).Equals(typeName);
+        return StringTable.Get(64245).Equals(typeName) ||
+            StringTable.Get(64148).Equals(typeName) ||
+            StringTable.Get(64352).Equals(typeName) ||
+            StringTable.Get(64002).Equals(typeName) ||
+            StringTable.Get(64214).Equals(typeName) ||
+            StringTable.Get(64188).Equals(typeName) ||
+            StringTable.Get(64350).Equals(typeName) ||
+            StringTable.Get(64015).Equals(typeName) ||
+            StringTable.Get(64333).Equals(typeName) ||
+            StringTable.Get(64170).Equals(typeName) ||
+            StringTable.Get(64053).Equals(typeName) ||
+            StringTable.Get(64183).Equals(typeName) ||
+            StringTable.Get(64192).Equals(typeName) ||
+            StringTable.Get(64232).Equals(typeName) ||
+            StringTable.Get(64138).Equals(typeName);
     }
 
     public static bool IsPermanentError(string typeName)
     {
         // Negated list: any type name outside the listed ones counts as permanent, including names
         // that are not known.
-        return !(StringTable.a(64303).Equals(typeName) ||
-            StringTable.a(64313).Equals(typeName) ||
-            StringTable.a(64304).Equals(typeName) ||
-            StringTable.a(64266).Equals(typeName) ||
-            StringTable.a(64281).Equals(typeName) ||
-            StringTable.a(64492).Equals(typeName) ||
-            StringTable.a(64482).Equals(typeName) ||
-            StringTable.a(64463).Equals(typeName) ||
-            StringTable.a(64471).Equals(typeName) ||
-            StringTable.a(64440).Equals(typeName) ||
-            StringTable.a(64415).Equals(typeName) ||
-            StringTable.a(63610).Equals(typeName));
+        return !(StringTable.Get(64303).Equals(typeName) ||
+            StringTable.Get(64313).Equals(typeName) ||
+            StringTable.Get(64304).Equals(typeName) ||
+            StringTable.Get(64266).Equals(typeName) ||
+            StringTable.Get(64281).Equals(typeName) ||
+            StringTable.Get(64492).Equals(typeName) ||
+            StringTable.Get(64482).Equals(typeName) ||
+            StringTable.Get(64463).Equals(typeName) ||
+            StringTable.Get(64471).Equals(typeName) ||
+            StringTable.Get(64440).Equals(typeName) ||
+            StringTable.Get(64415).Equals(typeName) ||
+            StringTable.Get(63610).Equals(typeName));
     }
 
     public void Clear()
@@ -293,14 +293,14 @@ public class WorkerPool
             {
                 // Each worker gets up to 100 ms to finish on its own, and threads still running
                 // after that are aborted.
-                CollectionExtensions.a(workers.Where(worker => !worker.Join(100)), worker => worker.Abort());
+                CollectionExtensions.ForEach(workers.Where(worker => !worker.Join(100)), worker => worker.Abort());
             }
             catch (ThreadAbortException)
             {
             }
             workers.Clear();
         }
-        Log.n(StringTable.a(63568));
+        Log.Info(StringTable.Get(63568));
     }
 
     public void ClearIfIdle()
@@ -314,13 +314,13 @@ public class WorkerPool
         lock (jobs)
         {
             // State and owner are set under the queue lock, before any worker can dequeue the job.
-            job.del = JobState.b;
+            job.State = JobState.b;
             job.dem = this;
             jobs.Enqueue(job);
             if (JobQueued != null)
                 JobQueued(this, new JobEventArgs
                 {
-                    a = job
+                    Job = job
                 });
         }
 
@@ -330,18 +330,18 @@ public class WorkerPool
 
     public void EnqueueAll(Job[] items)
     {
-        CollectionExtensions.a(items, EnqueueItem);
+        CollectionExtensions.ForEach(items, EnqueueItem);
     }
 
     public void EnqueueWithCallback(Job job, EventHandler callback)
     {
-        job.ded = callback;
+        job.Completed = callback;
         Enqueue(job);
     }
 
     public void EnqueueAllWithCallback(Job[] items, EventHandler callback)
     {
-        CollectionExtensions.a(items, item => EnqueueWithCallback(item, callback));
+        CollectionExtensions.ForEach(items, item => EnqueueWithCallback(item, callback));
     }
 
     public void Defer(Job job, bool hold)
@@ -351,12 +351,12 @@ public class WorkerPool
         if (hold)
         {
             job.dem = this;
-            job.del = JobState.d;
+            job.State = JobState.d;
 
             if (JobQueued != null)
                 JobQueued(this, new JobEventArgs
                 {
-                    a = job
+                    Job = job
                 });
             return;
         }
@@ -376,8 +376,8 @@ public class WorkerPool
             for (int i = 0; i < snapshot.Length; i++)
             {
                 var job = snapshot[i];
-                if (job.del != JobState.e
-                    && job.del != JobState.d)
+                if (job.State != JobState.e
+                    && job.State != JobState.d)
                 {
                     remaining.Enqueue(job);
                 }
@@ -386,7 +386,7 @@ public class WorkerPool
             // Refills the queue in the original order without the jobs in either of the two
             // removed states. The queue object stays, since it is also the lock.
             jobs.Clear();
-            CollectionExtensions.a(remaining, jobs.Enqueue);
+            CollectionExtensions.ForEach(remaining, jobs.Enqueue);
         }
     }
 

@@ -1,14 +1,11 @@
+using System.Xml;
+
 public static class XmlDocuments
 {
-    public static LoadedXmlDocument LoadXmlDocument(string xml)
+    public static XmlDocument LoadXmlDocument(string xml)
     {
-        var document = new LoadedXmlDocument();
+        var document = new XmlDocument();
         document.LoadXml(xml);
         return document;
-    }
-
-    public static LoadedXmlDocument c(string xml)
-    {
-        return LoadXmlDocument(xml);
     }
 }

@@ -20,11 +20,6 @@ public class jn : Job
         dei = true;
     }
 
-    protected void av(string status)
-    {
-        SetStatus(status);
-    }
-
     protected void b()
     {
     }
@@ -47,7 +42,7 @@ public class jn : Job
 
     public override void Do()
     {
-        using (Send(CreateRequest("PUT", ae_, af_, null)))
+        using (Send(CreateRequest("PUT", Bucket, Key, null)))
         {
         }
     }

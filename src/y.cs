@@ -1,7 +1,7 @@
 using System.Xml;
 
 public class ScopedNotification : FileNode {
-    public ScopedNotification(string cm) : base(cm, Encoder.cyt) {
+    public ScopedNotification(string cm) : base(cm, Encoder.LocalSeparator) {
     }
 }
 /// <summary>
@@ -13,8 +13,8 @@ public class ServerProfile {
         get {
             // Address and Location are tested against the same prefix, so the result depends on
             // which one carries it.
-            bool addressMatches = Address.StartsWith(StringTable.a(46779));
-            bool locationMatches = Location.StartsWith(StringTable.a(46779));
+            bool addressMatches = Address.StartsWith(StringTable.Get(46779));
+            bool locationMatches = Location.StartsWith(StringTable.Get(46779));
             // Only the address has the prefix, so the kind is Standard2.
             if (addressMatches && !locationMatches) {
                 return ActionKind.Standard2;
@@ -29,27 +29,27 @@ public class ServerProfile {
     }
     public string ToXml() {
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
-        builder.Append(StringTable.a(46775));
-        builder.AppendFormat(StringTable.a(46771), (object)Platform);
+        builder.Append(StringTable.Get(46775));
+        builder.AppendFormat(StringTable.Get(46771), (object)Platform);
         // Text values are escaped so markup characters cannot break the XML; Platform is written
         // without escaping.
-        builder.AppendFormat(StringTable.a(46724), (object)System.Security.SecurityElement.Escape(Channel));
-        builder.AppendFormat(StringTable.a(46745), (object)System.Security.SecurityElement.Escape(Address));
-        builder.AppendFormat(StringTable.a(46738), (object)System.Security.SecurityElement.Escape(Location));
-        builder.AppendFormat(StringTable.a(46951), (object)System.Security.SecurityElement.Escape(this.Details.a()));
-        builder.Append(StringTable.a(46968));
+        builder.AppendFormat(StringTable.Get(46724), (object)System.Security.SecurityElement.Escape(Channel));
+        builder.AppendFormat(StringTable.Get(46745), (object)System.Security.SecurityElement.Escape(Address));
+        builder.AppendFormat(StringTable.Get(46738), (object)System.Security.SecurityElement.Escape(Location));
+        builder.AppendFormat(StringTable.Get(46951), (object)System.Security.SecurityElement.Escape(this.Details.a()));
+        builder.Append(StringTable.Get(46968));
         return builder.ToString();
     }
     public static ServerProfile FromXml(System.Xml.XmlNode node) {
         // All five child elements are required; a missing one makes the indexer return null and
         // InnerText throws.
-        return new ServerProfile(){Address = node[StringTable.a(46967)].InnerText, Location = node[StringTable.a(46961)].InnerText, Details = Config.b(node[StringTable.a(46963)].InnerText), Platform = node[StringTable.a(46925)].InnerText, Channel = node[StringTable.a(46927)].InnerText};
+        return new ServerProfile(){Address = node[StringTable.Get(46967)].InnerText, Location = node[StringTable.Get(46961)].InnerText, Details = Config.b(node[StringTable.Get(46963)].InnerText), Platform = node[StringTable.Get(46925)].InnerText, Channel = node[StringTable.Get(46927)].InnerText};
     }
     public string Describe() {
-        return StringTable.a(46921) + Platform + StringTable.a(46916) + Channel + StringTable.a(46943) + Address + StringTable.a(46928) + Location + StringTable.a(46880) + ProfileFormatter.b.a(this.Kind) + StringTable.a(46902) + this.Details.c();
+        return StringTable.Get(46921) + Platform + StringTable.Get(46916) + Channel + StringTable.Get(46943) + Address + StringTable.Get(46928) + Location + StringTable.Get(46880) + ProfileFormatter.b.GetLabel(this.Kind) + StringTable.Get(46902) + this.Details.c();
     }
     public string Platform = ContentCodec.b.a().ToLower();
-    public string Channel = StringTable.a(46899);
+    public string Channel = StringTable.Get(46899);
     public string Address = string.Empty;
     public string Location = string.Empty;
     public Config Details = new Config();

@@ -43,7 +43,7 @@ public class CoreRulesTests
         int completed = RunJob(job, out bool result);
 
         Assert.True(result);
-        Assert.Equal(JobState.g, job.del);
+        Assert.Equal(JobState.g, job.State);
         Assert.Equal(3, job.Attempts);
         Assert.Equal(1, completed);
     }
@@ -56,7 +56,7 @@ public class CoreRulesTests
         int completed = RunJob(job, out bool result);
 
         Assert.False(result);
-        Assert.Equal(JobState.f, job.del);
+        Assert.Equal(JobState.Failed, job.State);
         Assert.True(job.HasFailed);
         Assert.Equal(job.det + 1, job.Attempts);
         Assert.Equal(typeof(InvalidOperationException).ToString(), job.ErrorType);
@@ -130,7 +130,7 @@ public class CoreRulesTests
     [InlineData(false, false, ActionKind.Custom)]
     public void ServerProfileKindFollowsWhichSideCarriesTheS3Prefix(bool remoteAddress, bool remoteLocation, ActionKind expected)
     {
-        string prefix = StringTable.a(46779);
+        string prefix = StringTable.Get(46779);
         var profile = new ServerProfile
         {
             Address = (remoteAddress ? prefix + "bucket/" : "/home/user/") + "dir",
@@ -179,7 +179,7 @@ public class CoreRulesTests
         {
             string token = StringTable.Get(id);
             Assert.Matches("^[A-Za-z][A-Za-z0-9]{2}$", token);
-            Assert.Equal(token, StringTable.a(id));
+            Assert.Equal(token, StringTable.Get(id));
             Assert.Equal(token, qp.a(id));
         }
         var clashes = ids.GroupBy(StringTable.Get).Where(g => g.Count() > 1).Select(g => g.Key + ": " + string.Join(", ", g));
@@ -204,9 +204,9 @@ public class CoreRulesTests
     [Fact]
     public void CatalogFallsBackToTheFallbacksLabelThenToItsName()
     {
-        Assert.Equal("Unknown", AccountTypeLabels.Instance.a(AccountType.Unknown));
-        Assert.Equal("Unknown", AccountTypeLabels.Instance.a((AccountType)99));
+        Assert.Equal("Unknown", AccountTypeLabels.Instance.GetLabel(AccountType.Unknown));
+        Assert.Equal("Unknown", AccountTypeLabels.Instance.GetLabel((AccountType)99));
         var catalog = new CatalogBase<AccountType>(new Dictionary<AccountType, string> { { AccountType.Default, "d" } }, AccountType.Default);
-        Assert.Equal("d", catalog.a(AccountType.China));
+        Assert.Equal("d", catalog.GetLabel(AccountType.China));
     }
 }
