@@ -1,4 +1,4 @@
 public class AppSettings
 {
-    public IntSetting ag = new IntSetting(1);
+    public IntSetting RetryDelay = new IntSetting(1);
 }

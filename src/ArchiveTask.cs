@@ -47,7 +47,7 @@ public class ArchiveTask : CancelHandle
 		// A header already set is kept rather than overwritten.
 		if (!this.r(StringTable.Get(10267)))
 		{
-			this.n(StringTable.Get(10267), global::aj.a(this.af_));
+			this.n(StringTable.Get(10267), System.Web.MimeMapping.GetMimeMapping(this.af_));
 		}
 		this.h(this.em);
 		// The item's name comes from the XML response body, so it is only available after the

@@ -10,7 +10,7 @@ public class CommandBase : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
     }
 
     protected void ExecuteRequest()

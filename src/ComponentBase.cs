@@ -23,11 +23,11 @@ public class ComponentBase : Job
     /// </summary>
     protected void Apply_SSE_C_Headers(byte[] customerKey)
     {
-        n("x-amz-server-side-encryption-customer-algorithm", "AES256");
-        n("x-amz-server-side-encryption-customer-key", Convert.ToBase64String(customerKey));
+        SetHeader("x-amz-server-side-encryption-customer-algorithm", "AES256");
+        SetHeader("x-amz-server-side-encryption-customer-key", Convert.ToBase64String(customerKey));
         using (MD5 md5 = MD5.Create())
         {
-            n("x-amz-server-side-encryption-customer-key-MD5", Convert.ToBase64String(md5.ComputeHash(customerKey)));
+            SetHeader("x-amz-server-side-encryption-customer-key-MD5", Convert.ToBase64String(md5.ComputeHash(customerKey)));
         }
     }
 
@@ -54,7 +54,7 @@ public class ComponentBase : Job
 
     protected void handleWebException(WebException exception)
     {
-        ao(exception);
+        ReadErrorReply(exception);
         exceptionType = ErrorType;
     }
 

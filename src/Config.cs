@@ -12,12 +12,12 @@ public class Config
     public bool Preview;
     public bool Force;
 
-    public string a()
+    public string ToConfigString()
     {
         return string.Join(",", new[] { Mode.ToString(), Overwrite.ToString(), Preview.ToString(), Force.ToString() });
     }
 
-    public static Config b(string text)
+    public static Config Parse(string text)
     {
         string[] parts = text.Split(',');
         return new Config
@@ -29,7 +29,7 @@ public class Config
         };
     }
 
-    public string c()
+    public string Describe()
     {
         return "Mode: " + Mode + ", Overwrite: " + Overwrite + ", Preview: " + Preview + ", Force: " + Force;
     }

@@ -73,7 +73,7 @@ public class ConfigFileAccount : AccountBase
 		{
 			// The stored AccessKey is used as a file path, so any change to that file's time since
 			// the last load triggers a reload.
-			return FileInfoReader.p(this.AccessKey) != this.lastModified;
+			return FileInfoReader.GetLastWriteTime(this.AccessKey) != this.lastModified;
 		}
 	}
 
@@ -87,32 +87,32 @@ public class ConfigFileAccount : AccountBase
 		ConfigProfile profile = new ConfigProfile(this.AccessKey);
 		// The file time is recorded before the section lookup, so a file with no usable profile is
 		// not read again until it changes.
-		this.lastModified = FileInfoReader.p(this.AccessKey);
+		this.lastModified = FileInfoReader.GetLastWriteTime(this.AccessKey);
 		string section;
 		if (!this.TryGetProfileSection(profile, out section))
 		{
 			Log.Warning(StringTable.Get(33888) + this.AccessKey);
 			return;
 		}
-		this.m_AccessId = profile.a(section, StringTable.Get(33834));
+		this.m_AccessId = profile.GetValue(section, StringTable.Get(33834));
 		if (string.IsNullOrEmpty(this.m_AccessId))
 		{
 			Log.Warning(StringTable.Get(33844) + this.AccessKey);
 		}
-		this.m_SecretKey = profile.a(section, StringTable.Get(34043));
+		this.m_SecretKey = profile.GetValue(section, StringTable.Get(34043));
 		if (string.IsNullOrEmpty(this.m_SecretKey))
 		{
 			Log.Warning(StringTable.Get(33985) + this.AccessKey);
 		}
 		// A second key name is tried when the first one is missing or empty.
-		this.m_SessionToken = profile.a(section, StringTable.Get(33920));
+		this.m_SessionToken = profile.GetValue(section, StringTable.Get(33920));
 		if (string.IsNullOrEmpty(this.m_SessionToken))
 		{
-			this.m_SessionToken = profile.a(section, StringTable.Get(33938));
+			this.m_SessionToken = profile.GetValue(section, StringTable.Get(33938));
 		}
 		// When the profile has no endpoint, this stays null and GetApiEndpoint falls back to the
 		// base endpoint.
-		this.apiEndpoint = profile.a(section, StringTable.Get(34175));
+		this.apiEndpoint = profile.GetValue(section, StringTable.Get(34175));
 	}
 
 	/// <summary>
@@ -122,7 +122,7 @@ public class ConfigFileAccount : AccountBase
 	private bool TryGetProfileSection(ConfigProfile profile, out string section)
 	{
 		section = null;
-		string[] sections = profile.i_;
+		string[] sections = profile.SectionNames;
 		// A file with no sections gives no profile at all.
 		if (!sections.Any<string>())
 		{

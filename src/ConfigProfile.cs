@@ -9,7 +9,7 @@ using System.IO;
 public class ConfigProfile
 {
     // Section names in file order, without brackets.
-    public string[] i_;
+    public string[] SectionNames;
 
     private readonly Dictionary<string, Dictionary<string, string>> sections = new Dictionary<string, Dictionary<string, string>>();
 
@@ -48,13 +48,13 @@ public class ConfigProfile
                 }
             }
         }
-        this.i_ = names.ToArray();
+        this.SectionNames = names.ToArray();
     }
 
     /// <summary>
     /// The value of key in section, or null when either is missing.
     /// </summary>
-    public string a(string section, string key)
+    public string GetValue(string section, string key)
     {
         Dictionary<string, string> values;
         string value;

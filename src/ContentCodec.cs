@@ -1,4 +1,4 @@
 public static class ContentCodec
 {
-    public static readonly PlatformName b = new PlatformName();
+    public static readonly PlatformName Platform = new PlatformName();
 }

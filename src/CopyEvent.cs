@@ -25,7 +25,7 @@ public class CopyEvent : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         Compare(source, target);
         SetStatus("Compared " + source.Name + " with " + target.Name);
     }

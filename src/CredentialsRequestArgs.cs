@@ -1,10 +1,10 @@
 using System;
 
 /// <summary>
-/// Answer to a request for the master password: b is the password to try, a set means give up.
+/// Answer to a request for the master password: Password is the password to try, Cancel set means give up.
 /// </summary>
 public class CredentialsRequestArgs : EventArgs
 {
-    public bool a;
-    public string b;
+    public bool Cancel;
+    public string Password;
 }

@@ -12,7 +12,7 @@ public static class Crypto
 {
     private static readonly byte[] Magic = Encoding.ASCII.GetBytes("Salted__");
 
-    public static string a(string plain, string password, int version)
+    public static string Encrypt(string plain, string password, int version)
     {
         if (string.IsNullOrEmpty(plain))
         {
@@ -43,7 +43,7 @@ public static class Crypto
     /// <summary>
     /// A wrong password or damaged data gives null, which the caller reads as missing keys.
     /// </summary>
-    public static string b(string cipher, string password, int version)
+    public static string Decrypt(string cipher, string password, int version)
     {
         if (string.IsNullOrEmpty(cipher))
         {

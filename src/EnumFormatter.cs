@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 public static class EnumFormatter
 {
-    public static readonly CatalogBase<LimitKind> e = new CatalogBase<LimitKind>(new Dictionary<LimitKind, string>
+    public static readonly CatalogBase<LimitKind> Instance = new CatalogBase<LimitKind>(new Dictionary<LimitKind, string>
     {
         { LimitKind.Standard, "Standard" },
         { LimitKind.Archive, "Archive" }

@@ -33,7 +33,7 @@ public static class FileInfoReader
     /// <summary>
     /// The size of a file.
     /// </summary>
-    public static long o(string path)
+    public static long GetFileSize(string path)
     {
         return new FileInfo(path).Length;
     }
@@ -41,7 +41,7 @@ public static class FileInfoReader
     /// <summary>
     /// The time a file was last written.
     /// </summary>
-    public static DateTime p(string path)
+    public static DateTime GetLastWriteTime(string path)
     {
         return File.GetLastWriteTime(path);
     }

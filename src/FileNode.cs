@@ -20,8 +20,8 @@ public class FileNode
     public bool IsSkipped;
     public bool IsChecked;
     public bool IsMakePublic;
-    public bool i;
-    public string cvz;
+    public bool IsFailed;
+    public string Message;
     private readonly List<FileNode> children = new List<FileNode>();
 
     public FileNode(string name, string delimiter)

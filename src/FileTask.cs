@@ -2,7 +2,7 @@
 /// Uploads one local file to a bucket under a key; the file path is also kept as the source path
 /// that is re-sized after a rewrite.
 /// </summary>
-public class FileTask : jn
+public class FileTask : UploadJob
 {
 	protected override string InitStatus()
 	{
@@ -11,19 +11,19 @@ public class FileTask : jn
 		{
 			return base.InitStatus();
 		}
-		return (!this.eg) ? (StringTable.Get(5561) + this.em + StringTable.Get(5513) + this.Bucket + StringTable.Get(5508) + this.Key) : (StringTable.Get(5510) + this.em);
+		return (!this.IsFolder) ? (StringTable.Get(5561) + this.FilePath + StringTable.Get(5513) + this.Bucket + StringTable.Get(5508) + this.Key) : (StringTable.Get(5510) + this.FilePath);
 	}
 
 	public FileTask(string bucket, string myKey, string filePath)
 	{
 		this.Bucket = bucket;
 		this.Key = myKey;
-		this.em = filePath;
+		this.FilePath = filePath;
 		this.Name = filePath;
 		try
 		{
 			// A size read failure here is ignored; Do reads the size again before uploading.
-			this.bf = FileInfoReader.o(filePath);
+			this.FileSize = FileInfoReader.GetFileSize(filePath);
 		}
 		catch
 		{
@@ -32,7 +32,7 @@ public class FileTask : jn
 
 	public override void Do()
 	{
-		this.ax();
+		this.BeginWork();
 		bool flag = this.ShouldFileBeProcessed;
 		if (!flag)
 		{
@@ -40,43 +40,43 @@ public class FileTask : jn
 			return;
 		}
 		// Size is re-read at run time because the file may have changed since construction.
-		this.deh = true;
-		this.@as();
-		this.bf = FileInfoReader.o(this.em);
-		if (this.bf > 0L)
+		this.IsSendingBody = true;
+		this.AllowQuietRetry();
+		this.FileSize = FileInfoReader.GetFileSize(this.FilePath);
+		if (this.FileSize > 0L)
 		{
 			try
 			{
 				// On failure the local step is undone before the exception propagates.
-				this.b();
+				this.RewriteFile();
 			}
 			catch
 			{
-				this.f();
+				this.UndoRewrite();
 				throw;
 			}
-			if (this.dex)
+			if (this.IsAborted)
 			{
 				return;
 			}
 			// When that step ran, the upload source becomes the rewritten file, so its size is
 			// refreshed from it.
-			if (!this.ek)
+			if (!this.IsOriginalFile)
 			{
-				this.e();
-				this.bf = FileInfoReader.o(this.Name);
+				this.UseRewrittenFile();
+				this.FileSize = FileInfoReader.GetFileSize(this.Name);
 			}
 		}
 		// Header and body are set before base.Do sends the request.
-		this.n(StringTable.Get(10877), global::aj.a(this.Key));
-		this.h(this.em);
+		this.SetHeader(StringTable.Get(10877), System.Web.MimeMapping.GetMimeMapping(this.Key));
+		this.SetBodyFile(this.FilePath);
 		base.Do();
-		if (this.dex)
+		if (this.IsAborted)
 		{
 			return;
 		}
-		this.g();
-		this.SetStatus(StringTable.Get(10864) + this.em + StringTable.Get(10841) + this.Bucket + StringTable.Get(5527) + this.Key);
+		this.BodySent();
+		this.SetStatus(StringTable.Get(10864) + this.FilePath + StringTable.Get(10841) + this.Bucket + StringTable.Get(5527) + this.Key);
 	}
 
 	public override string ToString()

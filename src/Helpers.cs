@@ -16,7 +16,7 @@ public class Helpers
         {
             return false;
         }
-        global::b.t = account;
+        Accounts.Current = account;
         return true;
     }
 

@@ -1,9 +1,9 @@
 public class IntSetting
 {
-    public int i;
+    public int Value;
 
     public IntSetting(int value)
     {
-        i = value;
+        Value = value;
     }
 }

@@ -29,7 +29,7 @@ public class ItemListLoader : Job
 		{
 			return;
 		}
-		this.ax();
+		this.BeginWork();
 		// The list is replaced on each run so repeated runs never append to old results.
 		this.er = new List<eh>();
 		eg result = new eg();
@@ -39,7 +39,7 @@ public class ItemListLoader : Job
 			// is not sent.
 			if (!string.IsNullOrEmpty(result.d))
 			{
-				this.h(StringTable.Get(10371), result.d);
+				this.SetBodyFile(StringTable.Get(10371), result.d);
 			}
 			else
 			{
@@ -47,7 +47,7 @@ public class ItemListLoader : Job
 			}
 			if (!string.IsNullOrEmpty(result.e))
 			{
-				this.h(StringTable.Get(10388), result.e);
+				this.SetBodyFile(StringTable.Get(10388), result.e);
 			}
 			else
 			{
@@ -56,7 +56,7 @@ public class ItemListLoader : Job
 			result = eg.a(this.ai());
 			this.er.AddRange(result.i);
 		}
-		while (result.g && !this.dex);
+		while (result.g && !this.IsAborted);
 		this.SetStatus(string.Format(StringTable.Get(10599), this.er.Count, this.Bucket));
 	}
 }

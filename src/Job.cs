@@ -7,20 +7,20 @@ using System.Net;
 using System.Xml;
 
 /// <summary>
-/// A unit of work run by WorkerPool. ProcessJob calls Do, retrying up to det more times, keeps the
-/// error type and message of a failure, sets the final state and then calls Finally, which raises
-/// the completion callback. The request members send one signed S3 request for the job's account.
+/// A unit of work run by WorkerPool. ProcessJob calls Do, retrying up to MaxRetries more times,
+/// keeps the error type and message of a failure, sets the final state and then calls Finally,
+/// which raises the completion callback. The request members send one signed S3 request for the job's account.
 /// </summary>
 public class Job
 {
     public JobState State;
-    public WorkerPool dem;
-    public int det = 2;
-    public int deu;
-    public bool dex;
-    public bool ad_ = true;
-    public bool deh;
-    public bool dei;
+    public WorkerPool Owner;
+    public int MaxRetries = 2;
+    public int Attempts;
+    public bool IsAborted;
+    public bool SetsFinalState = true;
+    public bool IsSendingBody;
+    public bool MayRetryQuietly;
     public string ErrorType;
     public string ErrorMessage;
     public EventHandler Completed;
@@ -41,14 +41,14 @@ public class Job
         get { return State == JobState.Failed; }
     }
 
-    public string ai_
+    public string Description
     {
         get { return ToString(); }
     }
 
     protected StorageAccount Account
     {
-        get { return Context ?? global::b.t; }
+        get { return Context ?? Accounts.Current; }
     }
 
     public virtual void Do()
@@ -72,7 +72,7 @@ public class Job
     /// Marks the start of the work: the status becomes the job's opening text and Started is
     /// raised.
     /// </summary>
-    public void ax()
+    public void BeginWork()
     {
         Status = InitStatus();
         if (Started != null)
@@ -89,7 +89,7 @@ public class Job
     /// <summary>
     /// A permanent error's final code; the job keeps it as its error type.
     /// </summary>
-    public void ba(string errorType)
+    public void KeepErrorType(string errorType)
     {
         ErrorType = errorType;
     }
@@ -98,7 +98,7 @@ public class Job
     /// Takes the error code and message from an S3 error reply, or the HTTP status when the reply
     /// has no body (as for HEAD).
     /// </summary>
-    public void ao(WebException exception)
+    public void ReadErrorReply(WebException exception)
     {
         var response = exception.Response as HttpWebResponse;
         if (response == null)
@@ -128,12 +128,12 @@ public class Job
         }
     }
 
-    public void n(string name, string value)
+    public void SetHeader(string name, string value)
     {
         headers[name] = value;
     }
 
-    public void h(string filePath)
+    public void SetBodyFile(string filePath)
     {
         bodyFile = filePath;
     }

@@ -1,14 +1,13 @@
 /// <summary>
-/// Life cycle of a job as WorkerPool sets it: b queued, c running, d held, e removed, f failed,
-/// g finished.
+/// Life cycle of a job as WorkerPool sets it.
 /// </summary>
 public enum JobState
 {
-    a = 0,
-    b = 1,
-    c = 2,
-    d = 3,
-    e = 4,
+    New = 0,
+    Queued = 1,
+    Running = 2,
+    Held = 3,
+    Removed = 4,
     Failed = 5,
-    g = 6
+    Finished = 6
 }

@@ -16,7 +16,7 @@ public class KeyProvider : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         using (Send(CreateRequest("PUT", Bucket, Key, null)))
         {
         }

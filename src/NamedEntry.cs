@@ -17,7 +17,7 @@ public class NamedEntry : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         if (Directory.Exists(Name))
         {
             Directory.Delete(Name, true);

@@ -19,7 +19,7 @@ public class NodeEvent : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         Load(node);
         SetStatus("Read " + node.Name);
     }

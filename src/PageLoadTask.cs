@@ -8,7 +8,7 @@ public class PageLoadTask : Job
     {
         if (!base.w_)
         {
-            ax();
+            BeginWork();
             Document = ParsedDocument.a(ai());
             // Must follow the assignment above so the count reflects the newly parsed document.
             SetStatus(string.Format(StringTable.Get(63460), this.Document.c.Length));

@@ -34,12 +34,12 @@ public class PathInfo
         get { return string.IsNullOrEmpty(Key) ? string.Empty : Encoder.Concat(Key, Encoder.RemoteSeparator); }
     }
 
-    public string a()
+    public string ToXml()
     {
         return "<Path>" + SecurityElement.Escape(ToString()) + "</Path>";
     }
 
-    public static PathInfo b(XmlNode node)
+    public static PathInfo FromXml(XmlNode node)
     {
         return new PathInfo(node.InnerText);
     }

@@ -17,7 +17,7 @@ public class PlainEntry : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         Directory.CreateDirectory(Name);
         SetStatus("Created folder " + Name);
     }

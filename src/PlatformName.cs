@@ -5,7 +5,7 @@ using System;
 /// </summary>
 public class PlatformName
 {
-    public string a()
+    public string GetName()
     {
         return Environment.OSVersion.Platform.ToString();
     }

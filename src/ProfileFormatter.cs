@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 public static class ProfileFormatter
 {
-    public static readonly CatalogBase<ActionKind> b = new CatalogBase<ActionKind>(new Dictionary<ActionKind, string>
+    public static readonly CatalogBase<ActionKind> Instance = new CatalogBase<ActionKind>(new Dictionary<ActionKind, string>
     {
         { ActionKind.Standard1, "Upload" },
         { ActionKind.Standard2, "Download" },

@@ -6,7 +6,7 @@ public static class ProxyResolver {
     /// This returns null when no proxy should be set, and also for unknown modes, which are logged.
     /// </summary>
     public static IWebProxy ResolveProxy() {
-        switch (AppConfig.br.bs) {
+        switch (AppConfig.Settings.bs) {
         case StatusCode.Ok:
             return null;
         case StatusCode.Warning:
@@ -19,11 +19,11 @@ public static class ProxyResolver {
             Log.Warning(StringTable.Get(43711));
             return null;
         case StatusCode.Failure:
-            WebProxy customProxy = new WebProxy(AppConfig.br.i.h, AppConfig.br.j.i);
+            WebProxy customProxy = new WebProxy(AppConfig.Settings.i.h, AppConfig.Settings.j.i);
             // Credentials are attached only when they are enabled and a user name is given;
             // otherwise the proxy is used without any.
-            if (AppConfig.br.k.k && !String.IsNullOrEmpty(AppConfig.br.l.h)) {
-                customProxy.Credentials = new NetworkCredential(AppConfig.br.l.h, AppConfig.br.m.h, AppConfig.br.n.h);
+            if (AppConfig.Settings.k.k && !String.IsNullOrEmpty(AppConfig.Settings.l.h)) {
+                customProxy.Credentials = new NetworkCredential(AppConfig.Settings.l.h, AppConfig.Settings.m.h, AppConfig.Settings.n.h);
             }
             return customProxy;
         default:

@@ -22,7 +22,7 @@ public class ReferenceEntry : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(Name)));
         using (HttpWebResponse response = Send(CreateRequest("GET", Bucket, Key, null)))
         using (Stream stream = response.GetResponseStream())

@@ -21,8 +21,8 @@ public abstract class ReporterBase : ComponentBase {
         } else {
             node = new DirectoryNode(name);
         }
-        node.i = true;
-        node.cvz = text;
+        node.IsFailed = true;
+        node.Message = text;
         // The handler is copied to a local first, so a concurrent unsubscribe cannot null it
         // between the check and the call.
         CompletionHandler handler = Notifier;

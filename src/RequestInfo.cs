@@ -28,7 +28,7 @@ public class RequestInfo : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         var items = new List<EntityBase>();
         string token = null;
         do
@@ -65,7 +65,7 @@ public class RequestInfo : Job
             XmlElement next = document.DocumentElement["NextContinuationToken"];
             token = next == null ? null : next.InnerText;
         }
-        while (token != null && !dex);
+        while (token != null && !IsAborted);
         Items = items;
         SetStatus("Listed " + items.Count + " items in " + Bucket + "/" + prefix);
     }

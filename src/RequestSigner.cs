@@ -12,19 +12,19 @@ public class RequestSigner {
         string timestamp, payload, signature;
         double seconds;
         var hmac = HMAC.Create();
-        hmac.Key = Encoding.ASCII.GetBytes(b.t.SecretKey);
+        hmac.Key = Encoding.ASCII.GetBytes(Accounts.Current.SecretKey);
         seconds = ToUnixSeconds(time);
         // The value is whole seconds because ToUnixSeconds truncates, so the text has no fraction.
         timestamp = seconds.ToString();
         payload = StringTable.Get(44020) + timestamp + StringTable.Get(43981) + path + StringTable.Get(43982) + query;
         signature = Convert.ToBase64String(hmac.ComputeHash(Encoding.ASCII.GetBytes(payload)));
-        return String.Format(StringTable.Get(43976), b.t.AccessKey, timestamp, Uri.EscapeDataString(signature));
+        return String.Format(StringTable.Get(43976), Accounts.Current.AccessKey, timestamp, Uri.EscapeDataString(signature));
     }
 
     public static string BuildRequestUrl(string region, string bucket, string objectKey, int nonce, string host) {
         Uri uri;
         string signature;
-        var account = b.t;
+        var account = Accounts.Current;
         var now = DateTime.Now;
         var contentHash = StringTable.Get(43966);
         // When the host does not already begin with the bucket, the bucket goes into the path

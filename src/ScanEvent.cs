@@ -20,7 +20,7 @@ public class ScanEvent : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         var path = new PathInfo(node.Name);
         var listing = new RequestInfo(path.BucketName, path.KeyWithoutBuket, null);
         listing.Do();

@@ -43,7 +43,7 @@ public static class Signar
     private static void AskMasterPassword(object sender, CredentialsRequestArgs e)
     {
         Console.Write("Master password: ");
-        e.b = Console.ReadLine();
-        e.a = e.b == null;
+        e.Password = Console.ReadLine();
+        e.Cancel = e.Password == null;
     }
 }

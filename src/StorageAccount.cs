@@ -64,13 +64,13 @@ public abstract class StorageAccount
         get { return accessKey; }
         // Setting a key re-encrypts it at once with the current Region and keyVersion, so the
         // encrypted form saved by Describe stays in step with the plaintext.
-        set { accessKey = value == null ? null : value.Trim(); encryptedAccessKey = Crypto.a(accessKey, Region, keyVersion); }
+        set { accessKey = value == null ? null : value.Trim(); encryptedAccessKey = Crypto.Encrypt(accessKey, Region, keyVersion); }
     }
 
     public virtual string SecretKey
     {
         get { return this.secretKey; }
-        set { this.secretKey = value == null ? null : value.Trim(); this.encryptedSecretKey = Crypto.a(this.secretKey, Region, keyVersion); }
+        set { this.secretKey = value == null ? null : value.Trim(); this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, Region, keyVersion); }
     }
 
     public virtual string Token
@@ -93,8 +93,8 @@ public abstract class StorageAccount
             return true;
         }
 
-        accessKey = Crypto.b(encryptedAccessKey, Region, keyVersion);
-        this.secretKey = Crypto.b(this.encryptedSecretKey, Region, keyVersion);
+        accessKey = Crypto.Decrypt(encryptedAccessKey, Region, keyVersion);
+        this.secretKey = Crypto.Decrypt(this.encryptedSecretKey, Region, keyVersion);
 
         // Both handlers must be attached before prompting; without them the loop below could
         // neither ask again nor report a failure. Keys that already open need no prompt.
@@ -104,14 +104,14 @@ public abstract class StorageAccount
             return false;
         }
 
-        // Loops until both keys decrypt to non-empty values or the handler sets args.a, so a
+        // Loops until both keys decrypt to non-empty values or the handler sets args.Cancel, so a
         // handler that never sets it and never supplies a working value keeps this prompting.
         while (this.CredentialsMissing)
         {
             CredentialsRequestArgs args = new CredentialsRequestArgs();
             CredentialsRequested(this, args);
 
-            if (args.a)
+            if (args.Cancel)
             {
                 break;
             }
@@ -119,9 +119,9 @@ public abstract class StorageAccount
             // Each retry re-decrypts the stored ciphertext with the value returned by the handler,
             // which replaces Region; the encrypted fields are never rewritten here, so a wrong
             // value costs only another attempt.
-            Region = args.b;
-            accessKey = Crypto.b(encryptedAccessKey, Region, keyVersion);
-            this.secretKey = Crypto.b(this.encryptedSecretKey, Region, keyVersion);
+            Region = args.Password;
+            accessKey = Crypto.Decrypt(encryptedAccessKey, Region, keyVersion);
+            this.secretKey = Crypto.Decrypt(this.encryptedSecretKey, Region, keyVersion);
 
             if (this.CredentialsMissing)
             {
@@ -135,8 +135,8 @@ public abstract class StorageAccount
         {
             keyVersion = 4;
 
-            encryptedAccessKey = Crypto.a(accessKey, Region, keyVersion);
-            this.encryptedSecretKey = Crypto.a(this.secretKey, Region, keyVersion);
+            encryptedAccessKey = Crypto.Encrypt(accessKey, Region, keyVersion);
+            this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, Region, keyVersion);
         }
 
         return !this.CredentialsMissing;
@@ -155,12 +155,12 @@ public abstract class StorageAccount
 
             if (!string.IsNullOrEmpty(accessKey))
             {
-                encryptedAccessKey = Crypto.a(accessKey, region, keyVersion);
+                encryptedAccessKey = Crypto.Encrypt(accessKey, region, keyVersion);
             }
 
             if (!string.IsNullOrEmpty(this.secretKey))
             {
-                this.encryptedSecretKey = Crypto.a(this.secretKey, region, keyVersion);
+                this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, region, keyVersion);
             }
         }
     }
@@ -399,13 +399,13 @@ public abstract class StorageAccount
 
         if (!x.Factors.ContainsKey(kind))
         {
-            Log.Warning(StringTable.Get(35712) + EnumFormatter.e.GetLabel(kind));
+            Log.Warning(StringTable.Get(35712) + EnumFormatter.Instance.GetLabel(kind));
             return float.MaxValue;
         }
 
         if (!x.Factors[kind].ContainsKey(factor))
         {
-            Log.Warning(StringTable.Get(34889) + EnumNames.b.GetLabel(factor));
+            Log.Warning(StringTable.Get(34889) + EnumNames.Instance.GetLabel(factor));
             return float.MaxValue;
         }
 
@@ -440,7 +440,7 @@ public abstract class StorageAccount
         {
             stringBuilder.Append(StringTable.Get(35119));
             // Each entry serialises itself, and an empty list writes no wrapping element at all.
-            stringBuilder.Append(string.Join(null, CustomSettings.Select(n => n.a())));
+            stringBuilder.Append(string.Join(null, CustomSettings.Select(n => n.ToXml())));
             stringBuilder.Append(StringTable.Get(35129));
         }
         if (AccountType.Compatible == AccountType)
@@ -495,7 +495,7 @@ public abstract class StorageAccount
 
         if (root[StringTable.Get(35209)] != null)
         {
-            account.CustomSettings = root[StringTable.Get(35209)].ChildNodes.Cast<XmlNode>().Select(n => PathInfo.b(n)).ToArray();
+            account.CustomSettings = root[StringTable.Get(35209)].ChildNodes.Cast<XmlNode>().Select(n => PathInfo.FromXml(n)).ToArray();
         }
 
         var compatible = account as CompatibleAccount;

@@ -29,9 +29,9 @@ public class StsRequest : Job
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         ResetRequest();
-        n("Content-Type", "application/x-www-form-urlencoded");
+        SetHeader("Content-Type", "application/x-www-form-urlencoded");
         SetBody(Encoding.UTF8.GetBytes(AwsSignature.CanonicalQuery(parameters)));
         var document = new XmlDocument();
         using (HttpWebResponse response = Send(CreateRequest("POST", Account.StsEndpoint, "/", "/", new Dictionary<string, string>(), "sts", Account.DefaultRegion.Code)))

@@ -32,7 +32,7 @@ public class TransferEvent : ReporterBase
 
     public override void Do()
     {
-        ax();
+        BeginWork();
         if (profile.Details.Preview)
         {
             return;

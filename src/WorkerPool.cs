@@ -156,17 +156,17 @@ public class WorkerPool
 
     public static bool ProcessJob(Job job)
     {
-        // Retries until the attempt counter passes the limit or the stop flag is set. Example: deu
-        // 0 and det 2 allow up to three attempts.
-        while (job.deu <= job.det && !job.dex)
+        // Retries until the attempt counter passes the limit or the stop flag is set. Example:
+        // Attempts 0 and MaxRetries 2 allow up to three attempts.
+        while (job.Attempts <= job.MaxRetries && !job.IsAborted)
         {
             try
             {
-                job.State = JobState.c;
+                job.State = JobState.Running;
 
                 job.Do();
 
-                job.State = (job.ad_ ? JobState.g : job.State);
+                job.State = (job.SetsFinalState ? JobState.Finished : job.State);
 
                 job.Finally();
 
@@ -185,7 +185,7 @@ public class WorkerPool
                 }
                 else if (!(ex is ThreadAbortException) && !(ex.InnerException is ThreadAbortException))
                 {
-                    Log.Warning(String.Format(StringTable.Get(58766), ex, job.ai_));
+                    Log.Warning(String.Format(StringTable.Get(58766), ex, job.Description));
                 }
 
                 // For these error kinds the job is not retried and goes straight to the final
@@ -194,13 +194,13 @@ public class WorkerPool
                     break;
 
                 // Waits for the configured number of seconds before the next attempt.
-                Thread.Sleep(AppConfig.br.ag.i * 1000);
+                Thread.Sleep(AppConfig.Settings.RetryDelay.Value * 1000);
             }
 
-            job.deu++;
+            job.Attempts++;
         }
 
-        job.State = (job.ad_ ? JobState.Failed : job.State);
+        job.State = (job.SetsFinalState ? JobState.Failed : job.State);
 
         job.Finally();
 
@@ -209,7 +209,7 @@ public class WorkerPool
 
     private static void HandleWebException(Job job, WebException exception)
     {
-        job.ao(exception);
+        job.ReadErrorReply(exception);
 
         if (StringTable.Get(58782).Equals(job.ErrorType))
         {
@@ -220,26 +220,26 @@ public class WorkerPool
         // returns before logging and before any change of state, so the next attempt runs as a
         // normal retry.
         if (StringTable.Get(64086).Equals(job.ErrorType)
-            && job.deh
-            && job.dei)
+            && job.IsSendingBody
+            && job.MayRetryQuietly)
         {
-            job.dei = false;
+            job.MayRetryQuietly = false;
             return;
         }
 
         // Only the last allowed attempt of a permanent error is logged at this level and passed to
         // the job; earlier attempts use the other log level.
-        if (IsPermanentError(job.ErrorType) && job.deu == job.det)
+        if (IsPermanentError(job.ErrorType) && job.Attempts == job.MaxRetries)
         {
-            Log.Warning(String.Format(StringTable.Get(64037), job.Status, job.ai_));
-            job.ba(job.ErrorType);
+            Log.Warning(String.Format(StringTable.Get(64037), job.Status, job.Description));
+            job.KeepErrorType(job.ErrorType);
         }
         else
         {
-            Log.Info(String.Format(StringTable.Get(64037), job.Status, job.ai_));
+            Log.Info(String.Format(StringTable.Get(64037), job.Status, job.Description));
         }
 
-        if (IsPermanentError(job.ErrorType) && !job.dex)
+        if (IsPermanentError(job.ErrorType) && !job.IsAborted)
             job.State = JobState.Failed;
     }
 
@@ -314,8 +314,8 @@ public class WorkerPool
         lock (jobs)
         {
             // State and owner are set under the queue lock, before any worker can dequeue the job.
-            job.State = JobState.b;
-            job.dem = this;
+            job.State = JobState.Queued;
+            job.Owner = this;
             jobs.Enqueue(job);
             if (JobQueued != null)
                 JobQueued(this, new JobEventArgs
@@ -350,8 +350,8 @@ public class WorkerPool
         // to the queue.
         if (hold)
         {
-            job.dem = this;
-            job.State = JobState.d;
+            job.Owner = this;
+            job.State = JobState.Held;
 
             if (JobQueued != null)
                 JobQueued(this, new JobEventArgs
@@ -376,8 +376,8 @@ public class WorkerPool
             for (int i = 0; i < snapshot.Length; i++)
             {
                 var job = snapshot[i];
-                if (job.State != JobState.e
-                    && job.State != JobState.d)
+                if (job.State != JobState.Removed
+                    && job.State != JobState.Held)
                 {
                     remaining.Enqueue(job);
                 }

@@ -36,19 +36,19 @@ public class ServerProfile {
         builder.AppendFormat(StringTable.Get(46724), (object)System.Security.SecurityElement.Escape(Channel));
         builder.AppendFormat(StringTable.Get(46745), (object)System.Security.SecurityElement.Escape(Address));
         builder.AppendFormat(StringTable.Get(46738), (object)System.Security.SecurityElement.Escape(Location));
-        builder.AppendFormat(StringTable.Get(46951), (object)System.Security.SecurityElement.Escape(this.Details.a()));
+        builder.AppendFormat(StringTable.Get(46951), (object)System.Security.SecurityElement.Escape(this.Details.ToConfigString()));
         builder.Append(StringTable.Get(46968));
         return builder.ToString();
     }
     public static ServerProfile FromXml(System.Xml.XmlNode node) {
         // All five child elements are required; a missing one makes the indexer return null and
         // InnerText throws.
-        return new ServerProfile(){Address = node[StringTable.Get(46967)].InnerText, Location = node[StringTable.Get(46961)].InnerText, Details = Config.b(node[StringTable.Get(46963)].InnerText), Platform = node[StringTable.Get(46925)].InnerText, Channel = node[StringTable.Get(46927)].InnerText};
+        return new ServerProfile(){Address = node[StringTable.Get(46967)].InnerText, Location = node[StringTable.Get(46961)].InnerText, Details = Config.Parse(node[StringTable.Get(46963)].InnerText), Platform = node[StringTable.Get(46925)].InnerText, Channel = node[StringTable.Get(46927)].InnerText};
     }
     public string Describe() {
-        return StringTable.Get(46921) + Platform + StringTable.Get(46916) + Channel + StringTable.Get(46943) + Address + StringTable.Get(46928) + Location + StringTable.Get(46880) + ProfileFormatter.b.GetLabel(this.Kind) + StringTable.Get(46902) + this.Details.c();
+        return StringTable.Get(46921) + Platform + StringTable.Get(46916) + Channel + StringTable.Get(46943) + Address + StringTable.Get(46928) + Location + StringTable.Get(46880) + ProfileFormatter.Instance.GetLabel(this.Kind) + StringTable.Get(46902) + this.Details.Describe();
     }
-    public string Platform = ContentCodec.b.a().ToLower();
+    public string Platform = ContentCodec.Platform.GetName().ToLower();
     public string Channel = StringTable.Get(46899);
     public string Address = string.Empty;
     public string Location = string.Empty;

@@ -17,7 +17,7 @@ public class AccountTests : IDisposable
 
     public AccountTests()
     {
-        AppConfig.br.ag.i = 0;
+        AppConfig.Settings.RetryDelay.Value = 0;
     }
 
     public void Dispose()
@@ -33,7 +33,7 @@ public class AccountTests : IDisposable
     /// <summary>A stored account of this kind; keys (when given) encrypted with the password under the key version.</summary>
     private static XElement AccountXml(AccountType kind, string name, XElement data = null, string key = "", string password = null, int version = 4)
     {
-        string stored = Crypto.a(key, password ?? StringTable.Get(36399), version);
+        string stored = Crypto.Encrypt(key, password ?? StringTable.Get(36399), version);
         return new XElement("account", Field(35319, (int)kind), Field(35284, name), Field(35281, name), Field(35314, stored),
             Field(35268, stored), Field(35261, version), Field(35244, false), Field(35225, Moto.Endpoint),
             data == null ? null : Field(35216, Convert.ToBase64String(Encoding.UTF8.GetBytes(data.ToString(SaveOptions.DisableFormatting)))));
@@ -123,8 +123,8 @@ public class AccountTests : IDisposable
         Assert.Equal("test", account.AccessKey);
         Func<string, object> field = name => typeof(StorageAccount).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(account);
         Assert.Equal(4, field("keyVersion"));
-        Assert.Equal("test", Crypto.b((string)field("encryptedAccessKey"), password, 4));
-        Assert.Equal("test", Crypto.b((string)field("encryptedSecretKey"), password, 4));
+        Assert.Equal("test", Crypto.Decrypt((string)field("encryptedAccessKey"), password, 4));
+        Assert.Equal("test", Crypto.Decrypt((string)field("encryptedSecretKey"), password, 4));
     }
 
     private XElement ConfigFileAccountXml(string name, string file, string profile)
@@ -148,13 +148,13 @@ public class AccountTests : IDisposable
         Moto.WriteAccounts(ConfigFileAccountXml("from-file", file, "dev"));
 
         AssertUploads("from-file");
-        Assert.Equal("file-token", global::b.t.Token);
+        Assert.Equal("file-token", Accounts.Current.Token);
 
         File.WriteAllText(file, Ini(StringTable.Get(34163) + "dev", "new-key", endpoint: Moto.Endpoint));
         File.SetLastWriteTime(file, written);
-        Assert.Equal("test", global::b.t.AccessKey);
+        Assert.Equal("test", Accounts.Current.AccessKey);
         File.SetLastWriteTime(file, written.AddMinutes(1));
-        Assert.Equal("new-key", global::b.t.AccessKey);
+        Assert.Equal("new-key", Accounts.Current.AccessKey);
     }
 
     [Fact]
@@ -182,10 +182,10 @@ public class AccountTests : IDisposable
 
         AssertUploads("sts");
 
-        Assert.Equal(kind, global::b.t.AccountType);
-        Assert.StartsWith(keyPrefix, global::b.t.AccessKey);
-        Assert.NotEqual("test", global::b.t.SecretKey);
-        Assert.False(string.IsNullOrEmpty(global::b.t.Token));
+        Assert.Equal(kind, Accounts.Current.AccountType);
+        Assert.StartsWith(keyPrefix, Accounts.Current.AccessKey);
+        Assert.NotEqual("test", Accounts.Current.SecretKey);
+        Assert.False(string.IsNullOrEmpty(Accounts.Current.Token));
     }
 
     [Fact]

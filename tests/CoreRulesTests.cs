@@ -24,7 +24,7 @@ public class CoreRulesTests
 
     public CoreRulesTests()
     {
-        AppConfig.br.ag.i = 0;
+        AppConfig.Settings.RetryDelay.Value = 0;
     }
 
     private static int RunJob(FlakyJob job, out bool result)
@@ -43,7 +43,7 @@ public class CoreRulesTests
         int completed = RunJob(job, out bool result);
 
         Assert.True(result);
-        Assert.Equal(JobState.g, job.State);
+        Assert.Equal(JobState.Finished, job.State);
         Assert.Equal(3, job.Attempts);
         Assert.Equal(1, completed);
     }
@@ -58,7 +58,7 @@ public class CoreRulesTests
         Assert.False(result);
         Assert.Equal(JobState.Failed, job.State);
         Assert.True(job.HasFailed);
-        Assert.Equal(job.det + 1, job.Attempts);
+        Assert.Equal(job.MaxRetries + 1, job.Attempts);
         Assert.Equal(typeof(InvalidOperationException).ToString(), job.ErrorType);
         Assert.Equal("boom " + job.Attempts, job.ErrorMessage);
         Assert.Equal(1, completed);

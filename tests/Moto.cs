@@ -21,7 +21,7 @@ public static class Moto
         string password = StringTable.Get(36399);
         Func<int, object, XElement> field = (id, value) => new XElement(StringTable.Get(id), value);
         return new XElement("account",
-            field(35319, 1), field(35314, Crypto.a("test", password, 4)), field(35268, Crypto.a("test", password, 4)),
+            field(35319, 1), field(35314, Crypto.Encrypt("test", password, 4)), field(35268, Crypto.Encrypt("test", password, 4)),
             field(35284, profileName), field(35281, profileName), field(35244, false), field(35261, 4), field(35225, endpoint));
     }
 
@@ -36,7 +36,7 @@ public static class Moto
     public static void UseMotoAccount()
     {
         WriteAccounts(CompatibleAccountXml(Account, Endpoint));
-        AppConfig.br.ag.i = 0;
+        AppConfig.Settings.RetryDelay.Value = 0;
     }
 
     public static void MakeBucket(string bucket)

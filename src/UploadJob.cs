@@ -1,43 +1,44 @@
 /// <summary>
 /// Uploads a local file with a signed PUT of its bytes to the job's bucket and key. No rewrite
-/// step (b, e, f) is configured in this program, so ek stays set and the file is sent as it is.
+/// step (RewriteFile, UseRewrittenFile, UndoRewrite) is configured in this program, so
+/// IsOriginalFile stays set and the file is sent as it is.
 /// </summary>
-public class jn : Job
+public class UploadJob : Job
 {
     public bool ShouldFileBeProcessed = true;
     public bool CreateFolder;
-    protected bool eg;
-    protected bool ek = true;
-    protected string em;
-    protected long bf;
+    protected bool IsFolder;
+    protected bool IsOriginalFile = true;
+    protected string FilePath;
+    protected long FileSize;
 
     /// <summary>
     /// The upload body is starting: one quiet retry is allowed while it is sent (see
     /// WorkerPool.HandleWebException).
     /// </summary>
-    protected void @as()
+    protected void AllowQuietRetry()
     {
-        dei = true;
+        MayRetryQuietly = true;
     }
 
-    protected void b()
-    {
-    }
-
-    protected void e()
+    protected void RewriteFile()
     {
     }
 
-    protected void f()
+    protected void UseRewrittenFile()
+    {
+    }
+
+    protected void UndoRewrite()
     {
     }
 
     /// <summary>
     /// The upload body has been sent.
     /// </summary>
-    protected void g()
+    protected void BodySent()
     {
-        deh = false;
+        IsSendingBody = false;
     }
 
     public override void Do()

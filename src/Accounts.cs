@@ -1,7 +1,7 @@
 /// <summary>
 /// Holds the current account: the one named on the command line, whose keys sign the requests.
 /// </summary>
-public static class b
+public static class Accounts
 {
-    public static StorageAccount t;
+    public static StorageAccount Current;
 }
