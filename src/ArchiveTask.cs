@@ -7,11 +7,11 @@ public class ArchiveTask : CancelHandle
 		{
 			return base.InitStatus();
 		}
-		if (this.ah_ != null)
+		if (this.Name != null)
 		{
-			return StringTable.Get(10361) + this.ae_ + StringTable.Get(10328) + this.af_;
+			return StringTable.Get(10361) + this.Bucket + StringTable.Get(10328) + this.Key;
 		}
-		return StringTable.Get(10330) + this.ae_ + StringTable.Get(10328) + this.af_;
+		return StringTable.Get(10330) + this.Bucket + StringTable.Get(10328) + this.Key;
 	}
 
 	/// <summary>
@@ -19,19 +19,19 @@ public class ArchiveTask : CancelHandle
 	/// </summary>
 	public ArchiveTask(string bucket, string myKey, string path, string destinationPath, long eventSize, byte[] md5, ge[] metadata)
 	{
-		this.ae_ = bucket;
-		this.af_ = myKey;
-		this.ah_ = path;
-		this.em = destinationPath;
-		this.bf = eventSize;
+		this.Bucket = bucket;
+		this.Key = myKey;
+		this.Name = path;
+		this.FilePath = destinationPath;
+		this.FileSize = eventSize;
 		if (md5 != null)
 		{
-			this.n(StringTable.Get(10299), HexEncoder.ToHexString(md5));
+			this.SetHeader(StringTable.Get(10299), HexEncoder.ToHexString(md5));
 		}
 		// An empty metadata array adds no header, same as null.
 		if (metadata != null && metadata.Length != 0)
 		{
-			this.n(StringTable.Get(10245), new gg(metadata).b());
+			this.SetHeader(StringTable.Get(10245), new gg(metadata).b());
 		}
 	}
 
@@ -41,20 +41,20 @@ public class ArchiveTask : CancelHandle
 		{
 			return;
 		}
-		this.ax();
-		this.deh = true;
+		this.BeginWork();
+		this.IsSendingBody = true;
 		this.g(StringTable.Get(10478));
 		// A header already set is kept rather than overwritten.
 		if (!this.r(StringTable.Get(10267)))
 		{
-			this.n(StringTable.Get(10267), System.Web.MimeMapping.GetMimeMapping(this.af_));
+			this.SetHeader(StringTable.Get(10267), System.Web.MimeMapping.GetMimeMapping(this.Key));
 		}
-		this.h(this.em);
+		this.SetBodyFile(this.FilePath);
 		// The item's name comes from the XML response body, so it is only available after the
 		// request completes.
 		this.ed.Name = WorkTracker.ReadXmlText(this.an());
 		// Cleared only on success; an exception leaves it set.
-		this.deh = false;
-		this.ay(StringTable.Get(10470) + this.ae_ + StringTable.Get(10453) + this.af_ + StringTable.Get(10455) + this.ed.Name);
+		this.IsSendingBody = false;
+		this.SetStatus(StringTable.Get(10470) + this.Bucket + StringTable.Get(10453) + this.Key + StringTable.Get(10455) + this.ed.Name);
 	}
 }

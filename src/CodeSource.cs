@@ -30,13 +30,13 @@ public class CodeSource : SyncTaskBase
         {
             return;
         }
-        ax();
+        BeginWork();
         bool flag = false;
         string text = null;
         do
         {
             // From the second page on, the token read below is passed to h; looping ends once flag
-            // is false, dex is true or the token is empty.
+            // is false, IsAborted is true or the token is empty.
             if (!string.IsNullOrEmpty(text))
             {
                 h(StringTable.Get(12574), text);
@@ -61,7 +61,7 @@ public class CodeSource : SyncTaskBase
                 }
             }
         }
-        while (flag && !dex && !string.IsNullOrEmpty(text));
-        ay(string.Format(StringTable.Get(12785), entries.Count));
+        while (flag && !IsAborted && !string.IsNullOrEmpty(text));
+        SetStatus(string.Format(StringTable.Get(12785), entries.Count));
     }
 }

@@ -27,11 +27,11 @@ public class ConfigReader : SyncTaskBase
         {
             return;
         }
-        ax();
+        BeginWork();
         XmlElement documentElement = XmlDocuments.LoadXmlDocument(ai()).DocumentElement;
         // After Do the target is replaced by the one parsed from the reply, so Config returns the
         // constructor's target only until then.
         target = TargetSpec.a(documentElement[StringTable.Get(12879)]);
-        ay(StringTable.Get(12891) + target.b + StringTable.Get(12857) + target.djk);
+        SetStatus(StringTable.Get(12891) + target.b + StringTable.Get(12857) + target.djk);
     }
 }

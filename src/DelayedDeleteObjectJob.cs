@@ -9,10 +9,10 @@ DelayedDeleteObjectJob : DeleteObjectJob {
             .Get
             (  11899
             )
-             + ae_
+             + Bucket
              + StringTable.Get
              (
-             11870) + af_ +
+             11870) + Key +
               StringTable.Get
              (11864) + ed.dbc + StringTable
              .Get

@@ -9,10 +9,10 @@ DeleteObjectJob : CancelHandle {
             // constructor.
             return StringTable.Get
             (10695)
-                + ae_    +
+                + Bucket    +
                 StringTable.Get(
                 10660) +
-                 af_     +
+                 Key     +
                  StringTable.Get
                  (10662)
                   + ed.dbc +
@@ -23,10 +23,10 @@ DeleteObjectJob : CancelHandle {
     public DeleteObjectJob (string key, string bucket, string path
         )
         {
-        ae_
+        Bucket
         =
            key;
-        af_
+        Key
         =
            bucket    ; ed.dbc
           = path;
@@ -42,7 +42,7 @@ DeleteObjectJob : CancelHandle {
         {
             return;
         }
-        ax ( 
+        BeginWork ( 
             )     ;
         i( StringTable.Get( 10641
         )
@@ -53,9 +53,9 @@ DeleteObjectJob : CancelHandle {
         // The completion message is written only after aj returns, so it never comes before the
         // delete call has finished.
         aj();
-        ay(StringTable.
-             Get(10685) + ae_ +
+        SetStatus(StringTable.
+             Get(10685) + Bucket +
                  StringTable.Get(
-                10647)+af_);
+                10647)+Key);
     }
 }

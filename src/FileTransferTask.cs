@@ -25,9 +25,9 @@ public class FileTransferTask : SyncTaskBase
         {
             return;
         }
-        ax();
+        BeginWork();
         // The value ai returns is never read, and the target stays as passed to the constructor.
         ai();
-        ay(StringTable.Get(13005) + target.b + StringTable.Get(13008) + target.djk);
+        SetStatus(StringTable.Get(13005) + target.b + StringTable.Get(13008) + target.djk);
     }
 }

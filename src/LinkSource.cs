@@ -23,21 +23,21 @@ public class LinkSource : SyncTaskBase
         {
             return;
         }
-        ax();
-        // On a WebException, ao runs first; the exception is swallowed only when dfb equals that
-        // string, leaving lastFetched unchanged and ay still reached.
+        BeginWork();
+        // On a WebException, ReadErrorReply runs first; the exception is swallowed only when
+        // ErrorType equals that string, leaving lastFetched unchanged and SetStatus still reached.
         try
         {
             lastFetched = ModifiedInfo.ParseModified(ai());
         }
         catch (WebException ex)
         {
-            ao(ex);
-            if (StringTable.Get(12514) != dfb)
+            ReadErrorReply(ex);
+            if (StringTable.Get(12514) != ErrorType)
             {
                 throw;
             }
         }
-        ay(StringTable.Get(12529) + source);
+        SetStatus(StringTable.Get(12529) + source);
     }
 }

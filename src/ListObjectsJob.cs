@@ -29,10 +29,10 @@ ListObjectsJob : CancelHandle {
     public ListObjectsJob (string key, string bucket, string path
       )
         {
-        ae_
+        Bucket
             =
                key;
-        af_ = bucket;
+        Key = bucket;
         ed.dbc =
            path;
     }
@@ -46,7 +46,7 @@ ListObjectsJob : CancelHandle {
         {
             return;
         }
-        ax();
+        BeginWork();
         i(StringTable.Get(10545), ed.dbc, SignatureVersion.b == dfa.Signature);
         // Each run starts an empty list, so pages from an earlier run are dropped rather than
         // added to.
@@ -81,8 +81,8 @@ ListObjectsJob : CancelHandle {
             pages.AddRange
                 (response.n
                 );
-        } while (response.l && !dex);
-        ay
+        } while (response.l && !IsAborted);
+        SetStatus
                 ( string.Format
                     (StringTable
                     .Get

@@ -23,8 +23,8 @@ public class NamedStep : SyncTaskBase
         {
             return;
         }
-        ax();
+        BeginWork();
         ai();
-        ay(StringTable.Get(13180) + name);
+        SetStatus(StringTable.Get(13180) + name);
     }
 }

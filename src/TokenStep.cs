@@ -23,8 +23,8 @@ public class TokenStep : SyncTaskBase
         {
             return;
         }
-        ax();
+        BeginWork();
         ai();
-        ay(StringTable.Get(13286) + token);
+        SetStatus(StringTable.Get(13286) + token);
     }
 }
