@@ -6,7 +6,6 @@ using System.IO;
 public static class Encoder
 {
     public static readonly string RemoteSeparator = "/";
-    public static readonly string Delimiter = RemoteSeparator;
     public static readonly string LocalSeparator = Path.DirectorySeparatorChar.ToString();
 
     public static bool IsFolderPath(string key)

@@ -65,18 +65,18 @@ internal sealed class FileTool : Helpers
     /// </summary>
     private static string GetBasePath(PathInfo pathInfo)
     {
-        if (!Encoder.IsFolderPath(pathInfo.ObjectPath))
+        if (!Encoder.IsFolderPath(pathInfo.Key))
         {
-            return Encoder.GetDirectory(pathInfo.ObjectPath);
+            return Encoder.GetDirectory(pathInfo.Key);
         }
-        return pathInfo.ObjectPath;
+        return pathInfo.Key;
     }
 
     private static EntityBase[] ResolveEntities(PathInfo pathInfo)
     {
         // Only a non-empty, non-folder path without that marker is fetched as a single object;
         // everything else is listed.
-        if ((!string.IsNullOrEmpty(pathInfo.ObjectPath) && !Encoder.IsFolderPath(pathInfo.ObjectPath)) && !pathInfo.ObjectPath.Contains(StringTable.Get(0x5c23)))
+        if ((!string.IsNullOrEmpty(pathInfo.Key) && !Encoder.IsFolderPath(pathInfo.Key)) && !pathInfo.Key.Contains(StringTable.Get(0x5c23)))
         {
             return GetSingleEntity(pathInfo);
         }
@@ -92,7 +92,7 @@ internal sealed class FileTool : Helpers
         int wildcardIndex = filter.Target.Key.IndexOfAny(new char[] { '*', '?' });
         string prefix = (wildcardIndex >= 0) ? filter.Target.Key.Substring(0, wildcardIndex) : filter.Target.Key;
         // A delimiter is passed only when the prefix is empty.
-        string delimiter = string.IsNullOrEmpty(prefix) ? Encoder.Delimiter : null;
+        string delimiter = string.IsNullOrEmpty(prefix) ? Encoder.RemoteSeparator : null;
         RequestInfo request = new RequestInfo(filter.Target.BucketName, prefix, delimiter);
         if (!WorkerPool.ProcessJob(request))
         {
@@ -116,11 +116,11 @@ internal sealed class FileTool : Helpers
 
     private static EntityBase[] GetSingleEntity(PathInfo pathInfo)
     {
-        DownloadTask task = new DownloadTask(pathInfo.BucketName, new EntityBase(pathInfo.ObjectPath));
+        DownloadTask task = new DownloadTask(pathInfo.BucketName, new EntityBase(pathInfo.Key));
         if (WorkerPool.ProcessJob(task))
         {
             // The returned entity carries the metadata the task fetched.
-            return new EntityBase[] { new EntityBase(pathInfo.ObjectPath) { Metadata = task.Metadata } };
+            return new EntityBase[] { new EntityBase(pathInfo.Key) { Metadata = task.Metadata } };
         }
         Console.ForegroundColor = ConsoleColor.Yellow;
         Console.WriteLine(StringTable.Get(0x5c17) + task.ErrorMessage);
@@ -181,7 +181,7 @@ internal sealed class FileTool : Helpers
         {
             // A trailing delimiter is trimmed from the pattern before matching against the entity
             // name.
-            return new EscapedRegex(this.Target.Key.TrimEnd(new char[] { Encoder.Delimiter[0] })).IsMatch(entity.Name);
+            return new EscapedRegex(this.Target.Key.TrimEnd(new char[] { Encoder.RemoteSeparator[0] })).IsMatch(entity.Name);
         }
     }
 

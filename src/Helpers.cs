@@ -20,11 +20,6 @@ public class Helpers
         return true;
     }
 
-    public static bool IsValidCommand(string name)
-    {
-        return ValidateAccount(name);
-    }
-
     public static void OnProgress(object sender, EventArgs e)
     {
         Log.Info(((Job)sender).Status);

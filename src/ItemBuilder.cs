@@ -16,7 +16,7 @@ public static class ItemBuilder
 				// still produces its own entry.
 				if (f.IsChecked || f.IsPartiallyChecked)
 				{
-					if (a_taskType == default(ActionKind))
+					if (a_taskType == ActionKind.Upload)
 					{
 						string relativeFileName = f.Name;
 						if (!string.IsNullOrEmpty(prefix))
@@ -31,14 +31,14 @@ public static class ItemBuilder
 						string destinationPath = bucketNameAndPath.KeyWithoutBuket + relativeFileName;
 						if (f.IsDirectory)
 						{
-							a_result.Add(new KeyProvider(bucketNameAndPath.Bucket, destinationPath));
+							a_result.Add(new KeyProvider(bucketNameAndPath.BucketName, destinationPath));
 						}
 						else
 						{
-							a_result.Add(new FileTask(bucketNameAndPath.Bucket, destinationPath, f.Name) { CreateFolder = true });
+							a_result.Add(new FileTask(bucketNameAndPath.BucketName, destinationPath, f.Name) { CreateFolder = true });
 						}
 					}
-					else if (a_taskType == ActionKind.Standard2)
+					else if (a_taskType == ActionKind.Download)
 					{
 						string directoryPath = f.Name;
 						if (!string.IsNullOrEmpty(prefix))
@@ -66,7 +66,7 @@ public static class ItemBuilder
 							{
 								StorageClass = (f as DirectoryNode).StorageClass
 							};
-							a_result.Add(new ReferenceEntry(dd.Bucket, dp, pathOnDisk) { MakePublic = f.IsMakePublic });
+							a_result.Add(new ReferenceEntry(dd.BucketName, dp, pathOnDisk) { MakePublic = f.IsMakePublic });
 						}
 					}
 				}
@@ -88,7 +88,7 @@ public static class ItemBuilder
 				{
 					switch (a_taskType)
 					{
-						case default(ActionKind):
+						case ActionKind.Upload:
 							{
 								PathInfo ca = new PathInfo(el.Name);
 								string destinationPath = ca.KeyWithoutBuket + e.RootName;
@@ -98,10 +98,10 @@ public static class ItemBuilder
 									// from a file of the same name.
 									destinationPath = Encoder.Concat(destinationPath, e.Delimiter);
 								}
-								a_result.Add(new DownloadCommand(ca.Bucket, new EntityBase(destinationPath)));
+								a_result.Add(new DownloadCommand(ca.BucketName, new EntityBase(destinationPath)));
 								break;
 							}
-						case ActionKind.Standard2:
+						case ActionKind.Download:
 							{
 								a_result.Add(new NamedEntry(e.Name));
 								if (e.IsDirectory)

@@ -16,16 +16,6 @@ public class PathInfo
         Key = index < 0 ? string.Empty : path.Substring(index + 1);
     }
 
-    public string Bucket
-    {
-        get { return BucketName; }
-    }
-
-    public string ObjectPath
-    {
-        get { return Key; }
-    }
-
     /// <summary>
     /// The key as a folder prefix: empty, or ending with the separator.
     /// </summary>

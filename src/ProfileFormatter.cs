@@ -4,8 +4,8 @@ public static class ProfileFormatter
 {
     public static readonly CatalogBase<ActionKind> Instance = new CatalogBase<ActionKind>(new Dictionary<ActionKind, string>
     {
-        { ActionKind.Standard1, "Upload" },
-        { ActionKind.Standard2, "Download" },
+        { ActionKind.Upload, "Upload" },
+        { ActionKind.Download, "Download" },
         { ActionKind.Custom, "Custom" }
     }, ActionKind.Custom);
 }

@@ -24,7 +24,7 @@ internal sealed class Program : Helpers
             Console.WriteLine(usage);
             return 31;
         }
-        if (!Helpers.IsValidCommand(args[1]))
+        if (!Helpers.ValidateAccount(args[1]))
         {
             Log.Warning(StringTable.Get(21873));
             return 31;
@@ -40,9 +40,9 @@ internal sealed class Program : Helpers
         FileNode source = null;
         FileNode target = null;
         int result;
-        // The kind decides which side is the local directory. For Standard2 the directory is the
-        // source; for Standard1 it is the target.
-        if (profile.Kind == ActionKind.Standard2)
+        // The kind decides which side is S3 (the DirectoryNode). For Download S3 is the source;
+        // for Upload it is the target.
+        if (profile.Kind == ActionKind.Download)
         {
             // Drops the first three characters of the argument before using it as a directory
             // path. A value shorter than three characters throws ArgumentOutOfRangeException.
@@ -59,7 +59,7 @@ internal sealed class Program : Helpers
                 return result;
             }
         }
-        else if (profile.Kind == ActionKind.Standard1)
+        else if (profile.Kind == ActionKind.Upload)
         {
             source = new ScopedNotification(profile.Address);
             result = LoadNode(source);

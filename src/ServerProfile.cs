@@ -15,14 +15,14 @@ public class ServerProfile {
             // which one carries it.
             bool addressMatches = Address.StartsWith(StringTable.Get(46779));
             bool locationMatches = Location.StartsWith(StringTable.Get(46779));
-            // Only the address has the prefix, so the kind is Standard2.
+            // Only the address has the prefix, so the kind is Download.
             if (addressMatches && !locationMatches) {
-                return ActionKind.Standard2;
+                return ActionKind.Download;
             }
-            // Only the location has the prefix, so the kind is Legacy; if both or neither have it,
+            // Only the location has the prefix, so the kind is Upload; if both or neither have it,
             // the kind is Custom.
             if (!addressMatches && locationMatches) {
-                return ActionKind.Legacy;
+                return ActionKind.Upload;
             }
             return ActionKind.Custom;
         }

@@ -124,8 +124,8 @@ public class CoreRulesTests
     }
 
     [Theory]
-    [InlineData(true, false, ActionKind.Standard2)]
-    [InlineData(false, true, ActionKind.Standard1)]
+    [InlineData(true, false, ActionKind.Download)]
+    [InlineData(false, true, ActionKind.Upload)]
     [InlineData(true, true, ActionKind.Custom)]
     [InlineData(false, false, ActionKind.Custom)]
     public void ServerProfileKindFollowsWhichSideCarriesTheS3Prefix(bool remoteAddress, bool remoteLocation, ActionKind expected)
