@@ -7,8 +7,8 @@ public class ChinaAccount : DefaultAccount
 {
     private readonly Region[] regions = new Region[]
     {
-        new Region { Code = "cn-north-1", Region2 = "cn-north-1" },
-        new Region { Code = "cn-northwest-1", Region2 = "cn-northwest-1" }
+        new Region { Code = "cn-north-1", Name = "cn-north-1" },
+        new Region { Code = "cn-northwest-1", Name = "cn-northwest-1" }
     };
 
     public override AccountType AccountType

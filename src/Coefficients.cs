@@ -7,21 +7,21 @@ public class Coefficients
     public SignatureVersion Category = SignatureVersion.V2;
     public Dictionary<LimitKind, Dictionary<Factor, float>> Factors = new Dictionary<LimitKind, Dictionary<Factor, float>>();
 
-    public string Region2;
+    public string Name;
 
     public string Code;
 
-    public override bool Equals(object _obj2)
+    public override bool Equals(object obj)
     {
-        if (_obj2 != null)
+        if (obj != null)
         {
-            if (!ReferenceEquals(this, _obj2))
+            if (!ReferenceEquals(this, obj))
             {
-                if (!(_obj2.GetType() != GetType()))
+                if (obj.GetType() == GetType())
                 {
                     // The exact runtime type must match, so a DefaultCoefficients never equals a
                     // plain Coefficients.
-                    return FieldsEqual(_obj2 as Coefficients);
+                    return FieldsEqual(obj as Coefficients);
                 }
 
                 return false;
@@ -33,13 +33,13 @@ public class Coefficients
         return false;
     }
 
-    public bool Equals2(Coefficients ac)
+    public bool Equals(Coefficients other)
     {
-        if ((object)ac != null)
+        if ((object)other != null)
         {
-            if (!ReferenceEquals(this, ac))
+            if (!ReferenceEquals(this, other))
             {
-                return FieldsEqual(ac);
+                return FieldsEqual(other);
             }
 
             return true;
@@ -52,11 +52,11 @@ public class Coefficients
     /// Entries are compared in enumeration order, and each inner dictionary by reference, so equal
     /// contents held in separate inner dictionaries do not match.
     /// </summary>
-    private bool FieldsEqual(Coefficients ad)
+    private bool FieldsEqual(Coefficients other)
     {
-        if (Category == ad.Category && !(!string.Equals(Code, ad.Code) || !string.Equals(Region2, ad.Region2)))
+        if (Category == other.Category && string.Equals(Code, other.Code) && string.Equals(Name, other.Name))
         {
-            return Enumerable.SequenceEqual(Factors, ad.Factors);
+            return Enumerable.SequenceEqual(Factors, other.Factors);
         }
 
         return false;
@@ -70,7 +70,7 @@ public class Coefficients
             // wraparound allowed by unchecked.
             int num = ((-2128831035 * 16777619) ^ Category.GetHashCode()) * 16777619;
             num = (num ^ (Code == null ? 0 : Code.GetHashCode())) * 16777619;
-            num = (num ^ (Region2 == null ? 0 : Region2.GetHashCode())) * 16777619;
+            num = (num ^ (Name == null ? 0 : Name.GetHashCode())) * 16777619;
             // Factors adds its reference hash, which matches the by-reference comparison of
             // entries in FieldsEqual.
             return num ^ (Factors == null ? 0 : Factors.GetHashCode());
@@ -84,7 +84,7 @@ public class Coefficients
     {
         if ((object)_set1 != null)
         {
-            return _set1.Equals2(_set2);
+            return _set1.Equals(_set2);
         }
 
         return (object)_set2 == null;

@@ -7,7 +7,7 @@ public class DefaultAccount : StorageAccount
 {
     private readonly Region[] regions = new Region[]
     {
-        new Region { Code = "us-east-1", Region2 = "us-east-1" }
+        new Region { Code = "us-east-1", Name = "us-east-1" }
     };
 
     public override AccountType AccountType

@@ -4,7 +4,7 @@ public class DefaultCoefficients : Coefficients
 {
     public DefaultCoefficients()
     {
-        // Category overrides the base default of V2. Code and Region2 stay null.
+        // Category overrides the base default of V2. Code and Name stay null.
         Category = SignatureVersion.V4;
         this.Factors = new Dictionary<LimitKind, Dictionary<Factor, float>>
         {

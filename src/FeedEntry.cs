@@ -35,13 +35,13 @@ public class FeedEntry
     public static FeedEntry FromXml(XmlNode node)
     {
         FeedEntry entry = new FeedEntry();
-        XmlElement xmlElement = node[StringTable.Get(12455)];
-        if (xmlElement != null)
+        XmlElement identifierElement = node[StringTable.Get(12455)];
+        if (identifierElement != null)
         {
             entry.identifier = node[StringTable.Get(12455)].InnerText;
         }
-        XmlElement xmlElement2 = node[StringTable.Get(12450)];
-        if (xmlElement2 != null)
+        XmlElement authorElement = node[StringTable.Get(12450)];
+        if (authorElement != null)
         {
             entry.author = node[StringTable.Get(12450)].InnerText;
         }

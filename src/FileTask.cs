@@ -33,8 +33,7 @@ public class FileTask : UploadJob
 	public override void Do()
 	{
 		this.BeginWork();
-		bool flag = this.ShouldFileBeProcessed;
-		if (!flag)
+		if (!this.ShouldFileBeProcessed)
 		{
 			this.SetStatus(StringTable.Get(5529) + this.Bucket + StringTable.Get(5527) + this.Key + StringTable.Get(5521));
 			return;

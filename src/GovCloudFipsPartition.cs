@@ -42,12 +42,12 @@ public class GovCloudFipsPartition : GovCloudPartition
 	{
 		new Region
 		{
-			Region2 = StringTable.Get(34479),
+			Name = StringTable.Get(34479),
 			Code = StringTable.Get(34493)
 		},
 		new Region
 		{
-			Region2 = StringTable.Get(34433),
+			Name = StringTable.Get(34433),
 			Code = StringTable.Get(34455)
 		}
 	};

@@ -71,12 +71,12 @@ public class GovCloudPartition : StorageAccount
 	{
 		new Region
 		{
-			Region2 = StringTable.Get(34317),
+			Name = StringTable.Get(34317),
 			Code = StringTable.Get(34307)
 		},
 		new Region
 		{
-			Region2 = StringTable.Get(34536),
+			Name = StringTable.Get(34536),
 			Code = StringTable.Get(34558)
 		}
 	};

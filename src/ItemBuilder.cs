@@ -8,9 +8,9 @@ using System.Text;
 /// </summary>
 public static class ItemBuilder
 	{
-		public static void AddEntries(FileNode me, FileNode parent, string prefix, ActionKind a_taskType, ref List<Job> a_result)
+		public static void AddEntries(FileNode node, FileNode parent, string prefix, ActionKind a_taskType, ref List<Job> a_result)
 		{
-			foreach (FileNode f in me.Objects)
+			foreach (FileNode f in node.Objects)
 			{
 				// Partially checked nodes count too, so a folder with only some checked children
 				// still produces its own entry.
@@ -61,12 +61,12 @@ public static class ItemBuilder
 						}
 						else
 						{
-							PathInfo dd = new PathInfo(f.Name);
-							EntityBase dp = new EntityBase(dd.Key)
+							PathInfo objectPath = new PathInfo(f.Name);
+							EntityBase entity = new EntityBase(objectPath.Key)
 							{
 								StorageClass = (f as DirectoryNode).StorageClass
 							};
-							a_result.Add(new ReferenceEntry(dd.BucketName, dp, pathOnDisk) { MakePublic = f.IsMakePublic });
+							a_result.Add(new ReferenceEntry(objectPath.BucketName, entity, pathOnDisk) { MakePublic = f.IsMakePublic });
 						}
 					}
 				}
@@ -80,9 +80,9 @@ public static class ItemBuilder
 			}
 		}
 
-		public static void AddDirectoryEntries(FileNode el, ActionKind a_taskType, ref List<Job> a_result)
+		public static void AddDirectoryEntries(FileNode node, ActionKind a_taskType, ref List<Job> a_result)
 		{
-			foreach (FileNode e in el.Objects)
+			foreach (FileNode e in node.Objects)
 			{
 				if (e.IsFileObject)
 				{
@@ -90,15 +90,15 @@ public static class ItemBuilder
 					{
 						case ActionKind.Upload:
 							{
-								PathInfo ca = new PathInfo(el.Name);
-								string destinationPath = ca.KeyWithoutBuket + e.RootName;
+								PathInfo parentPath = new PathInfo(node.Name);
+								string destinationPath = parentPath.KeyWithoutBuket + e.RootName;
 								if (e.IsDirectory)
 								{
 									// A folder key ends with its delimiter so it is kept apart
 									// from a file of the same name.
 									destinationPath = Encoder.Concat(destinationPath, e.Delimiter);
 								}
-								a_result.Add(new DownloadCommand(ca.BucketName, new EntityBase(destinationPath)));
+								a_result.Add(new DownloadCommand(parentPath.BucketName, new EntityBase(destinationPath)));
 								break;
 							}
 						case ActionKind.Download:

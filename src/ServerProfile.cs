@@ -1,7 +1,7 @@
 using System.Xml;
 
 public class ScopedNotification : FileNode {
-    public ScopedNotification(string cm) : base(cm, Encoder.LocalSeparator) {
+    public ScopedNotification(string name) : base(name, Encoder.LocalSeparator) {
     }
 }
 /// <summary>
@@ -30,13 +30,13 @@ public class ServerProfile {
     public string ToXml() {
         System.Text.StringBuilder builder = new System.Text.StringBuilder();
         builder.Append(StringTable.Get(46775));
-        builder.AppendFormat(StringTable.Get(46771), (object)Platform);
+        builder.AppendFormat(StringTable.Get(46771), Platform);
         // Text values are escaped so markup characters cannot break the XML; Platform is written
         // without escaping.
-        builder.AppendFormat(StringTable.Get(46724), (object)System.Security.SecurityElement.Escape(Channel));
-        builder.AppendFormat(StringTable.Get(46745), (object)System.Security.SecurityElement.Escape(Address));
-        builder.AppendFormat(StringTable.Get(46738), (object)System.Security.SecurityElement.Escape(Location));
-        builder.AppendFormat(StringTable.Get(46951), (object)System.Security.SecurityElement.Escape(this.Details.ToConfigString()));
+        builder.AppendFormat(StringTable.Get(46724), System.Security.SecurityElement.Escape(Channel));
+        builder.AppendFormat(StringTable.Get(46745), System.Security.SecurityElement.Escape(Address));
+        builder.AppendFormat(StringTable.Get(46738), System.Security.SecurityElement.Escape(Location));
+        builder.AppendFormat(StringTable.Get(46951), System.Security.SecurityElement.Escape(this.Details.ToConfigString()));
         builder.Append(StringTable.Get(46968));
         return builder.ToString();
     }

@@ -334,7 +334,7 @@ public abstract class StorageAccount
     {
         // Regions are matched on Region2 here, whereas ResolveEndpoint matches on Code and returns
         // Region2; GetHostname goes the other way.
-        return Regions.Where(q => q.Region2 == name).FirstOrDefault();
+        return Regions.Where(q => q.Name == name).FirstOrDefault();
     }
 
     public string ResolveEndpoint(string code)
@@ -344,10 +344,10 @@ public abstract class StorageAccount
         if (null == found)
         {
             Log.Warning(StringTable.Get(35659) + code);
-            return DefaultRegion.Region2;
+            return DefaultRegion.Name;
         }
 
-        return found.Region2;
+        return found.Name;
     }
 
     public string GetHostname(string name)

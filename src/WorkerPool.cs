@@ -98,8 +98,7 @@ public class WorkerPool
 
         while (true)
         {
-            int wait = 1;
-            Thread.Sleep(wait);
+            Thread.Sleep(1);
 
             lock (workers)
             {

@@ -68,13 +68,13 @@ public class CoreRulesTests
     public void CoefficientsEqualOnlyWithTheSameTypeAndTheSameInnerDictionaries()
     {
         var region = new Region();
-        Assert.True(region.Equals(new Region { Factors = region.Factors }));
+        Assert.True(region.Equals((object)new Region { Factors = region.Factors }));
         Assert.Equal(region.GetHashCode(), new Region { Factors = region.Factors }.GetHashCode());
         // FieldsEqual compares the inner dictionaries by reference: equal numbers are not enough.
-        Assert.False(region.Equals(new Region()));
+        Assert.False(region.Equals((object)new Region()));
         // Same factors, category, code and name, but another runtime type.
-        Assert.False(region.Equals(new DefaultCoefficients { Factors = region.Factors }));
-        Assert.False(region.Equals(new Region { Factors = region.Factors, Code = "us-east-1" }));
+        Assert.False(region.Equals((object)new DefaultCoefficients { Factors = region.Factors }));
+        Assert.False(region.Equals((object)new Region { Factors = region.Factors, Code = "us-east-1" }));
     }
 
     [Fact]
@@ -86,7 +86,7 @@ public class CoreRulesTests
         Assert.False(none == region);
         Assert.False(region == none);
         Assert.True(region != none);
-        Assert.False(region.Equals(none));
+        Assert.False(region.Equals((object)none));
     }
 
     [Fact]
@@ -94,11 +94,11 @@ public class CoreRulesTests
     {
         var account = new GovCloudPartition();
         Coefficients first = account.Regions[0], second = account.Regions[1];
-        Assert.NotEqual(second.Code, second.Region2);
+        Assert.NotEqual(second.Code, second.Name);
 
-        Assert.Equal(second.Region2, account.ResolveEndpoint(second.Code));
-        Assert.Equal(first.Region2, account.ResolveEndpoint(second.Region2));
-        Assert.Equal(second.Code, account.GetHostname(second.Region2));
+        Assert.Equal(second.Name, account.ResolveEndpoint(second.Code));
+        Assert.Equal(first.Name, account.ResolveEndpoint(second.Name));
+        Assert.Equal(second.Code, account.GetHostname(second.Name));
         Assert.Equal(first.Code, account.GetHostname(second.Code));
     }
 
@@ -108,7 +108,7 @@ public class CoreRulesTests
         var account = new GovCloudPartition { Signature = Sig.V2 };
         Coefficients second = account.Regions[1];
 
-        Assert.Equal(Sig.V4, account.GetSignature(second.Region2));
+        Assert.Equal(Sig.V4, account.GetSignature(second.Name));
         Assert.Equal(Sig.V2, account.GetSignature("nowhere"));
     }
 
