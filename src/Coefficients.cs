@@ -68,12 +68,12 @@ public class Coefficients
         {
             // This is FNV-1a style mixing: offset basis -2128831035, prime 16777619, with
             // wraparound allowed by unchecked.
-            int num = ((-2128831035 * 16777619) ^ Category.GetHashCode()) * 16777619;
-            num = (num ^ (Code == null ? 0 : Code.GetHashCode())) * 16777619;
-            num = (num ^ (Name == null ? 0 : Name.GetHashCode())) * 16777619;
+            int hash = ((-2128831035 * 16777619) ^ Category.GetHashCode()) * 16777619;
+            hash = (hash ^ (Code == null ? 0 : Code.GetHashCode())) * 16777619;
+            hash = (hash ^ (Name == null ? 0 : Name.GetHashCode())) * 16777619;
             // Factors adds its reference hash, which matches the by-reference comparison of
             // entries in FieldsEqual.
-            return num ^ (Factors == null ? 0 : Factors.GetHashCode());
+            return hash ^ (Factors == null ? 0 : Factors.GetHashCode());
         }
     }
 

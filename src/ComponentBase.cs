@@ -14,7 +14,7 @@ public class ComponentBase : Job
     protected string versionId;
     protected string marker;
     protected string exceptionType;
-    protected bool canCancel;
+    protected bool aborted;
     protected IEnumerable<byte[]> request_encryption = new byte[0][];
     public WebHeaderCollection Metadata;
 

@@ -6,17 +6,17 @@ using System;
 
 public class ConfigFileAccount : AccountBase
 {
-	private string accessKeyValue;
+	private string configFilePathValue;
 
-	public string SecretKeyValue;
+	public string ConfigProfileNameValue;
 
 	private string apiEndpoint;
 
 	private static readonly string RootElementName;
 
-	private static readonly string AccessKeyElementName;
+	private static readonly string ConfigFilePathElementName;
 
-	private static readonly string SecretKeyElementName;
+	private static readonly string ConfigProfileNameElementName;
 
 	private DateTime lastModified = DateTime.MinValue;
 
@@ -28,30 +28,30 @@ public class ConfigFileAccount : AccountBase
 		}
 	}
 
-	public string AccessKey
+	public string ConfigFilePath
 	{
 		get
 		{
-			if (!string.IsNullOrEmpty(this.accessKeyValue))
+			if (!string.IsNullOrEmpty(this.configFilePathValue))
 			{
-				return this.accessKeyValue;
+				return this.configFilePathValue;
 			}
 			return Environment.GetEnvironmentVariable(StringTable.Get(34692));
 		}
 		set
 		{
-			this.accessKeyValue = value;
-			this.lastModified = System.DateTime.Now;
+			this.configFilePathValue = value;
+			this.lastModified = DateTime.Now;
 		}
 	}
 
-	public string SecretKey
+	public string ConfigProfileName
 	{
 		get
 		{
-			if (!string.IsNullOrEmpty(this.SecretKeyValue))
+			if (!string.IsNullOrEmpty(this.ConfigProfileNameValue))
 			{
-				return this.SecretKeyValue;
+				return this.ConfigProfileNameValue;
 			}
 			string fromEnvironment = Environment.GetEnvironmentVariable(StringTable.Get(34708));
 			if (!string.IsNullOrEmpty(fromEnvironment))
@@ -62,7 +62,7 @@ public class ConfigFileAccount : AccountBase
 		}
 		set
 		{
-			this.SecretKeyValue = value;
+			this.ConfigProfileNameValue = value;
 			this.lastModified = DateTime.Now;
 		}
 	}
@@ -71,9 +71,9 @@ public class ConfigFileAccount : AccountBase
 	{
 		get
 		{
-			// The stored AccessKey is used as a file path, so any change to that file's time since
+			// The stored ConfigFilePath is a file path, so any change to that file's time since
 			// the last load triggers a reload.
-			return FileInfoReader.GetLastWriteTime(this.AccessKey) != this.lastModified;
+			return FileInfoReader.GetLastWriteTime(this.ConfigFilePath) != this.lastModified;
 		}
 	}
 
@@ -84,25 +84,25 @@ public class ConfigFileAccount : AccountBase
 
 	protected override void UpdateAccessKeys()
 	{
-		ConfigProfile profile = new ConfigProfile(this.AccessKey);
+		ConfigProfile profile = new ConfigProfile(this.ConfigFilePath);
 		// The file time is recorded before the section lookup, so a file with no usable profile is
 		// not read again until it changes.
-		this.lastModified = FileInfoReader.GetLastWriteTime(this.AccessKey);
+		this.lastModified = FileInfoReader.GetLastWriteTime(this.ConfigFilePath);
 		string section;
 		if (!this.TryGetProfileSection(profile, out section))
 		{
-			Log.Warning(StringTable.Get(33888) + this.AccessKey);
+			Log.Warning(StringTable.Get(33888) + this.ConfigFilePath);
 			return;
 		}
 		this.m_AccessId = profile.GetValue(section, StringTable.Get(33834));
 		if (string.IsNullOrEmpty(this.m_AccessId))
 		{
-			Log.Warning(StringTable.Get(33844) + this.AccessKey);
+			Log.Warning(StringTable.Get(33844) + this.ConfigFilePath);
 		}
 		this.m_SecretKey = profile.GetValue(section, StringTable.Get(34043));
 		if (string.IsNullOrEmpty(this.m_SecretKey))
 		{
-			Log.Warning(StringTable.Get(33985) + this.AccessKey);
+			Log.Warning(StringTable.Get(33985) + this.ConfigFilePath);
 		}
 		// A second key name is tried when the first one is missing or empty.
 		this.m_SessionToken = profile.GetValue(section, StringTable.Get(33920));
@@ -116,7 +116,7 @@ public class ConfigFileAccount : AccountBase
 	}
 
 	/// <summary>
-	/// SecretKey holds the profile name. The prefixed form is tried first, then the bare name, then
+	/// ConfigProfileName holds the profile name. The prefixed form is tried first, then the bare name, then
 	/// the first section in the file.
 	/// </summary>
 	private bool TryGetProfileSection(ConfigProfile profile, out string section)
@@ -124,18 +124,18 @@ public class ConfigFileAccount : AccountBase
 		section = null;
 		string[] sections = profile.SectionNames;
 		// A file with no sections gives no profile at all.
-		if (!sections.Any<string>())
+		if (!sections.Any())
 		{
 			return false;
 		}
-		section = StringTable.Get(34163) + this.SecretKey;
+		section = StringTable.Get(34163) + this.ConfigProfileName;
 		if (!sections.Contains(section))
 		{
-			section = this.SecretKey;
+			section = this.ConfigProfileName;
 		}
 		if (!sections.Contains(section))
 		{
-			Log.Warning(StringTable.Get(34122) + this.SecretKey + StringTable.Get(34084) + this.AccessKey);
+			Log.Warning(StringTable.Get(34122) + this.ConfigProfileName + StringTable.Get(34084) + this.ConfigFilePath);
 			section = sections[0];
 			Log.Info(StringTable.Get(34097) + section + StringTable.Get(34066));
 		}
@@ -146,8 +146,8 @@ public class ConfigFileAccount : AccountBase
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.AppendFormat(StringTable.Get(34298), RootElementName);
-		stringBuilder.AppendFormat(StringTable.Get(34284), AccessKeyElementName, SecurityElement.Escape(this.AccessKey));
-		stringBuilder.AppendFormat(StringTable.Get(34284), SecretKeyElementName, SecurityElement.Escape(this.SecretKey));
+		stringBuilder.AppendFormat(StringTable.Get(34284), ConfigFilePathElementName, SecurityElement.Escape(this.ConfigFilePath));
+		stringBuilder.AppendFormat(StringTable.Get(34284), ConfigProfileNameElementName, SecurityElement.Escape(this.ConfigProfileName));
 		stringBuilder.AppendFormat(StringTable.Get(34301), RootElementName);
 		// The XML is Base64 encoded as UTF-8. DeserializeAccountData reverses these steps in the
 		// opposite order.
@@ -162,27 +162,27 @@ public class ConfigFileAccount : AccountBase
 			return;
 		}
 		XmlElement element = XmlDocuments.LoadXmlDocument(new UTF8Encoding().GetString(Convert.FromBase64String(_raw_data))).DocumentElement;
-		if (element[AccessKeyElementName] != null)
+		if (element[ConfigFilePathElementName] != null)
 		{
 			// Going through the setters updates lastModified, so the next check will force a
 			// reload from the file.
-			this.AccessKey = element[AccessKeyElementName].InnerText;
+			this.ConfigFilePath = element[ConfigFilePathElementName].InnerText;
 		}
-		if (element[SecretKeyElementName] != null)
+		if (element[ConfigProfileNameElementName] != null)
 		{
-			this.SecretKey = element[SecretKeyElementName].InnerText;
+			this.ConfigProfileName = element[ConfigProfileNameElementName].InnerText;
 		}
 	}
 
 	public override string TypeSpecificDetailsToHumanReadableString(bool _include_secret_keys)
 	{
-		return StringTable.Get(34288) + this.AccessKey + StringTable.Get(34247) + this.SecretKey;
+		return StringTable.Get(34288) + this.ConfigFilePath + StringTable.Get(34247) + this.ConfigProfileName;
 	}
 
 	static ConfigFileAccount()
 	{
 		RootElementName = StringTable.Get(34267);
-		AccessKeyElementName = StringTable.Get(34261);
-		SecretKeyElementName = StringTable.Get(34263);
+		ConfigFilePathElementName = StringTable.Get(34261);
+		ConfigProfileNameElementName = StringTable.Get(34263);
 	}
 }

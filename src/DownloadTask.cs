@@ -36,7 +36,7 @@ public class DownloadTask : ComponentBase
 
     public override void Do()
     {
-        if (canCancel)
+        if (aborted)
         {
             // Abort waiting for response if user has cancelled request
             return;

@@ -58,7 +58,7 @@ public class Ec2RoleAccount : AccountBase
         return string.Empty;
     }
 
-    protected override void DeserializeAccountData(string _s)
+    protected override void DeserializeAccountData(string _raw_data)
     {
     }
 

@@ -54,7 +54,7 @@ public class EnvironmentVariablesAccount : AccountBase
         return string.Empty;
     }
 
-    protected override void DeserializeAccountData(string _s)
+    protected override void DeserializeAccountData(string _raw_data)
     {
     }
 

@@ -11,7 +11,6 @@ public class EscapedRegex: Regex {
     /// back into pattern syntax, and the whole thing is wrapped in the fixed start and end strings.
     /// </summary>
     public static string EscapePattern(string pattern) {
-        var escaped = StringTable.Get(43249) + Regex.Escape(pattern).Replace(StringTable.Get(43251), StringTable.Get(43212)).Replace(StringTable.Get(43209), StringTable.Get(43210)) + StringTable.Get(43204);
-        return escaped;
+        return StringTable.Get(43249) + Regex.Escape(pattern).Replace(StringTable.Get(43251), StringTable.Get(43212)).Replace(StringTable.Get(43209), StringTable.Get(43210)) + StringTable.Get(43204);
     }
 }

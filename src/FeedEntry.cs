@@ -35,13 +35,11 @@ public class FeedEntry
     public static FeedEntry FromXml(XmlNode node)
     {
         FeedEntry entry = new FeedEntry();
-        XmlElement identifierElement = node[StringTable.Get(12455)];
-        if (identifierElement != null)
+        if (node[StringTable.Get(12455)] != null)
         {
             entry.identifier = node[StringTable.Get(12455)].InnerText;
         }
-        XmlElement authorElement = node[StringTable.Get(12450)];
-        if (authorElement != null)
+        if (node[StringTable.Get(12450)] != null)
         {
             entry.author = node[StringTable.Get(12450)].InnerText;
         }

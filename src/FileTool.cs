@@ -15,10 +15,10 @@ internal sealed class FileTool : Helpers
     {
         PathInfo pathInfo;
         string localFolder;
-        int num = ParseArguments(args, out pathInfo, out localFolder);
-        if (num != 0)
+        int exitCode = ParseArguments(args, out pathInfo, out localFolder);
+        if (exitCode != 0)
         {
-            return num;
+            return exitCode;
         }
         // A null or empty result is reported as nothing to download rather than as a failure.
         EntityBase[] entities = ResolveEntities(pathInfo);
@@ -103,15 +103,15 @@ internal sealed class FileTool : Helpers
         // The delegate is created once and reused on later calls.
         if (VisibilityFilter.FilterDelegate == null)
         {
-            VisibilityFilter.FilterDelegate = new Func<EntityBase, bool>(VisibilityFilter.Instance.IsVisible);
+            VisibilityFilter.FilterDelegate = VisibilityFilter.Instance.IsVisible;
         }
-        IEnumerable<EntityBase> enumerable = Enumerable.Where<EntityBase>(request.Items, VisibilityFilter.FilterDelegate);
+        IEnumerable<EntityBase> files = Enumerable.Where<EntityBase>(request.Items, VisibilityFilter.FilterDelegate);
         if (wildcardIndex < 0)
         {
-            return Enumerable.ToArray<EntityBase>(enumerable);
+            return Enumerable.ToArray<EntityBase>(files);
         }
         // Wildcard keys are narrowed further by matching each name against the full pattern.
-        return Enumerable.ToArray<EntityBase>(Enumerable.Where<EntityBase>(enumerable, new Func<EntityBase, bool>(filter.Matches)));
+        return Enumerable.ToArray<EntityBase>(Enumerable.Where<EntityBase>(files, filter.Matches));
     }
 
     private static EntityBase[] GetSingleEntity(PathInfo pathInfo)
@@ -132,8 +132,8 @@ internal sealed class FileTool : Helpers
         ResultCollector collector = new ResultCollector();
         collector.Results = new List<Job>();
         // Handlers are attached before any download starts, so no early failure is missed.
-        JobQueue.JobFailed += new EventHandler<JobEventArgs>(collector.OnResult);
-        ProgressNotifier.ProgressChanged += new ProgressNotifier.ProgressHandler(Helpers.OnProgress);
+        JobQueue.JobFailed += collector.OnResult;
+        ProgressNotifier.ProgressChanged += Helpers.OnProgress;
         JobGroup group = new JobGroup();
         for (int index = 0; index < entities.Length; index++)
         {

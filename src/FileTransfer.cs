@@ -36,10 +36,10 @@ internal sealed class FileTransfer : Helpers
         tracker.Items = new List<Job>();
         // Failure and completion handlers are attached before Upload starts; the AutoResetEvent
         // holds a Set that happens before WaitOne, so completion cannot be missed.
-        JobQueue.JobFailed += new EventHandler<JobEventArgs>(tracker.AddItem);
+        JobQueue.JobFailed += tracker.AddItem;
         tracker.DoneSignal = new AutoResetEvent(false);
-        Uploader.Completed += new EventHandler(tracker.SignalDone);
-        ProgressNotifier.ProgressChanged += new ProgressNotifier.ProgressHandler(Helpers.OnProgress);
+        Uploader.Completed += tracker.SignalDone;
+        ProgressNotifier.ProgressChanged += Helpers.OnProgress;
         PathInfo target = new PathInfo(args[3]);
         Uploader.Upload(target.BucketName, target.Key, files);
         tracker.DoneSignal.WaitOne();

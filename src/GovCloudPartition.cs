@@ -60,7 +60,7 @@ public class GovCloudPartition : StorageAccount
 	public override string TypeSpecificDetailsToHumanReadableString(bool _include_secret_keys)
 	{
 		// Masking uses fixed lengths of 20 and 40 stars, so the real key length is never revealed.
-		return StringTable.Get(34387) + ((!_include_secret_keys) ? new string('*', 20) : base.AccessKey) + StringTable.Get(34337) + ((!_include_secret_keys) ? new string('*', 40) : base.SecretKey);
+		return StringTable.Get(34387) + (_include_secret_keys ? base.AccessKey : new string('*', 20)) + StringTable.Get(34337) + (_include_secret_keys ? base.SecretKey : new string('*', 40));
 	}
 
 	/// <summary>

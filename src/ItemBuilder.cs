@@ -40,16 +40,16 @@ public static class ItemBuilder
 					}
 					else if (a_taskType == ActionKind.Download)
 					{
-						string directoryPath = f.Name;
+						string relativePath = f.Name;
 						if (!string.IsNullOrEmpty(prefix))
 						{
 							// The extra one also drops the separator after the prefix, so e.g.
 							// prefix "a/b" and name "a/b/c.txt" leave "c.txt".
-							directoryPath = directoryPath.Remove(0, prefix.Length + 1);
-							directoryPath = directoryPath.Replace(Encoder.RemoteSeparator, Encoder.LocalSeparator);
+							relativePath = relativePath.Remove(0, prefix.Length + 1);
+							relativePath = relativePath.Replace(Encoder.RemoteSeparator, Encoder.LocalSeparator);
 						}
 
-						string pathOnDisk = FileInfoReader.Combine(parent.Name, directoryPath);
+						string pathOnDisk = FileInfoReader.Combine(parent.Name, relativePath);
 						if (f.IsDirectory)
 						{
 							// Only an empty folder gets its own entry; a folder with contents is

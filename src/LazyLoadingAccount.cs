@@ -20,7 +20,7 @@ public abstract class LazyLoadingAccount : AccountBase
                     // Region is copied only at creation. Later changes to Region are not passed
                     // on.
                     if (this.m_Account != null)
-                        this.m_Account.Region = this.Region;
+                        this.m_Account.MasterPassword = this.MasterPassword;
                 }
 
                 return m_Account;

@@ -327,11 +327,11 @@ internal sealed class Program : Helpers
         // Filled from the worker thread through MessageReceived and read only after WaitOne
         // returns. No lock is taken, on the assumption that events for this job are raised one at
         // a time.
-        List<string> messages = new List<string>();
+        List<string> failedPaths = new List<string>();
 
         pool.Enqueue(new TransferEvent(source, target, profile)
         {
-            MessageReceived = (sender, e) => messages.Add(e.Node.Path),
+            MessageReceived = (sender, e) => failedPaths.Add(e.Node.Path),
             Completed = (sender, e) =>
             {
                 Job done = sender as Job;
@@ -347,9 +347,9 @@ internal sealed class Program : Helpers
         signal.WaitOne();
         signal.Dispose();
 
-        if (messages.Count > 0)
+        if (failedPaths.Count > 0)
         {
-            PrintList(messages.ToArray());
+            PrintList(failedPaths.ToArray());
         }
         else
         {
@@ -357,7 +357,7 @@ internal sealed class Program : Helpers
         }
 
         // Any reported item makes the run return 31, even when the job itself did not fail.
-        if (failed || messages.Count > 0)
+        if (failed || failedPaths.Count > 0)
         {
             return 31;
         }

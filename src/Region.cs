@@ -2,7 +2,7 @@ using s3browser_win32;
 
 /// <summary>
 /// Pricing factors are grouped by limit kind, then by factor. A factor left out of a group, such as
-/// Factor.a under LimitKind.f, has no entry and must be checked for before lookup.
+/// Factor.Base under LimitKind.Archive, has no entry and must be checked for before lookup.
 /// </summary>
 public class Region : Coefficients
 {

@@ -74,7 +74,7 @@ public class SsoAccount : AccountBase
                 }
                 // Waits at least 5 seconds. An Interval of 2 gives 5000 ms; an Interval of 10
                 // gives 10000 ms.
-                System.Threading.Thread.Sleep(Math.Max(5000, (int)accountRequest.Result.Interval * 1000));
+                System.Threading.Thread.Sleep(Math.Max(5000, accountRequest.Result.Interval * 1000));
                 continue;
             }
             break;

@@ -29,7 +29,7 @@ public abstract class StorageAccount
 
     private bool enableSsl = true;
 
-    private string region = DefaultRegionName;
+    private string masterPassword = DefaultMasterPassword;
 
     private string alias = string.Empty;
 
@@ -62,15 +62,15 @@ public abstract class StorageAccount
     public virtual string AccessKey
     {
         get { return accessKey; }
-        // Setting a key re-encrypts it at once with the current Region and keyVersion, so the
+        // Setting a key re-encrypts it at once with the current MasterPassword and keyVersion, so the
         // encrypted form saved by Describe stays in step with the plaintext.
-        set { accessKey = value == null ? null : value.Trim(); encryptedAccessKey = Crypto.Encrypt(accessKey, Region, keyVersion); }
+        set { accessKey = value == null ? null : value.Trim(); encryptedAccessKey = Crypto.Encrypt(accessKey, MasterPassword, keyVersion); }
     }
 
     public virtual string SecretKey
     {
         get { return this.secretKey; }
-        set { this.secretKey = value == null ? null : value.Trim(); this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, Region, keyVersion); }
+        set { this.secretKey = value == null ? null : value.Trim(); this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, MasterPassword, keyVersion); }
     }
 
     public virtual string Token
@@ -93,8 +93,8 @@ public abstract class StorageAccount
             return true;
         }
 
-        accessKey = Crypto.Decrypt(encryptedAccessKey, Region, keyVersion);
-        this.secretKey = Crypto.Decrypt(this.encryptedSecretKey, Region, keyVersion);
+        accessKey = Crypto.Decrypt(encryptedAccessKey, MasterPassword, keyVersion);
+        this.secretKey = Crypto.Decrypt(this.encryptedSecretKey, MasterPassword, keyVersion);
 
         // Both handlers must be attached before prompting; without them the loop below could
         // neither ask again nor report a failure. Keys that already open need no prompt.
@@ -117,15 +117,15 @@ public abstract class StorageAccount
             }
 
             // Each retry re-decrypts the stored ciphertext with the value returned by the handler,
-            // which replaces Region; the encrypted fields are never rewritten here, so a wrong
+            // which replaces MasterPassword; the encrypted fields are never rewritten here, so a wrong
             // value costs only another attempt.
-            Region = args.Password;
-            accessKey = Crypto.Decrypt(encryptedAccessKey, Region, keyVersion);
-            this.secretKey = Crypto.Decrypt(this.encryptedSecretKey, Region, keyVersion);
+            MasterPassword = args.Password;
+            accessKey = Crypto.Decrypt(encryptedAccessKey, MasterPassword, keyVersion);
+            this.secretKey = Crypto.Decrypt(this.encryptedSecretKey, MasterPassword, keyVersion);
 
             if (this.CredentialsMissing)
             {
-                DecryptionFailed(this, System.EventArgs.Empty);
+                DecryptionFailed(this, EventArgs.Empty);
             }
         }
 
@@ -135,42 +135,42 @@ public abstract class StorageAccount
         {
             keyVersion = 4;
 
-            encryptedAccessKey = Crypto.Encrypt(accessKey, Region, keyVersion);
-            this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, Region, keyVersion);
+            encryptedAccessKey = Crypto.Encrypt(accessKey, MasterPassword, keyVersion);
+            this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, MasterPassword, keyVersion);
         }
 
         return !this.CredentialsMissing;
     }
 
-    public string Region
+    public string MasterPassword
     {
-        get { return this.region; }
-        // Region is an input to key encryption, so changing it re-encrypts any plaintext key held
-        // in memory; without this the ciphertext would no longer match the region it is decrypted
-        // with.
+        get { return this.masterPassword; }
+        // MasterPassword is an input to key encryption, so changing it re-encrypts any plaintext
+        // key held in memory; without this the ciphertext would no longer match the password it is
+        // decrypted with.
         set
         {
-            // Null or empty falls back to DefaultRegionName, so HasRegion is false for both.
-            region = (string.IsNullOrEmpty(value) ? DefaultRegionName : value);
+            // Null or empty falls back to DefaultMasterPassword, so HasMasterPassword is false for both.
+            masterPassword = (string.IsNullOrEmpty(value) ? DefaultMasterPassword : value);
 
             if (!string.IsNullOrEmpty(accessKey))
             {
-                encryptedAccessKey = Crypto.Encrypt(accessKey, region, keyVersion);
+                encryptedAccessKey = Crypto.Encrypt(accessKey, masterPassword, keyVersion);
             }
 
             if (!string.IsNullOrEmpty(this.secretKey))
             {
-                this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, region, keyVersion);
+                this.encryptedSecretKey = Crypto.Encrypt(this.secretKey, masterPassword, keyVersion);
             }
         }
     }
 
-    public bool HasRegion
+    public bool HasMasterPassword
     {
-        get { return this.Region != DefaultRegionName; }
+        get { return this.MasterPassword != DefaultMasterPassword; }
     }
 
-    private static readonly string DefaultRegionName = StringTable.Get(36399);
+    private static readonly string DefaultMasterPassword = StringTable.Get(36399);
 
     protected virtual string Tag
     {
@@ -332,12 +332,12 @@ public abstract class StorageAccount
 
     private Coefficients FindRegion(string name)
     {
-        // Regions are matched on Region2 here, whereas ResolveEndpoint matches on Code and returns
-        // Region2; GetHostname goes the other way.
+        // Regions are matched on Name here, whereas GetRegionName matches on Code and returns
+        // Name; GetRegionCode goes the other way.
         return Regions.Where(q => q.Name == name).FirstOrDefault();
     }
 
-    public string ResolveEndpoint(string code)
+    public string GetRegionName(string code)
     {
         Coefficients found = Regions.Where(m => m.Code == code).FirstOrDefault();
 
@@ -350,7 +350,7 @@ public abstract class StorageAccount
         return found.Name;
     }
 
-    public string GetHostname(string name)
+    public string GetRegionCode(string name)
     {
         var found = FindRegion(name);
 
@@ -389,27 +389,27 @@ public abstract class StorageAccount
     /// </summary>
     public float GetLimit(LimitKind kind, Factor factor, string name)
     {
-        var x = FindRegion(name);
+        var found = FindRegion(name);
 
-        if (null == x)
+        if (null == found)
         {
             Log.Warning(StringTable.Get(35797) + name);
             return float.MaxValue;
         }
 
-        if (!x.Factors.ContainsKey(kind))
+        if (!found.Factors.ContainsKey(kind))
         {
             Log.Warning(StringTable.Get(35712) + EnumFormatter.Instance.GetLabel(kind));
             return float.MaxValue;
         }
 
-        if (!x.Factors[kind].ContainsKey(factor))
+        if (!found.Factors[kind].ContainsKey(factor))
         {
             Log.Warning(StringTable.Get(34889) + EnumNames.Instance.GetLabel(factor));
             return float.MaxValue;
         }
 
-        return x.Factors[kind][factor];
+        return found.Factors[kind][factor];
     }
 
     public string Describe()
@@ -536,7 +536,7 @@ public abstract class StorageAccount
             text,
             TypeSpecificDetailsToHumanReadableString(includeSecrets),
             StringTable.Get(36460),
-            this.CustomSettings.Any() ? (StringTable.Get(36429) + string.Join<PathInfo>(StringTable.Get(36447), from n in CustomSettings select n) + StringTable.Get(36460)) : null,
+            this.CustomSettings.Any() ? (StringTable.Get(36429) + string.Join<PathInfo>(StringTable.Get(36447), CustomSettings) + StringTable.Get(36460)) : null,
             string.Format(StringTable.Get(36440), new object[]
             {
                 EnableSSL.ToString()

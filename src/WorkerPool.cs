@@ -94,7 +94,7 @@ public class WorkerPool
     {
         // The idle timer starts here and is reset after each finished job, so only time spent
         // without a job counts toward the one-minute exit.
-        var time = DateTime.Now;
+        var idleSince = DateTime.Now;
 
         while (true)
         {
@@ -102,7 +102,7 @@ public class WorkerPool
 
             lock (workers)
             {
-                var idle = DateTime.Now - time;
+                var idle = DateTime.Now - idleSince;
                 if (idle.TotalMinutes > 1 ||
                     workers.Count > maxWorkers)
                 {
@@ -149,7 +149,7 @@ public class WorkerPool
                     Drained(this, EventArgs.Empty);
             }
 
-            time = DateTime.Now;
+            idleSince = DateTime.Now;
         }
     }
 

@@ -90,16 +90,16 @@ public class CoreRulesTests
     }
 
     [Fact]
-    public void ResolveEndpointMatchesCodeAndGetHostnameMatchesRegion2BothFallingBackToTheFirstRegion()
+    public void GetRegionNameMatchesCodeAndGetRegionCodeMatchesNameBothFallingBackToTheFirstRegion()
     {
         var account = new GovCloudPartition();
         Coefficients first = account.Regions[0], second = account.Regions[1];
         Assert.NotEqual(second.Code, second.Name);
 
-        Assert.Equal(second.Name, account.ResolveEndpoint(second.Code));
-        Assert.Equal(first.Name, account.ResolveEndpoint(second.Name));
-        Assert.Equal(second.Code, account.GetHostname(second.Name));
-        Assert.Equal(first.Code, account.GetHostname(second.Code));
+        Assert.Equal(second.Name, account.GetRegionName(second.Code));
+        Assert.Equal(first.Name, account.GetRegionName(second.Name));
+        Assert.Equal(second.Code, account.GetRegionCode(second.Name));
+        Assert.Equal(first.Code, account.GetRegionCode(second.Code));
     }
 
     [Fact]
@@ -158,7 +158,7 @@ public class CoreRulesTests
     [Fact]
     public void StringTableGivesDistinctThreeCharacterTokensForEveryIdTheSourcesUse()
     {
-        var pattern = new Regex(@"\b(?:StringTable\s*\.\s*(?:a|Get)|qp\s*\.\s*a)\s*\(\s*(0[xX][0-9A-Fa-f]+|\d+)\s*\)");
+        var pattern = new Regex(@"\b(?:StringTable|ResourceNames)\s*\.\s*Get\s*\(\s*(0[xX][0-9A-Fa-f]+|\d+)\s*\)");
         var ids = new HashSet<int>();
         foreach (string file in Directory.GetFiles(FindSource(), "*.cs", SearchOption.AllDirectories))
         {
@@ -179,8 +179,7 @@ public class CoreRulesTests
         {
             string token = StringTable.Get(id);
             Assert.Matches("^[A-Za-z][A-Za-z0-9]{2}$", token);
-            Assert.Equal(token, StringTable.Get(id));
-            Assert.Equal(token, qp.a(id));
+            Assert.Equal(token, ResourceNames.Get(id));
         }
         var clashes = ids.GroupBy(StringTable.Get).Where(g => g.Count() > 1).Select(g => g.Key + ": " + string.Join(", ", g));
         Assert.Empty(clashes);

@@ -28,7 +28,7 @@ namespace s3browser_win32.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(global::qp.a(102983), typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(global::ResourceNames.Get(102983), typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -37,1628 +37,1628 @@ namespace s3browser_win32.Properties {
         
         internal static System.Drawing.Bitmap zoomy {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102952), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102952), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap zoom_out {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102961), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102961), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap zoom_in {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102913), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102913), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap zoom {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102932), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102932), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap youtube {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103396), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103396), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap yahoo {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103412), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103412), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap xing {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103423), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103423), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap wikipedia {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103375), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103375), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap vimeo {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103387), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103387), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap vfs_ie {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103329), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103329), resourceCulture)));
             }
         }
         
         internal static string vfs_ie1 {
             get {
-                return ResourceManager.GetString(global::qp.a(103337), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(103337), resourceCulture);
             }
         }
         
         internal static System.Drawing.Bitmap viadeo {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103308), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103308), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap upload {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103327), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103327), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap twitter {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103282), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103282), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap tumblr {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103233), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103233), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap trash {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103253), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103253), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap tools {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103215), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103215), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap tim_rot {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103169), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103169), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap tim_au {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(103177), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(103177), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap TEXT2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105698), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105698), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap TEXT {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105704), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105704), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap tba {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105722), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105722), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap swf_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105669), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105669), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap style_more {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105684), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105684), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap style_glue {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105637), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105637), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap style_dot {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105656), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105656), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap striked {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105616), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105616), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap stackexchange {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105576), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105576), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap spotify {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105538), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105538), resourceCulture)));
             }
         }
         
         internal static string spotify1 {
             get {
-                return ResourceManager.GetString(global::qp.a(105556), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105556), resourceCulture);
             }
         }
         
         internal static string spotify01 {
             get {
-                return ResourceManager.GetString(global::qp.a(105491), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105491), resourceCulture);
             }
         }
         
         internal static string sort_desc {
             get {
-                return ResourceManager.GetString(global::qp.a(105931), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105931), resourceCulture);
             }
         }
         
         internal static string sort_asc {
             get {
-                return ResourceManager.GetString(global::qp.a(105902), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105902), resourceCulture);
             }
         }
         
         internal static string shrink1 {
             get {
-                return ResourceManager.GetString(global::qp.a(105882), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105882), resourceCulture);
             }
         }
         
         internal static string shrink {
             get {
-                return ResourceManager.GetString(global::qp.a(105855), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105855), resourceCulture);
             }
         }
         
         internal static string select_s3_bg {
             get {
-                return ResourceManager.GetString(global::qp.a(105766), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105766), resourceCulture);
             }
         }
         
         internal static string select_s3 {
             get {
-                return ResourceManager.GetString(global::qp.a(105737), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(105737), resourceCulture);
             }
         }
         
         internal static string search3 {
             get {
-                return ResourceManager.GetString(global::qp.a(106216), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(106216), resourceCulture);
             }
         }
         
         internal static System.Drawing.Bitmap search {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106200), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106200), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap save {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106154), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106154), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap sample {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106163), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106163), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap rugcheck {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106165), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106165), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap restore {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106115), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106115), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap refresh {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106121), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106121), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap RED_R {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106135), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106135), resourceCulture)));
             }
         }
         
         internal static string RED {
             get {
-                return ResourceManager.GetString(global::qp.a(106081), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(106081), resourceCulture);
             }
         }
         
         internal static string color_button {
             get {
-                return ResourceManager.GetString(global::qp.a(106108), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(106108), resourceCulture);
             }
         }
         
         internal static System.Drawing.Bitmap r {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106078), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106078), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap psd_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106041), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106041), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap png_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106005), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106005), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap Pinterest {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106464), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106464), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap pic_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106488), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106488), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap pdf_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106437), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106437), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap page_green {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106458), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106458), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap page_copy {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106421), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106421), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap outlook {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106377), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106377), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_xls_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106397), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106397), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_word_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106351), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106351), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap movie_mp4_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106319), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106319), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap movie_mov_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106280), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106280), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap movie_mkv_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106298), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106298), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap movie_mpg_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106251), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106251), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap movie_avi_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(106264), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(106264), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap movie {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104681), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104681), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap msn {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104701), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104701), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_play_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104657), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104657), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_ppt_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104615), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104615), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_news {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104629), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104629), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_film {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104587), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104587), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_excel {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104599), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104599), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_book_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104547), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104547), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_book {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104563), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104563), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_asf_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104512), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104512), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_access_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104483), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104483), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104503), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104503), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ms_access {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104508), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104508), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap mov_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104457), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104457), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap mov {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104465), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104465), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap millionbluej {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104476), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104476), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap linkedin {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104955), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104955), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap last_fm {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104919), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104919), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap last {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104879), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104879), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap js {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104839), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104839), resourceCulture)));
             }
         }
         
         internal static string iphone1 {
             get {
-                return ResourceManager.GetString(global::qp.a(104802), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(104802), resourceCulture);
             }
         }
         
         internal static string iphone01 {
             get {
-                return ResourceManager.GetString(global::qp.a(104823), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(104823), resourceCulture);
             }
         }
         
         internal static string iphone {
             get {
-                return ResourceManager.GetString(global::qp.a(104778), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(104778), resourceCulture);
             }
         }
         
         internal static System.Drawing.Bitmap ical {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104737), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104737), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap html {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104744), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104744), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap gtalk {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104763), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104763), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap grill {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104719), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104719), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap gif_r {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105187), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105187), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap gif_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105193), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105193), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap gif {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105206), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105206), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap gif2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105209), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105209), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap fu {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105160), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105160), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap fav_bg {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105179), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105179), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap facebook {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105122), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105122), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap exe_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105129), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105129), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap expand {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105140), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105140), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap exchange {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105148), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105148), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap eml {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105103), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105103), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap drk_grill {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105057), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105057), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap dr {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105065), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105065), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap doc_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105078), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105078), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap directory {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105086), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105086), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap deez {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105041), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105041), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap DEBUG {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104999), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104999), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap CSV_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105019), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105019), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap csv {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104974), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104974), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap css {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(104985), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(104985), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap Copy {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105455), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105455), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap cancel {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105461), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105461), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap calendar {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105411), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105411), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap build {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105421), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105421), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap bug2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105436), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105436), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap box {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105391), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105391), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap blog_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105397), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105397), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap blog_r {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105351), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105351), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap blog {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105361), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105361), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap musicbrainz {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105315), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105315), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap briefcase {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105332), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105332), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap book_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105285), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105285), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap book {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105306), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105306), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap body {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105253), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105253), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap bmp {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105268), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105268), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap box_out {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105217), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105217), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap blender {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105238), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105238), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap bg {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(105247), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(105247), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap background_color {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99556), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99556), resourceCulture)));
             }
         }
         
         internal static string arrows_inverse {
             get {
-                return ResourceManager.GetString(global::qp.a(99574), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99574), resourceCulture);
             }
         }
         
         internal static string arrow_right {
             get {
-                return ResourceManager.GetString(global::qp.a(99493), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99493), resourceCulture);
             }
         }
         
         internal static string arrow_left {
             get {
-                return ResourceManager.GetString(global::qp.a(99477), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99477), resourceCulture);
             }
         }
         
         internal static string arrow_groin {
             get {
-                return ResourceManager.GetString(global::qp.a(99394), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99394), resourceCulture);
             }
         }
         
         internal static string arrow_bomb {
             get {
-                return ResourceManager.GetString(global::qp.a(99365), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99365), resourceCulture);
             }
         }
         
         internal static string arrow_angel {
             get {
-                return ResourceManager.GetString(global::qp.a(99332), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99332), resourceCulture);
             }
         }
         
         internal static string archiv_open {
             get {
-                return ResourceManager.GetString(global::qp.a(99812), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99812), resourceCulture);
             }
         }
         
         internal static string archive_r {
             get {
-                return ResourceManager.GetString(global::qp.a(99781), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99781), resourceCulture);
             }
         }
         
         internal static string archive {
             get {
-                return ResourceManager.GetString(global::qp.a(99755), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99755), resourceCulture);
             }
         }
         
         internal static string apple {
             get {
-                return ResourceManager.GetString(global::qp.a(99734), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99734), resourceCulture);
             }
         }
         
         internal static string arrow_wink {
             get {
-                return ResourceManager.GetString(global::qp.a(99650), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99650), resourceCulture);
             }
         }
         
         internal static string arrow_turn_left {
             get {
-                return ResourceManager.GetString(global::qp.a(99621), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99621), resourceCulture);
             }
         }
         
         internal static string arrow_sweat {
             get {
-                return ResourceManager.GetString(global::qp.a(99597), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99597), resourceCulture);
             }
         }
         
         internal static string arrow_silent {
             get {
-                return ResourceManager.GetString(global::qp.a(100081), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100081), resourceCulture);
             }
         }
         
         internal static string arrow_redface {
             get {
-                return ResourceManager.GetString(global::qp.a(100058), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100058), resourceCulture);
             }
         }
         
         internal static string arrow_ohmy {
             get {
-                return ResourceManager.GetString(global::qp.a(100023), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100023), resourceCulture);
             }
         }
         
         internal static string arrow_neutral {
             get {
-                return ResourceManager.GetString(global::qp.a(99988), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99988), resourceCulture);
             }
         }
         
         internal static string arrow_middlerotate {
             get {
-                return ResourceManager.GetString(global::qp.a(99958), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99958), resourceCulture);
             }
         }
         
         internal static string arrow_join {
             get {
-                return ResourceManager.GetString(global::qp.a(99921), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99921), resourceCulture);
             }
         }
         
         internal static string arrow_innew {
             get {
-                return ResourceManager.GetString(global::qp.a(99892), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99892), resourceCulture);
             }
         }
         
         internal static string arrow_in {
             get {
-                return ResourceManager.GetString(global::qp.a(99860), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99860), resourceCulture);
             }
         }
         
         internal static string arrow_grinning {
             get {
-                return ResourceManager.GetString(global::qp.a(100343), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100343), resourceCulture);
             }
         }
         
         internal static string arrow_bigups {
             get {
-                return ResourceManager.GetString(global::qp.a(100314), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100314), resourceCulture);
             }
         }
         
         internal static string arrow_bigup {
             get {
-                return ResourceManager.GetString(global::qp.a(100282), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100282), resourceCulture);
             }
         }
         
         internal static string arrow_bigounce {
             get {
-                return ResourceManager.GetString(global::qp.a(100249), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100249), resourceCulture);
             }
         }
         
         internal static string arrow_big90 {
             get {
-                return ResourceManager.GetString(global::qp.a(100160), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100160), resourceCulture);
             }
         }
         
         internal static string arrow_big7 {
             get {
-                return ResourceManager.GetString(global::qp.a(100142), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100142), resourceCulture);
             }
         }
         
         internal static string arrow_big4 {
             get {
-                return ResourceManager.GetString(global::qp.a(100108), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(100108), resourceCulture);
             }
         }
         
         internal static string arch {
             get {
-                return ResourceManager.GetString(global::qp.a(98550), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98550), resourceCulture);
             }
         }
         
         internal static System.Drawing.Bitmap Apply_adjustlayers {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98517), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98517), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_up2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98466), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98466), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_left {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98475), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98475), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_down2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98480), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98480), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_right {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98439), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98439), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_down {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98458), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98458), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_up {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98401), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98401), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_blue_circle {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98414), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98414), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_right2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98416), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98416), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_left2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98368), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98368), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_forward {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98384), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98384), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_back {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98340), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98340), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_down_left {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98361), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98361), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_up2_2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98310), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98310), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_up_right {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98320), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98320), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_up_left {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98331), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98331), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_down_right {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98787), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98787), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_up_right2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98795), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98795), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_up_left2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98806), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98806), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_down_left2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98813), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98813), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap anybit_arrow_down_right2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98765), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98765), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap amazon {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98780), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98780), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap alert2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98734), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98734), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap alert {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98742), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98742), resourceCulture)));
             }
         }
         
         internal static string alert1 {
             get {
-                return ResourceManager.GetString(global::qp.a(98749), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98749), resourceCulture);
             }
         }
         
         internal static string alert01 {
             get {
-                return ResourceManager.GetString(global::qp.a(98701), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98701), resourceCulture);
             }
         }
         
         internal static string _7_zip {
             get {
-                return ResourceManager.GetString(global::qp.a(98680), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98680), resourceCulture);
             }
         }
         
         internal static string all {
             get {
-                return ResourceManager.GetString(global::qp.a(98641), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98641), resourceCulture);
             }
         }
         
         internal static string star_delete {
             get {
-                return ResourceManager.GetString(global::qp.a(98606), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98606), resourceCulture);
             }
         }
         
         internal static string add2 {
             get {
-                return ResourceManager.GetString(global::qp.a(98567), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98567), resourceCulture);
             }
         }
         
         internal static string add3 {
             get {
-                return ResourceManager.GetString(global::qp.a(98588), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(98588), resourceCulture);
             }
         }
         
         internal static string account {
             get {
-                return ResourceManager.GetString(global::qp.a(99061), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99061), resourceCulture);
             }
         }
         
         internal static System.Drawing.Bitmap accept {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99025), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99025), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap error {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98986), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98986), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap document_powerpoint {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99007), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99007), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap page_white_word {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98960), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98960), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap sound_none {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98921), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98921), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap compress {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98887), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98887), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap box_add {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98902), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98902), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap picture_empty {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98849), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98849), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap package_green {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98857), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98857), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap blue_document_excel_table {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98870), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98870), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap blue_document_excel {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98879), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98879), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_exchange_green {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98823), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98823), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_turn_180_left {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(98838), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(98838), resourceCulture)));
             }
         }
         
         internal static string amazon1 {
             get {
-                return ResourceManager.GetString(global::qp.a(99298), resourceCulture);
+                return ResourceManager.GetString(global::ResourceNames.Get(99298), resourceCulture);
             }
         }
         
         internal static System.Drawing.Bitmap information {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99326), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99326), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap page_copy_png_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99271), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99271), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_repeat {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99279), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99279), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_refresh {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99286), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99286), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap asf_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99293), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99293), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap zip_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99240), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99240), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap zip {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99258), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99258), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap ext_png_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99206), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99206), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap package_yellow {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99218), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99218), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap book_previous {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99229), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99229), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Icon s3browser_con {
             get {
-                object obj = ResourceManager.GetObject(global::qp.a(99184), resourceCulture);
+                object obj = ResourceManager.GetObject(global::ResourceNames.Get(99184), resourceCulture);
                 return ((System.Drawing.Icon)(obj));
             }
         }
         
         internal static System.Drawing.Bitmap world {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99140), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99140), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap world_stop {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99148), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99148), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap world_key {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99166), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99166), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap website_html {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99110), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99110), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap website_go {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99127), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99127), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap website_edit {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99076), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99076), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap website {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(99098), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(99098), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap installer_open {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101601), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101601), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap installer {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101619), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101619), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap eye {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101625), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101625), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap external_link {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101574), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101574), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap exe2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101583), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101583), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap exe {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101592), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101592), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap msn_chat {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101536), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101536), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap emotion_sun {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101555), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101555), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap emotion_smile {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101563), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101563), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap emotion_happy {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101506), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101506), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap error_go {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101516), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101516), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap emotion_happy2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101472), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101472), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap emotion_evilgrin {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101501), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101501), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap emotion_drop {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101466), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101466), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap egg {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101416), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101416), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap dollar_disk {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101378), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101378), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap document_safe {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101396), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101396), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap cup_orange {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101865), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101865), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap brick_go {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101887), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101887), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap accept_blue {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101835), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101835), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap award_star_gold_3 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101847), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101847), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_right_green_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101792), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101792), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_left_green_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101807), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101807), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_left_blue_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101815), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101815), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_up_blue_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101763), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101763), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_right_blue_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101768), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101768), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_left_green_16_ {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101778), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101778), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_down_green_16_ {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101791), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101791), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_down_blue_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101733), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101733), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_down_green_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101745), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101745), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_up_green_16 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101757), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101757), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_rotate_clockwise {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101705), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101705), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_repeat2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101720), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101720), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_refresh_small {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101675), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101675), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap arrow_rotate_clockwise2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101684), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101684), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap PinkPegasus {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101633), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101633), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap PinkPegasus2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101650), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101650), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap star_gold {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(101660), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(101660), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap document_empty2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102126), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102126), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap camera2 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102136), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102136), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap add4 {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102090), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102090), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap blindarrowup {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102095), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102095), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap axe {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102103), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102103), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap application_yellow {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102051), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102051), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap application_watermark {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102062), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102062), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap application_tile_vertical {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102074), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102074), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap application_tile_horizontal {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102022), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102022), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap application_terminal {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(102044), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(102044), resourceCulture)));
             }
         }
         
         internal static System.Drawing.Bitmap accept_button {
             get {
-                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::qp.a(15204), resourceCulture)));
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject(global::ResourceNames.Get(15204), resourceCulture)));
             }
         }
     }
