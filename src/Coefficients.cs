@@ -4,7 +4,7 @@ using System.Linq;
 
 public class Coefficients
 {
-    public SignatureVersion Category = SignatureVersion.V2;
+    public SignatureVersion Signature = SignatureVersion.V2;
     public Dictionary<LimitKind, Dictionary<Factor, float>> Factors = new Dictionary<LimitKind, Dictionary<Factor, float>>();
 
     public string Name;
@@ -54,7 +54,7 @@ public class Coefficients
     /// </summary>
     private bool FieldsEqual(Coefficients other)
     {
-        if (Category == other.Category && string.Equals(Code, other.Code) && string.Equals(Name, other.Name))
+        if (Signature == other.Signature && string.Equals(Code, other.Code) && string.Equals(Name, other.Name))
         {
             return Enumerable.SequenceEqual(Factors, other.Factors);
         }
@@ -68,7 +68,7 @@ public class Coefficients
         {
             // This is FNV-1a style mixing: offset basis -2128831035, prime 16777619, with
             // wraparound allowed by unchecked.
-            int hash = ((-2128831035 * 16777619) ^ Category.GetHashCode()) * 16777619;
+            int hash = ((-2128831035 * 16777619) ^ Signature.GetHashCode()) * 16777619;
             hash = (hash ^ (Code == null ? 0 : Code.GetHashCode())) * 16777619;
             hash = (hash ^ (Name == null ? 0 : Name.GetHashCode())) * 16777619;
             // Factors adds its reference hash, which matches the by-reference comparison of

@@ -4,8 +4,8 @@ public class DefaultCoefficients : Coefficients
 {
     public DefaultCoefficients()
     {
-        // Category overrides the base default of V2. Code and Name stay null.
-        Category = SignatureVersion.V4;
+        // Signature overrides the base default of V2. Code and Name stay null.
+        Signature = SignatureVersion.V4;
         this.Factors = new Dictionary<LimitKind, Dictionary<Factor, float>>
         {
             {

@@ -11,7 +11,7 @@ public class FileTask : UploadJob
 		{
 			return base.InitStatus();
 		}
-		return (!this.IsFolder) ? (StringTable.Get(5561) + this.FilePath + StringTable.Get(5513) + this.Bucket + StringTable.Get(5508) + this.Key) : (StringTable.Get(5510) + this.FilePath);
+		return (!this.ShortStatus) ? (StringTable.Get(5561) + this.FilePath + StringTable.Get(5513) + this.Bucket + StringTable.Get(5508) + this.Key) : (StringTable.Get(5510) + this.FilePath);
 	}
 
 	public FileTask(string bucket, string myKey, string filePath)

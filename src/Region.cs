@@ -8,7 +8,7 @@ public class Region : Coefficients
 {
     public Region()
     {
-        this.Category = SignatureVersion.V4;
+        this.Signature = SignatureVersion.V4;
         this.Factors = new System.Collections.Generic.Dictionary<LimitKind, System.Collections.Generic.Dictionary<Factor, float>>
         {
             {

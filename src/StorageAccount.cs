@@ -380,7 +380,7 @@ public abstract class StorageAccount
             return Signature;
         }
 
-        return found.Category;
+        return found.Signature;
     }
 
     /// <summary>

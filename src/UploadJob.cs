@@ -7,7 +7,8 @@ public class UploadJob : Job
 {
     public bool ShouldFileBeProcessed = true;
     public bool CreateFolder;
-    protected bool IsFolder;
+    // When set, the opening status names only the file path.
+    protected bool ShortStatus;
     protected bool IsOriginalFile = true;
     protected string FilePath;
     protected long FileSize;

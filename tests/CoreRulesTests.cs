@@ -103,7 +103,7 @@ public class CoreRulesTests
     }
 
     [Fact]
-    public void GetSignatureTakesTheRegionsCategoryAndFallsBackToTheAccountSignature()
+    public void GetSignatureTakesTheRegionsSignatureAndFallsBackToTheAccountSignature()
     {
         var account = new GovCloudPartition { Signature = Sig.V2 };
         Coefficients second = account.Regions[1];
