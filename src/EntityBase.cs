@@ -18,11 +18,6 @@ public class EntityBase
         Key = key;
     }
 
-    public string Name
-    {
-        get { return Key; }
-    }
-
     public bool IsFolder
     {
         get { return Encoder.IsFolderPath(Key); }

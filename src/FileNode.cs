@@ -32,11 +32,6 @@ public class FileNode
         IsDirectory = true;
     }
 
-    public string Path
-    {
-        get { return Name; }
-    }
-
     public FileNode[] Children
     {
         get { return children.ToArray(); }

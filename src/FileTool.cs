@@ -181,7 +181,7 @@ internal sealed class FileTool : Helpers
         {
             // A trailing delimiter is trimmed from the pattern before matching against the entity
             // name.
-            return new EscapedRegex(this.Target.Key.TrimEnd(new char[] { Encoder.RemoteSeparator[0] })).IsMatch(entity.Name);
+            return new EscapedRegex(this.Target.Key.TrimEnd(new char[] { Encoder.RemoteSeparator[0] })).IsMatch(entity.Key);
         }
     }
 

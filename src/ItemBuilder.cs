@@ -28,7 +28,7 @@ public static class ItemBuilder
 							relativeFileName = relativeFileName.Replace(Encoder.LocalSeparator, Encoder.RemoteSeparator);
 						}
 						PathInfo bucketNameAndPath = new PathInfo(parent.Name);
-						string destinationPath = bucketNameAndPath.KeyWithoutBuket + relativeFileName;
+						string destinationPath = bucketNameAndPath.KeyWithoutBucket + relativeFileName;
 						if (f.IsDirectory)
 						{
 							a_result.Add(new KeyProvider(bucketNameAndPath.BucketName, destinationPath));
@@ -91,7 +91,7 @@ public static class ItemBuilder
 						case ActionKind.Upload:
 							{
 								PathInfo parentPath = new PathInfo(node.Name);
-								string destinationPath = parentPath.KeyWithoutBuket + e.RootName;
+								string destinationPath = parentPath.KeyWithoutBucket + e.RootName;
 								if (e.IsDirectory)
 								{
 									// A folder key ends with its delimiter so it is kept apart

@@ -19,7 +19,7 @@ public class PathInfo
     /// <summary>
     /// The key as a folder prefix: empty, or ending with the separator.
     /// </summary>
-    public string KeyWithoutBuket
+    public string KeyWithoutBucket
     {
         get { return string.IsNullOrEmpty(Key) ? string.Empty : Encoder.Concat(Key, Encoder.RemoteSeparator); }
     }

@@ -240,7 +240,7 @@ internal sealed class Program : Helpers
             if (child.IsNew)
             {
                 count++;
-                Log.Info(StringTable.Get(27167) + child.Path);
+                Log.Info(StringTable.Get(27167) + child.Name);
             }
             if (child.IsDirectory)
             {
@@ -262,7 +262,7 @@ internal sealed class Program : Helpers
             if (child.IsChanged)
             {
                 count++;
-                Log.Info(StringTable.Get(27162) + child.Path);
+                Log.Info(StringTable.Get(27162) + child.Name);
             }
             if (child.IsDirectory)
             {
@@ -284,7 +284,7 @@ internal sealed class Program : Helpers
             if (child.IsObsolete)
             {
                 count++;
-                Log.Info(StringTable.Get(27373) + child.Path);
+                Log.Info(StringTable.Get(27373) + child.Name);
             }
             if (child.IsDirectory)
             {
@@ -306,7 +306,7 @@ internal sealed class Program : Helpers
             if (child.IsSkipped)
             {
                 count++;
-                Log.Info(StringTable.Get(27364) + child.Path);
+                Log.Info(StringTable.Get(27364) + child.Name);
             }
             if (child.IsDirectory)
             {
@@ -331,7 +331,7 @@ internal sealed class Program : Helpers
 
         pool.Enqueue(new TransferEvent(source, target, profile)
         {
-            MessageReceived = (sender, e) => failedPaths.Add(e.Node.Path),
+            MessageReceived = (sender, e) => failedPaths.Add(e.Node.Name),
             Completed = (sender, e) =>
             {
                 Job done = sender as Job;

@@ -22,11 +22,11 @@ public class ScanEvent : Job
     {
         BeginWork();
         var path = new PathInfo(node.Name);
-        var listing = new RequestInfo(path.BucketName, path.KeyWithoutBuket, null);
+        var listing = new RequestInfo(path.BucketName, path.KeyWithoutBucket, null);
         listing.Do();
         foreach (EntityBase item in listing.Items)
         {
-            string[] parts = item.Key.Substring(path.KeyWithoutBuket.Length).Split(Encoder.RemoteSeparator[0]);
+            string[] parts = item.Key.Substring(path.KeyWithoutBucket.Length).Split(Encoder.RemoteSeparator[0]);
             FileNode folder = node;
             for (int index = 0; index < parts.Length - 1; index++)
             {
